@@ -1,0 +1,29 @@
+using System;
+using Talrotro.Messaging;
+
+namespace PrideMex.Hosting.Sandbox
+{
+    using PrideMex.Hosting.Sandbox.Process.Schemas.Request;
+    using Process.Schemas.Response;
+    using PrideMex.Hosting.Sandbox.Process.Schemas.Wrapper;
+
+    public class SandboxPipeProvider: MarshalByRefObject
+    {
+        private IServiceEndPoint _client;
+
+        public SandboxPipeProvider(IServiceEndPoint client)
+        {
+            _client = client;
+        }
+
+        public IntPtr GetPipeHandle(string pipeName)
+        {
+            var requestWrapper = new SBProcessRequestWrapper();
+            requestWrapper.Request.makeSelection(SelectionId.GetPipeHandle);
+            requestWrapper.Request.GetPipeHandle = pipeName;
+
+            var response = (SBProcessResponseWrapper)_client.InvokeRequest(requestWrapper);
+            return new IntPtr((long)response.Response.GetPipeHandle);
+        }
+    }
+}

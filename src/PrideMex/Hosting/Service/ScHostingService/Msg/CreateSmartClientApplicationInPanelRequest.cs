@@ -1,0 +1,436 @@
+using System;
+using Talrotrolp.Bravelor.impl.infr.util;
+using Talrotrolp.Bravelor.impl.infr;
+using Talrotrolp.Bravelor.impl.infr.codec;
+using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
+
+namespace PrideMex.Hosting.Service.ScHostingService.Msg
+{
+    /// <summary>
+	/// CreateSmartClientApplicationInPanelRequest is a Talrotrolp.Blpapi.impl.infr.codec.encodeable.EncodeableSequence that represents 
+	/// a request to create an application inside a panel
+    /// </summary>
+    public class CreateSmartClientApplicationInPanelRequest : EncodeableSequence, Encodeable, ICloneable
+    {
+        #region Constructor & maintenance methods
+        ///<summary>
+        /// Constructor for CreateSmartClientApplicationInPanelRequest
+        ///</summary>
+        public CreateSmartClientApplicationInPanelRequest()
+        {
+            // All fields get their starting values from init(), so applicationId and xml begin as
+            // "" despite the null field initializers.
+            init();
+        }
+
+        ///<summary>
+        /// See Cloneable interface
+        ///</summary>
+        public object Clone()
+        {
+            CreateSmartClientApplicationInPanelRequest e = new CreateSmartClientApplicationInPanelRequest();
+            return e;
+        }
+
+        ///<summary>
+        /// Reset value to its initial state
+        ///</summary>
+        public void reset()
+        {
+            // This reuses init(), so a reset instance matches a newly built one.
+            init();
+        }
+        #endregion
+
+        #region Attribute Support
+        ///<summary>
+        ///Constant for the number of attributes.
+        ///</summary>
+        public const int NUM_ATTRIBUTES = 5;
+        ///<summary>
+        ///Constant for the index of element attribute1.
+        ///</summary>
+        public const int ATTRIBUTE_INDEX_ATTRIBUTE1 = 0;
+        ///<summary>
+        ///Constant for the index of element attribute2.
+        ///</summary>
+        public const int ATTRIBUTE_INDEX_ATTRIBUTE2 = 1;
+        ///<summary>
+        ///Constant for the index of element attribute3.
+        ///</summary>
+        public const int ATTRIBUTE_INDEX_ATTRIBUTE3 = 2;
+        ///<summary>
+        ///Constant for the index of element attribute4.
+        ///</summary>
+        public const int ATTRIBUTE_INDEX_ATTRIBUTE4 = 3;
+        ///<summary>
+        ///Constant for the index of element attribute5.
+        ///</summary>
+        public const int ATTRIBUTE_INDEX_ATTRIBUTE5 = 4;
+        /// <summary>
+        /// Constant to indicate an attribute with an ID of ATTRIBUTE1
+        /// which appears in the ATTRIBUTE_INFO_ARRAY at index
+        /// ATTRIBUTE_INDEX_ATTRIBUTE1.
+        /// </summary>
+        public const int ATTRIBUTE_ID_ATTRIBUTE1 = 0;
+        /// <summary>
+        /// Constant to indicate an attribute with an ID of ATTRIBUTE2
+        /// which appears in the ATTRIBUTE_INFO_ARRAY at index
+        /// ATTRIBUTE_INDEX_ATTRIBUTE2.
+        /// </summary>
+        public const int ATTRIBUTE_ID_ATTRIBUTE2 = 1;
+        /// <summary>
+        /// Constant to indicate an attribute with an ID of ATTRIBUTE3
+        /// which appears in the ATTRIBUTE_INFO_ARRAY at index
+        /// ATTRIBUTE_INDEX_ATTRIBUTE3.
+        /// </summary>
+        public const int ATTRIBUTE_ID_ATTRIBUTE3 = 2;
+        /// <summary>
+        /// Constant to indicate an attribute with an ID of ATTRIBUTE4
+        /// which appears in the ATTRIBUTE_INFO_ARRAY at index
+        /// ATTRIBUTE_INDEX_ATTRIBUTE4.
+        /// </summary>
+        public const int ATTRIBUTE_ID_ATTRIBUTE4 = 3;
+        /// <summary>
+        /// Constant to indicate an attribute with an ID of ATTRIBUTE5
+        /// which appears in the ATTRIBUTE_INFO_ARRAY at index
+        /// ATTRIBUTE_INDEX_ATTRIBUTE5.
+        /// </summary>
+        public const int ATTRIBUTE_ID_ATTRIBUTE5 = 4;
+        /// <summary>
+        /// Descriptions of the attributes of this sequence
+        /// </summary>
+        public static readonly Talrotrolp.Bravelor.impl.infr.codec.encodeable.AttributeInfo[] ATTRIBUTE_INFO_ARRAY = 
+        {
+            new AttributeInfo( 0,
+            4,
+            "applicationId",
+              false )
+            ,
+            new AttributeInfo( 1,
+            4,
+            "xml",
+              false )
+            ,
+            new AttributeInfo( 2,
+            0,
+            "userTime",
+              false )
+            ,
+            new AttributeInfo( 3,
+            1,
+            "uiThreadId",
+              false )
+            ,
+            new AttributeInfo( 4,
+            1,
+            "hwndParent",
+              false )
+        };
+
+        ///<summary>
+        /// Return the Element AttributeInfo object represented by the input index
+        ///</summary>
+        public Talrotrolp.Bravelor.impl.infr.codec.encodeable.AttributeInfo LookupAttributeInfo(int id)
+        {
+            // Attribute ids equal array indexes. In this message applicationId is entry 0 and xml
+            // is entry 1, which is the reverse of the out-of-panel request.
+            switch (id)
+            {
+
+                case ATTRIBUTE_ID_ATTRIBUTE1:
+                    return ATTRIBUTE_INFO_ARRAY[0];
+                case ATTRIBUTE_ID_ATTRIBUTE2:
+                    return ATTRIBUTE_INFO_ARRAY[1];
+                case ATTRIBUTE_ID_ATTRIBUTE3:
+                    return ATTRIBUTE_INFO_ARRAY[2];
+                case ATTRIBUTE_ID_ATTRIBUTE4:
+                    return ATTRIBUTE_INFO_ARRAY[3];
+                case ATTRIBUTE_ID_ATTRIBUTE5:
+                    return ATTRIBUTE_INFO_ARRAY[4];
+                default:
+                    // An unknown id returns null here, while the Access and Manipulate methods
+                    // throw ArgumentException for it.
+                    return null;
+            }
+        }
+
+        private string d_applicationId = null; //Initialize to default
+        ///<summary>
+        /// Setter method
+        ///</summary>
+        public string applicationId
+        {
+            get
+            {
+                return d_applicationId;
+            }
+            set
+            {
+                this.d_applicationId = value;
+
+
+            }
+        }
+
+        private string d_xml = null; //Initialize to default
+        ///<summary>
+        /// Setter method
+        ///</summary>
+        public string xml
+        {
+            get
+            {
+                return d_xml;
+            }
+            set
+            {
+                this.d_xml = value;
+
+
+            }
+        }
+
+        private double d_userTime = 0.0; //Initialize to default
+        ///<summary>
+        /// Setter method
+        ///</summary>
+        public double userTime
+        {
+            get
+            {
+                return d_userTime;
+            }
+            set
+            {
+                this.d_userTime = value;
+
+
+            }
+        }
+
+        private int d_uiThreadId = 0; //Initialize to default
+        ///<summary>
+        /// Setter method
+        ///</summary>
+        public int uiThreadId
+        {
+            get
+            {
+                return d_uiThreadId;
+            }
+            set
+            {
+                this.d_uiThreadId = value;
+
+
+            }
+        }
+
+        /// <summary>
+        /// This is a plain int that defaults to 0, unlike the nullable splash handle in the
+        /// out-of-panel request.
+        /// </summary>
+        private int d_hwndParent = 0; //Initialize to default
+        ///<summary>
+        /// Setter method
+        ///</summary>
+        public int hwndParent
+        {
+            get
+            {
+                return d_hwndParent;
+            }
+            set
+            {
+                this.d_hwndParent = value;
+
+
+            }
+        }
+
+
+        ///<summary>
+        /// Visit the values of all attributes.
+        ///</summary>
+        public int AccessAttributes(Talrotrolp.Bravelor.impl.infr.codec.encodeable.AttributeVisitor visitor)
+        {
+
+            //Visit attribute 0
+            visitor.visitAttribute(d_applicationId, ATTRIBUTE_INFO_ARRAY[0]);
+
+            //Visit attribute 1
+            visitor.visitAttribute(d_xml, ATTRIBUTE_INFO_ARRAY[1]);
+
+            //Visit attribute 2
+            visitor.visitAttribute(d_userTime, ATTRIBUTE_INFO_ARRAY[2]);
+
+            //Visit attribute 3
+            visitor.visitAttribute(d_uiThreadId, ATTRIBUTE_INFO_ARRAY[3]);
+
+            //Visit attribute 4
+            visitor.visitAttribute(d_hwndParent, ATTRIBUTE_INFO_ARRAY[4]);
+
+            // The visit order follows ATTRIBUTE_INFO_ARRAY: applicationId, xml, userTime,
+            // uiThreadId, hwndParent. The return value is always 0.
+            return (0);
+        }
+
+        ///<summary>
+        /// Visit the value of the attribute specified.
+        ///</summary>
+        public int AccessAttribute(Talrotrolp.Bravelor.impl.infr.codec.encodeable.AttributeVisitor visitor, int attributeId)
+        {
+            // Each case pairs a field with the array entry of the same index. Keep this in step
+            // with AccessAttributes.
+            switch (attributeId)
+            {
+
+                case ATTRIBUTE_ID_ATTRIBUTE1:
+                    visitor.visitAttribute(d_applicationId, ATTRIBUTE_INFO_ARRAY[0]);
+                    break;
+                case ATTRIBUTE_ID_ATTRIBUTE2:
+                    visitor.visitAttribute(d_xml, ATTRIBUTE_INFO_ARRAY[1]);
+                    break;
+                case ATTRIBUTE_ID_ATTRIBUTE3:
+                    visitor.visitAttribute(d_userTime, ATTRIBUTE_INFO_ARRAY[2]);
+                    break;
+                case ATTRIBUTE_ID_ATTRIBUTE4:
+                    visitor.visitAttribute(d_uiThreadId, ATTRIBUTE_INFO_ARRAY[3]);
+                    break;
+                case ATTRIBUTE_ID_ATTRIBUTE5:
+                    visitor.visitAttribute(d_hwndParent, ATTRIBUTE_INFO_ARRAY[4]);
+                    break;
+                default:
+                    // Ids outside 0 to 4 are rejected.
+                    throw new ArgumentException("Invalid attributeid: " + attributeId);
+            }
+            return (0);
+        }
+
+
+        ///<summary>
+        /// Let the manipulator set the values of all attributes.
+        ///</summary>
+        public int ManipulateAttributes(Talrotrolp.Bravelor.impl.infr.codec.encodeable.AttributeManipulator manip)
+        {
+
+            //Manipulate attribute 0
+            d_applicationId = manip.manipulateAttribute(d_applicationId, ATTRIBUTE_INFO_ARRAY[0]);
+
+            //Manipulate attribute 1
+            d_xml = manip.manipulateAttribute(d_xml, ATTRIBUTE_INFO_ARRAY[1]);
+
+            //Manipulate attribute 2
+            d_userTime = manip.manipulateAttribute(d_userTime, ATTRIBUTE_INFO_ARRAY[2]);
+
+            //Manipulate attribute 3
+            d_uiThreadId = manip.manipulateAttribute(d_uiThreadId, ATTRIBUTE_INFO_ARRAY[3]);
+
+            //Manipulate attribute 4
+            d_hwndParent = manip.manipulateAttribute(d_hwndParent, ATTRIBUTE_INFO_ARRAY[4]);
+
+            // Each field takes the manipulator's returned value, in the same order as
+            // ATTRIBUTE_INFO_ARRAY. The return value is always 0.
+            return (0);
+        }
+
+        ///<summary>
+        /// Let the manipulator set the value of the attribute specified.
+        ///</summary>
+        public int ManipulateAttribute(Talrotrolp.Bravelor.impl.infr.codec.encodeable.AttributeManipulator manip, int attributeId)
+        {
+            // The field order and indexes here must match ManipulateAttributes and the info array.
+            switch (attributeId)
+            {
+
+                case ATTRIBUTE_ID_ATTRIBUTE1:
+                    d_applicationId = manip.manipulateAttribute(d_applicationId, ATTRIBUTE_INFO_ARRAY[0]);
+                    break;
+                case ATTRIBUTE_ID_ATTRIBUTE2:
+                    d_xml = manip.manipulateAttribute(d_xml, ATTRIBUTE_INFO_ARRAY[1]);
+                    break;
+                case ATTRIBUTE_ID_ATTRIBUTE3:
+                    d_userTime = manip.manipulateAttribute(d_userTime, ATTRIBUTE_INFO_ARRAY[2]);
+                    break;
+                case ATTRIBUTE_ID_ATTRIBUTE4:
+                    d_uiThreadId = manip.manipulateAttribute(d_uiThreadId, ATTRIBUTE_INFO_ARRAY[3]);
+                    break;
+                case ATTRIBUTE_ID_ATTRIBUTE5:
+                    d_hwndParent = manip.manipulateAttribute(d_hwndParent, ATTRIBUTE_INFO_ARRAY[4]);
+                    break;
+                default:
+                    throw new ArgumentException("Invalid attributeid: " + attributeId);
+            }
+            return (0);
+        }
+        #endregion
+        #region equality, hash support
+        /// <summary>
+        /// Equals for object oriented comparison.  See object 
+        /// </summary>
+        /// <param name="o"> object to compare</param>
+        public override bool Equals(object o)
+        {
+            if (o is CreateSmartClientApplicationInPanelRequest)
+            {
+                CreateSmartClientApplicationInPanelRequest temp = o as CreateSmartClientApplicationInPanelRequest;
+
+                //Check value of applicationId
+                if (d_applicationId != null && !d_applicationId.Equals(temp.d_applicationId))
+                {
+                    return false;
+                }
+                //Check value of xml
+                if (d_xml != null && !d_xml.Equals(temp.d_xml))
+                {
+                    return false;
+                }
+                //Check value of userTime
+                if (d_userTime != temp.d_userTime)
+                {
+                    return false;
+                }
+                //Check value of uiThreadId
+                if (d_uiThreadId != temp.d_uiThreadId)
+                {
+                    return false;
+                }
+                //Check value of hwndParent
+                if (d_hwndParent != temp.d_hwndParent)
+                {
+                    return false;
+                }
+
+
+                return true;
+            }
+            return false;
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
+        #endregion
+        #region member
+        private void init()
+        {
+            // Both string fields start as "" and both int fields start as 0.
+            d_applicationId = "";
+            d_xml = "";
+            d_userTime = 0.0;
+            d_uiThreadId = 0;
+            d_hwndParent = 0;
+        }
+        #endregion
+        #region constant
+        /// <summary>
+        /// The class name for this class.
+        /// </summary>
+        public const string CLASS_NAME = "CreateSmartClientApplicationInPanelRequest";
+        #endregion
+
+    }
+}
