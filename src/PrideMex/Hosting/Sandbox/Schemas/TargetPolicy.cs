@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Talrotrolp.Bravelor;
 using Talrotrolp.Bravelor.impl;
-using Talrotrolp.Bravelor.impl.infr.types;
-using Talrotrolp.Bravelor.impl.infr.utils;
 using Talrotrolp.Bravelor.impl.infr.codec;
 using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
 

@@ -2,7 +2,6 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
     using System;
     using System.Xml.Serialization;
     using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
-    using Talrotrolp.Bravelor.impl.infr.codec.encodeable.message;
 
     /// <summary>
     /// A two-field sequence of an integer result code and an optional error text. Attribute id and

@@ -2,7 +2,6 @@ using System;
 using Talrotrolp.Bravelor;
 using Talrotrolp.Bravelor.impl;
 using Talrotrolp.Bravelor.impl.infr;
-using Talrotrolp.Bravelor.impl.infr.resources;
 using Talrotrolp.Bravelor.impl.infr.util;
 using Talrotrolp.Bravelor.impl.infr.codec;
 using Talrotrolp.Bravelor.impl.infr.codec.encodeable;

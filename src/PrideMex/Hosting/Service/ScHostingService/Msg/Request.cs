@@ -2,7 +2,6 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
     using System;
     using System.Xml.Serialization;
     using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
-    using Talrotrolp.Bravelor.impl.infr.codec.encodeable.message;
 
     /// <summary>
     /// A tagged union holding exactly one request operation at a time; d_selectionId says which

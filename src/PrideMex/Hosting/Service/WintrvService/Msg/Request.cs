@@ -4,8 +4,6 @@ using System.Xml.Serialization;
 using Talrotrolp.Bravelor;
 using Talrotrolp.Bravelor.impl.infr.codec;
 using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
-using Talrotrolp.Bravelor.impl.infr.codec.meta;
-using Talrotrolp.Bravelor.impl.infr.message;
 
 namespace PrideMex.Hosting.Service.WintrvService.Msg
 {

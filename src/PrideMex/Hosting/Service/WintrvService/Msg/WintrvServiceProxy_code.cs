@@ -1,10 +1,8 @@
 namespace PrideMex.Hosting.Service.WintrvService.Msg {
 using System;
 using Talrotrolp.Bravelor;
-using Talrotrolp.Bravelor.impl.infr.Const;
 using Talrotrolp.Bravelor.impl.infr.codec;
 using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
-using Talrotrolp.Bravelor.impl.infr.schema;
 
 /// <summary>
 /// Payload for SetLogLevel: category at id 0 and logLevel at id 1. The array index and the

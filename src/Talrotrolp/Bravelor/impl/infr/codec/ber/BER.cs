@@ -26,6 +26,10 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber {
         ////////////////////////////////////////////////////////////////////////
         public const int PRIMITIVE        = 0x00;
         public const int CONSTRUCTED      = 0x20;
+        public const int CONSTRUCTED_ENCODING = CONSTRUCTED;
+
+        // End-of-content octet that closes an indefinite length.
+        public const int EOC              = 0x00;
 
         // the desired output encode format representation for byte-arrays
         // and strings, may or may not match the input parsed format.
@@ -158,6 +162,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber {
 
     internal class BerUtil {
         public const int INDEFINITE_LENGTH = -1; // See notes about long form and indefinite length octets. */
+        public const int UNIVERSAL_TAGCLASS = BerConstants.UNIVERSAL;
         private const int MAX_TAG_NUMBER_IN_ONE_OCTET = 30; // 0x1e
         private const int NUM_VALUE_BITS_IN_TAG_OCTET = 7;
         private const int MULTI_OCTET_TAG_NUMBER_LEADING_BITS = 31;  

@@ -3,7 +3,6 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
     using System.Collections;
     using System.Collections.Generic;
 
-    using AttributeInfo = Talrotrolp.Bravelor.impl.infr.codec.db.AttributeInfo;
 
     //-------------------------------------------------------------------------
 

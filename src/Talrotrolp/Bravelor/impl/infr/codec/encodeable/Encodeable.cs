@@ -2,7 +2,6 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
 {
     using System;
 
-    using AttributeInfo = Talrotrolp.Bravelor.impl.infr.codec.db.AttributeInfo;
 
 
     /// An Encodeable serves as an interface to the encoder/decoder library. The encoder/decoder library is

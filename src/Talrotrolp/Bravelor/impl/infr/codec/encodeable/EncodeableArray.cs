@@ -3,7 +3,6 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
     using System;
     using System.Collections;
 
-    using AttributeInfo = Talrotrolp.Bravelor.impl.infr.codec.db.AttributeInfo;
 
     // 
     // This class is roughly equivalent to an array of sequence.

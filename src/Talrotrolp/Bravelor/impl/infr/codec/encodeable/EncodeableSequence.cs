@@ -2,7 +2,6 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
 {
     using System;
 
-    using AttributeInfo = Talrotrolp.Bravelor.impl.infr.codec.db.AttributeInfo;
 
     // 
     // This class is roughly equivlanet to a record or C struct.

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using Talrotrolp.Bravelor.impl.infr.io;
 using Talrotrolp.Bravelor.impl.infr.util;
-using Talrotrolp.Bravelor.impl.infr.codec.io;
 
 namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
     /// <summary>
