@@ -131,7 +131,7 @@ namespace PrideMex.Hosting
             {
                 var ci = new ConnectionInfo()
                 {
-                    Type = ConnectionType.Pipe,
+                    Type = ConnectionType.NamedPipe,
                     Mode = mode
                 };
                 ci.PipeInfo.PipeName = pipeName;
@@ -164,7 +164,7 @@ namespace PrideMex.Hosting
             private GatedDispatcher<int> _queue = new GatedDispatcher<int>();
 
             public RouterProxy(string pipeName, string endpointName)
-                : base(pipeName, endpointName, ConnectionMode.SendReceive)
+                : base(pipeName, endpointName, ConnectionMode.Client)
             {
             }
 

@@ -70,6 +70,16 @@ namespace Talrotro.Messaging
 
 
     /// <summary>
+    /// TCP socket connection information object
+    /// </summary>
+    public struct TcpSocketConnectioninfo
+    {
+        public string Host;
+        public int Port;
+        public int Backlog;
+    }
+
+    /// <summary>
     /// Encapsulates all information related to establishing a connection
     /// </summary>
     public class ConnectionInfo

@@ -221,8 +221,8 @@ namespace PrideMex.Hosting.Service
             };
             var connInfo = new ConnectionInfo
                                 {
-                                    Type = ConnectionType.E_NAMED_PIPE,
-                                    Mode = ConnectionMode.E_DIAL_ONLY,
+                                    Type = ConnectionType.NamedPipe,
+                                    Mode = ConnectionMode.Client,
                                     PipeInfo = pipeInfo,
                                 };
             EndPointManager.Instance.BeginCreateServiceEndPoint
