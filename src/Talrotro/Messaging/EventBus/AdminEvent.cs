@@ -3,6 +3,17 @@ using System.Collections.Generic;
 
 namespace Talrotro.Messaging.EventBus
 {
+    /// <summary>
+    /// Kinds of admin event: queries a client sends, and the answers the broker gives.
+    /// </summary>
+    public enum AdminEventType
+    {
+        QUERY_TOPIC,
+        QUERY_BROKER,
+        TOPIC_INFO,
+        BROKER_INFO
+    }
+
     public class AdminEvent
     {
         public AdminEventType EventType;

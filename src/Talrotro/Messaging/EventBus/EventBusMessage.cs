@@ -1,4 +1,3 @@
-using Talrotro.Messaging.EventBus.DCE;
 using Talrotro.Util;
 
 namespace Talrotro.Messaging.EventBus
