@@ -7,7 +7,6 @@ using PrideMex.Hosting.Blur;
 using PrideMex.Hosting.Service.Messaging;
 using PrideMex.Util;
 using PrideMex.Util.Deployment;
-using PrideMex.Util.Gallio;
 
 namespace PrideMex.Hosting
 {

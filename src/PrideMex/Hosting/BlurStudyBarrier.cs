@@ -28,7 +28,7 @@ namespace PrideMex.Hosting
 
         public bool Wait(
             object monitor,
-            BlpFile[] files,
+            JaltetraFile[] files,
             bool isDataLayerApp)
         {
             lock (monitor)
@@ -65,10 +65,10 @@ namespace PrideMex.Hosting
         /// <summary>
         /// Keys are case-insensitive, so names differing only in case count once.
         /// </summary>
-        private void Merge(BlpFile[] files)
+        private void Merge(JaltetraFile[] files)
         {
             // use only pac assemblies here because that's all we need
-            foreach (BlpFile file in files)
+            foreach (JaltetraFile file in files)
             {
                 if (file.IsPAC && !String.IsNullOrEmpty(file.FullAssemblyName))
                 {

@@ -43,11 +43,11 @@ namespace PrideMex.Hosting {
                 }
             }
 
-            public bool IsCompatibleWith(BlpFile[] files) {
+            public bool IsCompatibleWith(JaltetraFile[] files) {
                 return _paths.IsCompatibleWith(files);
             }
 
-            public void MergeWith(BlpFile[] files) {
+            public void MergeWith(JaltetraFile[] files) {
                 _paths.MergeWith(files);
             }
 
@@ -87,7 +87,7 @@ namespace PrideMex.Hosting {
             private readonly Node _node;
             private HostingDomain _domain;
 
-            public NodeProxy(ConcurrentHostingDomains domains, Node node, object sharingKey, bool isNew, Boolean? isDataLayerAppInBlurStudy, BlpFile[] files) {
+            public NodeProxy(ConcurrentHostingDomains domains, Node node, object sharingKey, bool isNew, Boolean? isDataLayerAppInBlurStudy, JaltetraFile[] files) {
                 _sharingKey = sharingKey;
                 _domains = domains;
                 _node = node;
@@ -150,7 +150,7 @@ namespace PrideMex.Hosting {
             _synchRoot = new object();
         }
 
-        public override HostingDomains.IRecord GetRecordFor(object sharingKey, BlpFile[] files, bool checkAssembliesConflict, Boolean? isDataLayerAppInBlurStudy) {
+        public override HostingDomains.IRecord GetRecordFor(object sharingKey, JaltetraFile[] files, bool checkAssembliesConflict, Boolean? isDataLayerAppInBlurStudy) {
             bool isNew = false;
             Node node;
             // Find and add happen under one lock, so two threads with the same key and compatible
@@ -215,7 +215,7 @@ namespace PrideMex.Hosting {
             }
         }
 
-        private Node FindNode(object sharingKey, BlpFile[] files, bool checkAssembliesConflict) {
+        private Node FindNode(object sharingKey, JaltetraFile[] files, bool checkAssembliesConflict) {
             Node head;
             _byKey.TryGetValue(sharingKey, out head);
             Node node = head;
@@ -236,7 +236,7 @@ namespace PrideMex.Hosting {
             return null;
         }
 
-        private Node AddNode(object sharingKey, BlpFile[] files) {
+        private Node AddNode(object sharingKey, JaltetraFile[] files) {
             Node head;
             _byKey.TryGetValue(sharingKey, out head);
             // The new node goes to the head of the list, so the newest compatible set is checked

@@ -4,7 +4,6 @@ namespace PrideMex.Hosting
     using System.Collections;
     using System.Text;
     using PrideMex.Util;
-    using PrideMex.Util.Channels;
     using System.IO;
     
     using System.Xml;

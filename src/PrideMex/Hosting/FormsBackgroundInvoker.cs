@@ -39,7 +39,9 @@ namespace PrideMex.Hosting
                     }
                     // Waits until the handle is signalled, input arrives, or 100 ms pass, so
                     // Cancel is seen within one timeout.
-                    MsgWaitForMultipleObjectsEx( 1, ref handle, 100, 255, 0x4 );
+                    // user32's MsgWaitForMultipleObjectsEx does not exist on Mono; DoEvents above
+                    // pumps the messages, so waiting on the handle alone does the same.
+                    asyncResult.AsyncWaitHandle.WaitOne( 100 );
                 }
                 if ( _canceled )
                 {

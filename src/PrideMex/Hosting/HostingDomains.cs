@@ -8,7 +8,6 @@ using Talrotro.Util;
 
 using PrideMex.Util;
 using PrideMex.Util.Deployment;
-using PrideMex.Util.Gallio;
 
 namespace PrideMex.Hosting
 {
@@ -32,7 +31,7 @@ namespace PrideMex.Hosting
 
         public abstract IRecord GetRecordFor(
             object sharingKey,
-            BlpFile[] files,
+            JaltetraFile[] files,
             bool checkAssembliesConflict,
             bool? isDataLayerAppInBlurStudy = null);
         public abstract void Release(HostingDomain domain, bool synch);

@@ -9,7 +9,6 @@ using Talrotro.Messaging.EventBus;
 using Talrotro.Util;
 
 using PrideMex.Util;
-using PrideMex.Util.Gallio;
 
 namespace PrideMex.Hosting
 {

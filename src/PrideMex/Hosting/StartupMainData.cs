@@ -30,9 +30,9 @@ namespace PrideMex.Hosting {
 
         public bool IsStandAloneMode {
             get {
-                // Any HostRole other than None, Default and Deployment counts as stand-alone, so a
+                // Any HostRole other than Unknown, Default and Deployment counts as stand-alone, so a
                 // newly added role is stand-alone unless it is listed here.
-                return HostRole != HostRole.None && HostRole != HostRole.Default && HostRole != HostRole.Deployment;
+                return HostRole != HostRole.Unknown && HostRole != HostRole.Default && HostRole != HostRole.Deployment;
             }
         }
     }

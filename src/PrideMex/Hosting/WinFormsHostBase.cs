@@ -20,7 +20,6 @@ using System.Windows.Forms;
 using PrideMex.Hosting.Blur;
 using PrideMex.Util;
 using PrideMex.Util.Deployment;
-using PrideMex.Util.Exceptions;
 using PrideMex.Util.UI.Controls;
 
 namespace PrideMex.Hosting
@@ -465,7 +464,7 @@ namespace PrideMex.Hosting
             bool formTopMost = form.TopMost;
 
             // NORNENIA Citrix Compatibility: attach to the input of the thread given by threadId so the form can be activated.
-            uint currentThread = GetCurrentThreadId();
+            uint currentThread = Win32Import.GetCurrentThreadId();
             bool success = Win32Import.AttachThreadInput(threadId, currentThread, true);
             try
             {
@@ -902,13 +901,13 @@ namespace PrideMex.Hosting
                     {
                         parentControl.ContainingControl.Hide();
                     }
-                    parentControl.SetContainingControl(new ErrorControl(ApplicationTitle, isWidget: true, errorInfo: error), null);
+                    parentControl.SetContainingControl(new ErrorControl(ApplicationTitle, inPanel: true, exception: error), null);
                 }
                 else
                 {
                     ParentControl ctlParent = new ParentControl();
                     SetParentControl(ctlParent);
-                    ctlParent.Initialize(appDescription.ParentHandleWnd, new ErrorControl(ApplicationTitle, isWidget: true, errorInfo: error), null, appDescription.IsRunningInPanel);
+                    ctlParent.Initialize(appDescription.ParentHandleWnd, new ErrorControl(ApplicationTitle, inPanel: true, exception: error), null, appDescription.IsRunningInPanel);
                     _ctlParent.Show();
                 }
 

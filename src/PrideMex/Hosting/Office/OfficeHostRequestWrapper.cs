@@ -1,6 +1,7 @@
 namespace PrideMex.Hosting.Office
 {
     using System.IO;
+    using Talrotro;
 
     using Talrotro.Messaging;
     using PrideMex.Util;

@@ -34,7 +34,7 @@ namespace PrideMex.Hosting.Office
 
         private readonly IDictionary _inputPropertiesEx = new Hashtable();
         private AssemblyResolver _assemblyResolver;
-        private BlpStopwatch _stopWatchCreateScApp;
+        private JaltetraStopwatch _stopWatchCreateScApp;
         private readonly string _pipeName;
         private readonly string _routerEndPointName;
         private readonly IAppCommunicationComponent _appCommunicationComponent;
@@ -104,10 +104,10 @@ namespace PrideMex.Hosting.Office
                     // the first CreateApplication onward.
                     if (_stopWatchCreateScApp == null)
                     {
-                        _stopWatchCreateScApp = BlpStopwatch.StartNew();
+                        _stopWatchCreateScApp = JaltetraStopwatch.StartNew();
                     }
 
-                    BlpStopwatch stopwatch = BlpStopwatch.StartNew();
+                    JaltetraStopwatch stopwatch = JaltetraStopwatch.StartNew();
                     IServiceProvider cookie = _appCommunicationComponent.GetServiceProvider();
                     DateTime start = DateTime.Now;
                     // The resolver has to exist before CreateUserApplication loads the main

@@ -3,8 +3,7 @@ using Talrotro.Messaging;
 
 namespace PrideMex.Hosting.Sandbox
 {
-    using PrideMex.Hosting.Sandbox.Process.Schemas.Request;
-    using Process.Schemas.Response;
+    using static PrideMex.Hosting.Sandbox.Process.Schemas.Request;
     using PrideMex.Hosting.Sandbox.Process.Schemas.Wrapper;
 
     public class SandboxPipeProvider: MarshalByRefObject

@@ -1,11 +1,11 @@
 using System;
+using Talrotro;
 using System.Linq;
 using System.Xml.Serialization;
 using System.IO;
 using PrideMex.Hosting.Sandbox.Schemas;
 using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
 
-using Talrotrolp.Bravelor.impl.infr.codec.enums;
 namespace PrideMex.Hosting.Sandbox
 {
     class SandboxRequestWrapper

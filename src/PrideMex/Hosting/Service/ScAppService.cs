@@ -1,4 +1,5 @@
 using System;
+using Talrotro;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -9,7 +10,7 @@ using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
 using PrideMex.Hosting.Service.ScAppService.Msg;
 using Talrotro.Util;
 
-namespace PrideMex.Hosting.Service
+namespace PrideMex.Hosting.Service.Messaging
 {
     /// <summary>
     /// Outgoing calls are held in _outQueue until the named-pipe endpoint is created in Connect.

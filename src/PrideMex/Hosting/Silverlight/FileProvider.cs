@@ -29,8 +29,8 @@ namespace PrideMex.Hosting.Silverlight
     }
 
     /// <summary>
-    /// Finds the <see cref="BlpFile"/> identified by the given <paramref name="appRelativePath"/>
-    /// and passes it to <see cref="Retrieve(BlpFile)"/>.  The relative path can be transformed
+    /// Finds the <see cref="JaltetraFile"/> identified by the given <paramref name="appRelativePath"/>
+    /// and passes it to <see cref="Retrieve(JaltetraFile)"/>.  The relative path can be transformed
     /// before the version manifest is checked.
     /// </summary>
     public byte[] Retrieve (string appRelativePath)
@@ -43,7 +43,7 @@ namespace PrideMex.Hosting.Silverlight
 
         // The first entry that matches wins, compared ordinally and ignoring case. If the manifest
         // lists a path twice, the later entry is never served.
-        foreach (BlpFile blpFile in _description.VersionManifest.Files)
+        foreach (JaltetraFile blpFile in _description.VersionManifest.Files)
         {
           if (string.Compare(blpFile.AppRelativePath, appRelativePath, StringComparison.OrdinalIgnoreCase) == 0)
           {
@@ -71,7 +71,7 @@ namespace PrideMex.Hosting.Silverlight
     /// A <see cref="byte"/>[].  If the file returns successfully,
     /// the array will be the contents of the requested file.
     /// </returns>
-    protected abstract byte[] Retrieve (BlpFile file);
+    protected abstract byte[] Retrieve (JaltetraFile file);
 
     /// <summary>
     /// Starts true and only ever drops to false. Derived providers can read it to stop any

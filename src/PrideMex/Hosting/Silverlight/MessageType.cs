@@ -1,20 +1,25 @@
 namespace PrideMex.Hosting.Silverlight
 {
     /// <summary>
-    /// Kinds of message exchanged with a hosted app; SyncMessage carries the frames handled by
-    /// SyncMsgServiceProxy.
+    /// Kinds of message exchanged with a hosted app, as the byte that leads each frame;
+    /// SyncMessage carries the frames handled by SyncMsgServiceProxy. Some kinds go by two names.
     /// </summary>
-    public enum MessageType
+    public static class MessageType
     {
-        ScMessage = 2,
-        UnhandledException = 3,
-        Log = 4,
-        File = 5,
-        AppStarted = 6,
-        SyncMessage = 7,
-        GetImageById = 8,
-        CreateBlurFactory = 9,
-        DestroyBlurFactory = 10,
-        BlurConnected = 11
+        public const byte ScMessage = 2;
+        public const byte SC = ScMessage;
+        public const byte UnhandledException = 3;
+        public const byte Exception = UnhandledException;
+        public const byte Log = 4;
+        public const byte File = 5;
+        public const byte FileRequest = File;
+        public const byte AppStarted = 6;
+        public const byte SyncMessage = 7;
+        public const byte GetImageById = 8;
+        public const byte CreateBlurFactory = 9;
+        public const byte DestroyBlurFactory = 10;
+        public const byte BlurConnected = 11;
+        /// <summary>The app closes its blur port: the next kind after the blur ones.</summary>
+        public const byte CommandSLHostCommunicationStop = 12;
     }
 }

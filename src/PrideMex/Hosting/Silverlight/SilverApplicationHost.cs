@@ -16,6 +16,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Xml;
 using PrideMex.Util;
+using ErrorCode = PrideMex.Util.SlExitCode;
 using System.Windows.Forms;
 
 using PrideMex.Util.Deployment;
@@ -103,8 +104,7 @@ namespace PrideMex.Hosting.Silverlight {
 
     public string ApplicationCookie { get { return _applicationCookie; } }
 
-    [SecurityCritical]
-    public GetImageByIdHelper ImageSource { get { return _images; } }
+    public GetImageByIdHelper ImageSource { [SecurityCritical] get { return _images; } }
 
     [SecurityCritical]
     public void SetAppInitArgs(object[,] additionalArgs, object svcProviderIn,
@@ -255,8 +255,7 @@ namespace PrideMex.Hosting.Silverlight {
 
     public string InstanceId { [SecurityCritical] get { return _instanceId; } }
 
-    [SecurityCritical]
-    public IntPtr SilverlightWindow { get { return _slWindow; } }
+    public IntPtr SilverlightWindow { [SecurityCritical] get { return _slWindow; } }
     #endregion
 
     #region private

@@ -19,7 +19,7 @@ namespace PrideMex.Hosting.Silverlight
         /// Returns null when the repository gives no path; opening with FileShare.Delete still lets
         /// the stored file be deleted while it is read.
         /// </summary>
-        protected override byte[] Retrieve(BlpFile file)
+        protected override byte[] Retrieve(JaltetraFile file)
         {
             string path = _repository.DemandFilePath(_description, file, _keepAlive);
             if(null==path)

@@ -1,4 +1,5 @@
 using System;
+using Talrotro;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;

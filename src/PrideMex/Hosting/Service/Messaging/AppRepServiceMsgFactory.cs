@@ -1,4 +1,5 @@
 using System;
+using Talrotro;
 using System.IO;
 using Talrotro.Messaging;
 using Talrotro.Util;

@@ -1,6 +1,7 @@
 #define TRACE
 
 using System;
+using Talrotro;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -19,7 +20,7 @@ namespace PrideMex.Hosting.Service.Messaging
     /// Client for the service reached over a named pipe. Connect must run before any other call,
     /// since every request first waits on the connection result it creates.
     /// </summary>
-    public class WintrvServiceProxy : MarshalByRefObjectNoLifetime, IServiceEndPointEventListener, IDisposable
+    public class WintrvServiceProxy : MarshalByRefObjectNoLifetime, IServiceEndPointEventListener, IManagedLogger, IDisposable
     {
         /// <summary>
         /// Carries a request as a schema name, a record name and a length-prefixed BER blob.

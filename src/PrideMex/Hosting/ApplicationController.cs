@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+using PrideMex.Util;
+using PrideMex.Util.Deployment;
+
+namespace PrideMex.Hosting
+{
+    /// <summary>
+    /// Creates applications in app domains and destroys them. An application is found in the
+    /// repository, placed in a domain its sharing policy allows (a new one when none is there),
+    /// and started by an application host created in that domain.
+    /// </summary>
+    internal sealed class ApplicationController
+    {
+        private sealed class RunningApplication
+        {
+            public IApplicationHost Host;
+            public HostingDomain Domain;
+            public ApplicationThread Thread;
+            public bool Released;
+        }
+
+        private readonly IApplicationRepository _repository;
+        private readonly HostingDomains _domains = HostingDomains.CreateInstance();
+        private readonly Dictionary<string, RunningApplication> _applications = new Dictionary<string, RunningApplication>(StringComparer.OrdinalIgnoreCase);
+
+        public ApplicationController(IApplicationRepository repository)
+        {
+            _repository = repository;
+        }
+
+        /// <summary>Raised with the cookie of an application once it is gone.</summary>
+        public event Action<string> ApplicationDestroyed;
+
+        /// <summary>
+        /// Creates the application the arguments name. The cookie identifies it from then on (a
+        /// new one is made when it is empty); svcProviderOut takes SC messages in to it.
+        /// </summary>
+        public void CreateApplication(CreateAppArgs appArgs, object svcProviderIn, string cookie,
+                                      out object svcProviderOut, object[,] additionalMessages)
+        {
+            Guid cookieGuid;
+            if (!Guid.TryParse(cookie, out cookieGuid))
+            {
+                cookieGuid = Guid.NewGuid();
+            }
+            cookie = cookieGuid.ToString("B");
+            appArgs.ApplicationId = cookie;
+
+            ApplicationDescription description = _repository.GetApplicationDescription(appArgs.ProgId, appArgs.AllowedVersions);
+            if (description == null)
+            {
+                throw new ApplicationException(string.Format("No installed version of {0} is allowed ({1})", appArgs.ProgId, appArgs.AllowedVersions));
+            }
+            description.LaunchMode = appArgs.LaunchMode;
+            description.ParentHandleWnd = appArgs.HWndParent;
+            description.PopupSplashWnd = (IntPtr)appArgs.SplashWnd;
+            description.MainUIThreadID = appArgs.UIThreadID;
+            description.IsRunningInPanel = appArgs.HWndParent != IntPtr.Zero;
+            description.IsStartedByBig = appArgs.HWndParent != IntPtr.Zero;
+            appArgs.IsSilverlightApp = description.AppType == ApplicationType.Silverlight;
+
+            var policy = new DomainSharingPolicy(appArgs, description);
+            Logger.WriteLine(ILoggingLevel.Info, "Creating {0} {1} ({2}) as {3}", description.ProgId, description.Version, policy.DescriptionText, cookie);
+
+            var application = new RunningApplication();
+            using (HostingDomains.IRecord record = _domains.GetRecordFor(policy.Key, description.VersionManifest.Files, policy.EnforceAssembliesCompatablity))
+            {
+                if (record.Domain == null)
+                {
+                    var setup = new AppDomainSetup
+                    {
+                        ApplicationName = policy.DescriptionText,
+                        ApplicationBase = AppDomain.CurrentDomain.BaseDirectory
+                    };
+                    record.SetDomain(new HostingDomain(setup, policy.IsPossible, appArgs.IsUIless, true, appArgs.UsesPermanentDomain, description.ProgId));
+                }
+                application.Domain = record.Domain;
+            }
+
+            var processScMessage = new ProcessSCMessageWrapper();
+            try
+            {
+                if (!appArgs.IsUIless)
+                {
+                    application.Thread = (ApplicationThread)application.Domain.CreateInstanceAndUnwrap(typeof(ApplicationThread), new object[] { description.ProgId });
+                }
+                application.Host = (IApplicationHost)application.Domain.CreateInstanceAndUnwrap(typeof(ApplicationHost),
+                    new object[] { application.Thread, description, _repository, appArgs, cookieGuid });
+                lock (_applications)
+                {
+                    _applications[cookie] = application;
+                }
+
+                string closedCookie = cookie;
+                var closed = new CrossAppDomainEventProxy((sender, e) => ThreadPool.QueueUserWorkItem(_ => DestroyApplication(closedCookie)));
+                application.Host.SetAppInitArgs(additionalMessages ?? new object[0, 2], svcProviderIn, processScMessage, closed);
+                application.Host.CreateAppCommunicationComponent(appArgs);
+                application.Host.CreateApplication(description, false, -1, appArgs.UserTime);
+            }
+            catch (Exception)
+            {
+                DestroyApplication(cookie, application);
+                throw;
+            }
+            svcProviderOut = processScMessage;
+        }
+
+        public IApplicationHost FindHost(string cookie)
+        {
+            lock (_applications)
+            {
+                RunningApplication application;
+                return _applications.TryGetValue(cookie, out application) ? application.Host : null;
+            }
+        }
+
+        /// <summary>
+        /// Closes the application, releases its domain (which unloads it when no other
+        /// application uses it) and raises ApplicationDestroyed. Unknown cookies are ignored.
+        /// </summary>
+        public bool DestroyApplication(string cookie)
+        {
+            RunningApplication application;
+            lock (_applications)
+            {
+                if (!_applications.TryGetValue(cookie, out application))
+                {
+                    return false;
+                }
+            }
+            DestroyApplication(cookie, application);
+            return true;
+        }
+
+        private void DestroyApplication(string cookie, RunningApplication application)
+        {
+            lock (_applications)
+            {
+                if (application.Released)
+                {
+                    return;
+                }
+                application.Released = true;
+                _applications.Remove(cookie);
+            }
+            try
+            {
+                if (application.Host != null)
+                {
+                    application.Host.Dispose();
+                }
+                if (application.Thread != null)
+                {
+                    application.Thread.Dispose();
+                }
+            }
+            catch (Exception e)
+            {
+                Logger.LogException(e);
+            }
+            _domains.Release(application.Domain, false);
+            Logger.WriteLine(ILoggingLevel.Info, "Destroyed application {0}", cookie);
+            Action<string> destroyed = ApplicationDestroyed;
+            if (destroyed != null)
+            {
+                destroyed(cookie);
+            }
+        }
+    }
+}

@@ -1,0 +1,72 @@
+// Stand-in for the terminal, which is another program and not part of this product (see
+// TerminalStandIn). It starts the host, then sends it one hosting-service request per line of its
+// standard input, printing each response and everything the host sends it. At the end of its
+// input it goes away, and the host with it.
+//
+//   mono Terminal.exe [/httpport:n /hfnport:n /secureport:n /wsport:n /download:dir /loglevel:n /loggedin:bool]
+//                     [host options, such as /repository:folder /log:file /devapps:folder]
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+
+namespace Terminal
+{
+    static class Program
+    {
+        private static readonly string[] TerminalSettings = { "httpport", "hfnport", "secureport", "wsport", "download", "loglevel", "loggedin" };
+
+        static int Main(string[] args)
+        {
+            var settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            var hostArgs = new List<string>();
+            foreach (string arg in args)
+            {
+                int colon = arg.IndexOf(':');
+                string name = arg.StartsWith("/") && colon > 1 ? arg.Substring(1, colon - 1) : null;
+                if (name != null && TerminalSettings.Contains(name, StringComparer.OrdinalIgnoreCase))
+                {
+                    settings[name] = arg.Substring(colon + 1);
+                }
+                else
+                {
+                    hostArgs.Add(arg);
+                }
+            }
+
+            using (var terminal = new TerminalStandIn(settings))
+            {
+                new Thread(() =>
+                {
+                    foreach (string line in terminal.Events.GetConsumingEnumerable())
+                    {
+                        Console.WriteLine(line);
+                    }
+                }) { IsBackground = true }.Start();
+
+                terminal.StartHost(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrideMex.exe"), hostArgs);
+                Console.WriteLine("host started");
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                {
+                    if (line.Trim().Length == 0 || line.StartsWith("#"))
+                    {
+                        continue;
+                    }
+                    try
+                    {
+                        Console.WriteLine("response " + terminal.Send(line));
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine("error " + e.Message);
+                    }
+                }
+                int exitCode = terminal.Close(30000);
+                Console.WriteLine("host exited with {0}", exitCode);
+                return exitCode;
+            }
+        }
+    }
+}

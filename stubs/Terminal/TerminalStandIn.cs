@@ -1,0 +1,300 @@
+// Stand-in for the terminal, which is another program and not part of this product. It serves the
+// helper service the host calls (WintrvService.xsd on the channels "wintrvsvc" and "log"),
+// answering from its own settings and reporting what arrives; it starts the host with the pipe
+// names, and sends it the hosting-service requests (ScHostingService.xsd) it is given.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Talrotro.Messaging;
+using Talrotro.Util;
+using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
+using PrideMex.Hosting.Schemas.Wrapper;
+using Host = PrideMex.Hosting.Service.ScHostingService.Msg;
+using Wintrv = PrideMex.Hosting.Service.WintrvService.Msg;
+
+namespace Terminal
+{
+    public sealed class TerminalStandIn : IServiceEndPointEventListener, IDisposable
+    {
+        private const string HostSchema = "ScHostingService.xsd";
+        private const string WintrvSchema = "WintrvService.xsd";
+
+        /// <summary>Takes the host's responses, which carry the record name "response".</summary>
+        private sealed class HostMsgFactory : RequestOnlyServiceMsgFactory<Host.Request>
+        {
+            public HostMsgFactory() : base(HostSchema, "request") { }
+
+            public override IResponse CreateResponse(int correlationId, InMsgStream inMsgStream)
+            {
+                var response = new ResponseWrapper<Host.Response>(HostSchema, "response") { CorrelationId = correlationId };
+                response.Deserialize(inMsgStream);
+                return response;
+            }
+        }
+
+        private readonly Dictionary<string, string> _settings;
+        private readonly ConnectionServer _helperService;
+        private Process _host;
+        private Connection _hostConnection;
+        private IServiceEndPoint _hostService;
+
+        /// <summary>What arrived from the host, one line each, in order.</summary>
+        public readonly BlockingCollection<string> Events = new BlockingCollection<string>();
+
+        public string HelperPipe { get; private set; }
+        public string HostPipe { get; private set; }
+
+        /// <param name="settings">
+        /// what the helper service answers: httpport, hfnport, secureport, wsport, download,
+        /// loglevel, loggedin
+        /// </param>
+        public TerminalStandIn(Dictionary<string, string> settings)
+        {
+            _settings = settings;
+            string prefix = "terminal-" + Guid.NewGuid().ToString("N");
+            HelperPipe = prefix + "-wintrvsvc";
+            HostPipe = prefix + "-hostsvc";
+
+            _helperService = new ConnectionServer(new ConnectionInfo
+            {
+                Type = ConnectionType.NamedPipe,
+                Mode = ConnectionMode.Server,
+                PipeInfo = new NamedPipeConnectionInfo { PipeName = HelperPipe }
+            });
+            var factory = new RequestOnlyServiceMsgFactory<Wintrv.Request>(WintrvSchema, "request");
+            _helperService.set_EventListener("wintrvsvc", this, factory);
+            _helperService.set_EventListener("log", this, factory);
+            _helperService.Start();
+        }
+
+        private string Setting(string name, string defaultValue)
+        {
+            string value;
+            return _settings.TryGetValue(name, out value) ? value : defaultValue;
+        }
+
+        /// <summary>Starts the host with the pipe names and the given arguments, and connects to it.</summary>
+        public void StartHost(string hostExe, IEnumerable<string> hostArgs)
+        {
+            var args = new List<string> { Quote(hostExe), "/wintrvsvc:" + HelperPipe, "/hostsvc:" + HostPipe,
+                                          "/wintrvpid:" + Process.GetCurrentProcess().Id };
+            args.AddRange(hostArgs.Select(Quote));
+            _host = Process.Start(new ProcessStartInfo("mono", string.Join(" ", args)) { UseShellExecute = false });
+
+            var info = new ConnectionInfo
+            {
+                Type = ConnectionType.NamedPipe,
+                Mode = ConnectionMode.Client,
+                PipeInfo = new NamedPipeConnectionInfo { PipeName = HostPipe }
+            };
+            for (int attempt = 0; ; attempt++)
+            {
+                var connection = new Connection(info);
+                IServiceEndPoint endPoint = connection.GetPassthroughChannel().CreateServiceEndPoint(new HostMsgFactory());
+                endPoint.EventListener = this;
+                endPoint.DefaultInvokeTimeoutMilliseconds = 120000;
+                try
+                {
+                    connection.EndConnect(connection.BeginConnect(true, null, null));
+                    _hostConnection = connection;
+                    _hostService = endPoint;
+                    return;
+                }
+                catch (Exception)
+                {
+                    connection.Dispose();
+                    if (attempt == 300 || _host.HasExited)
+                    {
+                        throw new TimeoutException("The host does not serve " + HostPipe);
+                    }
+                    Thread.Sleep(100);
+                }
+            }
+        }
+
+        private static string Quote(string arg)
+        {
+            return arg.Contains(" ") ? "\"" + arg + "\"" : arg;
+        }
+
+        /// <summary>
+        /// Sends a request to the host and waits for its response; requests without one (those the
+        /// host answers no response for) are sent one-way and give null.
+        /// </summary>
+        public Host.Response Send(Host.Request request)
+        {
+            var wrapper = new RequestWrapper<Host.Request>(HostSchema, "request") { Request = request };
+            Host.Response.SelectionId responseSelection;
+            if (!Enum.TryParse(request.GetSelectionId().ToString(), out responseSelection))
+            {
+                _hostService.SendOneWayRequest(wrapper);
+                return null;
+            }
+            return ((ResponseWrapper<Host.Response>)_hostService.InvokeRequest(wrapper)).Response;
+        }
+
+        /// <summary>
+        /// Sends the request a line describes: the selection's name, then field=value pairs for a
+        /// record, or the value itself for a string or number. A value starting with '&lt;' runs
+        /// to the end of the line. Returns the response as text, or "sent" for one-way requests.
+        /// </summary>
+        public string Send(string line)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            var request = new Host.Request();
+            var selection = (Host.Request.SelectionId)Enum.Parse(typeof(Host.Request.SelectionId), parts[0], true);
+            request.makeSelection((int)selection);
+            string rest = parts.Length > 1 ? parts[1] : "";
+            PropertyInfo property = typeof(Host.Request).GetProperty(selection.ToString());
+            if (request.Selection is Encodeable)
+            {
+                SetFields(request.Selection, rest);
+            }
+            else
+            {
+                property.SetValue(request, Parse(rest, property.PropertyType), null);
+            }
+            Host.Response response = Send(request);
+            return response == null ? "sent" : Text(response);
+        }
+
+        private static void SetFields(object record, string text)
+        {
+            while (text.Length > 0)
+            {
+                int equals = text.IndexOf('=');
+                string name = text.Substring(0, equals).Trim();
+                text = text.Substring(equals + 1);
+                string value;
+                if (text.StartsWith("<"))
+                {
+                    value = text;
+                    text = "";
+                }
+                else
+                {
+                    int space = text.IndexOf(' ');
+                    value = space < 0 ? text : text.Substring(0, space);
+                    text = space < 0 ? "" : text.Substring(space + 1).TrimStart();
+                }
+                PropertyInfo field = record.GetType().GetProperties().First(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+                field.SetValue(record, Parse(value, field.PropertyType), null);
+            }
+        }
+
+        private static object Parse(string value, Type type)
+        {
+            Type target = Nullable.GetUnderlyingType(type) ?? type;
+            if (target == typeof(string))
+            {
+                return value;
+            }
+            return Convert.ChangeType(value.Length == 0 ? "0" : value, target, CultureInfo.InvariantCulture);
+        }
+
+        public static string Text(Encodeable message)
+        {
+            return PlainTextEncoderUtil.encodeToString(message);
+        }
+
+        #region The helper service, and one-way requests of the host
+
+        public void OnRequestArrived(IServiceEndPoint sender, RequestArrivedEventArgs args)
+        {
+            object request = args.Request;
+            var hostRequest = request as RequestWrapper<Host.Request>;
+            if (hostRequest != null)
+            {
+                Events.Add(string.Format("host {0}: {1}", hostRequest.Request.GetSelectionId(), Text(hostRequest.Request)));
+                return;
+            }
+            var wintrvRequest = ((RequestWrapper<Wintrv.Request>)request).Request;
+            string channel = sender.Channel.Name;
+            Events.Add(string.Format("{0} {1}: {2}", channel, wintrvRequest.GetSelectionId(), Text(wintrvRequest)));
+            if (args.Request.IsOneWay)
+            {
+                return;
+            }
+            var response = new ResponseWrapper<Wintrv.Response>(WintrvSchema, "response") { CorrelationId = args.Request.CorrelationId };
+            Answer(wintrvRequest, response.Response);
+            sender.SendResponse(response);
+        }
+
+        private void Answer(Wintrv.Request request, Wintrv.Response response)
+        {
+            var proxyInfo = new Wintrv.ProxyInfo
+            {
+                httpProxyPort = int.Parse(Setting("httpport", "18080")),
+                hfnProxyPort = int.Parse(Setting("hfnport", "18081")),
+                secureProxyPort = int.Parse(Setting("secureport", "18443")),
+                webSocketPort = int.Parse(Setting("wsport", "18082"))
+            };
+            switch (request.GetSelectionId())
+            {
+                case Wintrv.Request.SelectionId.GetLogLevel:
+                    response.GetLogLevel = int.Parse(Setting("loglevel", "3"));
+                    break;
+                case Wintrv.Request.SelectionId.GetTime:
+                    response.GetTime = DateTime.Now.ToOADate();
+                    break;
+                case Wintrv.Request.SelectionId.GetHttpProxyPort:
+                    response.GetHttpProxyPort = proxyInfo.httpProxyPort;
+                    break;
+                case Wintrv.Request.SelectionId.GetHFNProxyPort:
+                    response.GetHFNProxyPort = proxyInfo.hfnProxyPort;
+                    break;
+                case Wintrv.Request.SelectionId.GetProxyInfo:
+                    response.GetProxyInfo = proxyInfo;
+                    break;
+                case Wintrv.Request.SelectionId.GetEnvironmentInfo:
+                    response.GetEnvironmentInfo = new Wintrv.EnvironmentInfo
+                    {
+                        proxyInfo = proxyInfo,
+                        downloadDirectory = Setting("download", Path.GetTempPath()),
+                        isLoggedIn = bool.Parse(Setting("loggedin", "true"))
+                    };
+                    break;
+            }
+        }
+
+        public void OnEndPointStatusChanged(IServiceEndPoint sender, EndPointStatusChangedEventArgs args)
+        {
+        }
+
+        #endregion
+
+        /// <summary>Goes away: the host sees the terminal go and stops. Returns the host's exit code.</summary>
+        public int Close(int timeoutMilliseconds)
+        {
+            if (_hostConnection != null)
+            {
+                _hostConnection.Dispose();
+            }
+            int exitCode = -1;
+            if (_host != null)
+            {
+                if (_host.WaitForExit(timeoutMilliseconds))
+                {
+                    exitCode = _host.ExitCode;
+                }
+                else
+                {
+                    _host.Kill();
+                }
+            }
+            _helperService.Dispose();
+            return exitCode;
+        }
+
+        public void Dispose()
+        {
+            Close(10000);
+        }
+    }
+}
