@@ -47,6 +47,9 @@ namespace Terminal
         /// <summary>What arrived from the host, one line each, in order.</summary>
         public readonly BlockingCollection<string> Events = new BlockingCollection<string>();
 
+        /// <summary>The application id the host gave last; "$app" in a request line stands for it.</summary>
+        public string LastApplicationId { get; private set; }
+
         public string HelperPipe { get; private set; }
         public string HostPipe { get; private set; }
 
@@ -146,7 +149,7 @@ namespace Terminal
         /// </summary>
         public string Send(string line)
         {
-            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            string[] parts = line.Trim().Replace("$app", LastApplicationId).Split(new[] { ' ' }, 2);
             var request = new Host.Request();
             var selection = (Host.Request.SelectionId)Enum.Parse(typeof(Host.Request.SelectionId), parts[0], true);
             request.makeSelection((int)selection);
@@ -161,7 +164,16 @@ namespace Terminal
                 property.SetValue(request, Parse(rest, property.PropertyType), null);
             }
             Host.Response response = Send(request);
-            return response == null ? "sent" : Text(response);
+            if (response == null)
+            {
+                return "sent";
+            }
+            PropertyInfo applicationId = response.Selection.GetType().GetProperty("applicationId");
+            if (applicationId != null)
+            {
+                LastApplicationId = (string)applicationId.GetValue(response.Selection, null);
+            }
+            return Text(response);
         }
 
         private static void SetFields(object record, string text)

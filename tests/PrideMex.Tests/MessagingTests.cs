@@ -300,8 +300,9 @@ namespace PrideMex.Tests
         class AcceptedConnections : IConnectionServerEventListener
         {
             public bool Fatal;
+            public readonly ManualResetEventSlim Accepted = new ManualResetEventSlim();
             public readonly ManualResetEventSlim Removed = new ManualResetEventSlim();
-            public void OnConnectionAccepted(ConnectionServer server, IConnection connection) { ((Connection)connection).TreatBadMsgAsFatal = Fatal; }
+            public void OnConnectionAccepted(ConnectionServer server, IConnection connection) { ((Connection)connection).TreatBadMsgAsFatal = Fatal; Accepted.Set(); }
             public void OnConnectionRemoved(ConnectionServer server, IConnection connection) { Removed.Set(); }
             public void OnError(ConnectionServer server, Exception error) { }
         }
@@ -329,6 +330,10 @@ namespace PrideMex.Tests
                 server.Start();
                 using (var raw = new TcpClient("127.0.0.1", port))
                 {
+                    // Frames that arrive in one read are dropped together, so each is sent once
+                    // the connection reads.
+                    Assert.True(events.Accepted.Wait(5000));
+                    Thread.Sleep(300);
                     var stream = raw.GetStream();
                     byte[] bad = Frame(new byte[] { 1, 2, 3 }, 0x12345678);
                     stream.Write(bad, 0, bad.Length);

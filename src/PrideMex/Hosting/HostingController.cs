@@ -27,7 +27,7 @@ namespace PrideMex.Hosting
     /// <remarks>
     /// Command line: /hostsvc:&lt;pipe&gt; (the hosting service pipe to serve),
     /// /wintrvsvc:&lt;pipe&gt; (the terminal's helper service), /repository:&lt;folder&gt;,
-    /// /log:&lt;file&gt;, /loglevel:&lt;level&gt;, /wintrvpid:&lt;pid&gt;, and MODE:/SBOX: startup
+    /// /devapps:&lt;folder&gt;, /log:&lt;file&gt;, /wintrvpid:&lt;pid&gt;, and MODE:/SBOX: startup
     /// parameters.
     /// </remarks>
     public sealed class HostingController : MarshalByRefObjectNoLifetime, IHostingController, IServiceEndPointEventListener, IConnectionServerEventListener
@@ -143,10 +143,6 @@ namespace PrideMex.Hosting
             LoggerSink sink = Logger.LoggerSink;
             sink.LogFile = Option("log", Path.Combine(Path.GetTempPath(), "PrideMex", string.Format("PrideMex.{0}.log", Process.GetCurrentProcess().Id)));
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(sink.LogFile)));
-            if (Option("loglevel") != null)
-            {
-                SetLogLevel(Option("loglevel"));
-            }
 
             if (!ScCrashReport.Init())
             {
@@ -166,6 +162,7 @@ namespace PrideMex.Hosting
                 _wintrvService.Connect(wintrvPipe, true);
                 WintrvHelperSvcWrapper.WintrvHelperSvc = _wintrvService;
                 Logger.LoggerSink.ManagedLogger = _wintrvService;
+                SetLogLevel(_wintrvService.GetLogLevel(ILoggingCategory.SmartClient).ToString());
             }
 
             string hostPipe = Option("hostsvc");
@@ -276,14 +273,9 @@ namespace PrideMex.Hosting
                     break;
                 case Msg.Request.SelectionId.CreateSmartClientApplicationOutOfPanel:
                     Msg.CreateSmartClientApplicationOutOfPanelRequest outOfPanel = request.CreateSmartClientApplicationOutOfPanel;
-                    if (outOfPanel.hWndSplash.HasValue)
-                    {
-                        CreateSmartClientApplicationOutOfPanelWithSplash(outOfPanel.xml, DateTime.FromOADate(outOfPanel.userTime), (uint)outOfPanel.uiThreadId, (uint)outOfPanel.hWndSplash.Value);
-                    }
-                    else
-                    {
-                        CreateSmartClientApplicationOutOfPanel(outOfPanel.xml, DateTime.FromOADate(outOfPanel.userTime), (uint)outOfPanel.uiThreadId);
-                    }
+                    // The terminal names the application it will destroy it by.
+                    CreateOutOfPanel(outOfPanel.xml, DateTime.FromOADate(outOfPanel.userTime), (uint)outOfPanel.uiThreadId,
+                        (uint)outOfPanel.hWndSplash.GetValueOrDefault(), outOfPanel.applicationId);
                     response.CreateSmartClientApplicationOutOfPanel = Ok();
                     break;
                 case Msg.Request.SelectionId.CreateSmartClientApplicationInPanel:
@@ -487,15 +479,15 @@ namespace PrideMex.Hosting
 
         public void CreateSmartClientApplicationOutOfPanel(string xml, DateTime userTime, uint uiThreadId)
         {
-            CreateOutOfPanel(xml, userTime, uiThreadId, 0);
+            CreateOutOfPanel(xml, userTime, uiThreadId, 0, null);
         }
 
         public void CreateSmartClientApplicationOutOfPanelWithSplash(string xml, DateTime userTime, uint uiThreadId, uint hWndSplash)
         {
-            CreateOutOfPanel(xml, userTime, uiThreadId, hWndSplash);
+            CreateOutOfPanel(xml, userTime, uiThreadId, hWndSplash, null);
         }
 
-        private void CreateOutOfPanel(string xml, DateTime userTime, uint uiThreadId, uint hWndSplash)
+        private void CreateOutOfPanel(string xml, DateTime userTime, uint uiThreadId, uint hWndSplash, string applicationId)
         {
             try
             {
@@ -503,7 +495,7 @@ namespace PrideMex.Hosting
                 message.FromXml(xml);
                 var appArgs = new CreateAppArgs((CreateOutOfPanel)message.Item, userTime, uiThreadId, hWndSplash) { CreateInfo = xml };
                 object svcProviderOut;
-                ApplicationController.CreateApplication(appArgs, null, null, out svcProviderOut, null);
+                ApplicationController.CreateApplication(appArgs, null, applicationId, out svcProviderOut, null);
                 WintrvHelperSvcWrapper.NotifyCreateOutOfPanelCompletion(xml, userTime.ToOADate(), (int)uiThreadId, (int)hWndSplash, 0, "");
             }
             catch (Exception e)

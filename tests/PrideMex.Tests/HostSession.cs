@@ -1,0 +1,79 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Terminal;
+using Xunit;
+
+namespace PrideMex.Tests
+{
+    /// <summary>A host started by the terminal stand-in, with a copy of the sample install folder and a log of its own.</summary>
+    sealed class HostSession : IDisposable
+    {
+        public readonly TerminalStandIn Terminal;
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "pridemex-test-" + Guid.NewGuid().ToString("N"));
+        public string Repository { get { return Path.Combine(Folder, "Applications"); } }
+        public string LogFile { get { return Path.Combine(Folder, "host.log"); } }
+
+        public HostSession(params string[] hostArgs)
+        {
+            string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (string file in Directory.GetFiles(Path.Combine(baseDirectory, "Applications"), "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(Repository, file.Substring(Path.Combine(baseDirectory, "Applications").Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            Terminal = new TerminalStandIn(new Dictionary<string, string> { { "loglevel", "4" } });
+            Terminal.StartHost(Path.Combine(baseDirectory, "PrideMex.exe"),
+                new[] { "/repository:" + Repository, "/log:" + LogFile }.Concat(hostArgs));
+        }
+
+        public string Send(string line)
+        {
+            return Terminal.Send(line);
+        }
+
+        /// <summary>The next line from the host that contains the text.</summary>
+        public string WaitForEvent(string text, int timeoutMilliseconds = 20000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(timeoutMilliseconds);
+            string line;
+            while (Terminal.Events.TryTake(out line, Math.Max(0, (int)(end - DateTime.Now).TotalMilliseconds)))
+            {
+                if (line.Contains(text))
+                {
+                    return line;
+                }
+            }
+            throw new TimeoutException("No event with " + text);
+        }
+
+        /// <summary>The log lines that contain the text, once there is one.</summary>
+        public string[] WaitForLog(string text, int timeoutMilliseconds = 20000)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(timeoutMilliseconds); ; Thread.Sleep(100))
+            {
+                string[] lines = File.Exists(LogFile)
+                    ? File.ReadAllLines(LogFile).Where(l => l.Contains(text)).ToArray()
+                    : new string[0];
+                if (lines.Length > 0 || DateTime.Now > end)
+                {
+                    return lines;
+                }
+            }
+        }
+
+        public string[] Log(string text)
+        {
+            return WaitForLog(text, 0);
+        }
+
+        public void Dispose()
+        {
+            Terminal.Close(20000);
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
+        }
+    }
+}
