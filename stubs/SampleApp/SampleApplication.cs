@@ -4,28 +4,46 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
+using System.Drawing;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using PrideMex.Hosting;
 
 namespace SampleApp
 {
     public static class SampleApplication
     {
-        /// <summary>The application with a window: a control listing its arguments and input properties.</summary>
+        /// <summary>
+        /// The application with a window: a control listing its arguments and input properties,
+        /// and a field to type notes in. The argument "properties" gives it a property page;
+        /// "throw" makes it fail at start.
+        /// </summary>
         public static Control CreateJaltetraApplication(string arguments, IDictionary inputProperties, IDictionary outputProperties)
         {
             Trace.WriteLine("SampleApp started in app domain " + AppDomain.CurrentDomain.Id + ": " + Describe(arguments, inputProperties).Replace(Environment.NewLine, "; "));
-            outputProperties["MainFrameTitle_String"] = "Sample application";
-            return new TextBox
+            string[] words = arguments.Split(' ');
+            if (words.Contains("throw"))
             {
-                Name = "SampleView",
+                throw new InvalidOperationException("SampleApp was asked to fail at start");
+            }
+            if (words.Contains("properties"))
+            {
+                PropertyPageCallback.CreatePropertyPageCallback = () => new TextBox { Name = "SampleProperties", Multiline = true, Width = 240, Height = 120, Text = "Sample properties" };
+            }
+            outputProperties["MainFrameTitle_String"] = "Sample application";
+            var view = new UserControl { Name = "SampleView", Width = 480, Height = 320 };
+            view.Controls.Add(new TextBox
+            {
+                Name = "Details",
                 Multiline = true,
                 ReadOnly = true,
-                Width = 480,
-                Height = 320,
+                Bounds = new Rectangle(0, 0, 480, 290),
+                TabIndex = 0,
                 Text = Describe(arguments, inputProperties)
-            };
+            });
+            view.Controls.Add(new TextBox { Name = "Notes", Bounds = new Rectangle(0, 295, 480, 25), TabIndex = 1 });
+            return view;
         }
 
         /// <summary>The application without a window, as a custom study runs.</summary>

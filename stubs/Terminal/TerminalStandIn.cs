@@ -1,7 +1,9 @@
 // Stand-in for the terminal, which is another program and not part of this product. It serves the
 // helper service the host calls (WintrvService.xsd on the channels "wintrvsvc" and "log"),
 // answering from its own settings and reporting what arrives; it starts the host with the pipe
-// names, and sends it the hosting-service requests (ScHostingService.xsd) it is given.
+// names, and sends it the hosting-service requests (ScHostingService.xsd) it is given. It serves
+// the talkback pipe ("{cookie}:AppService", ScAppService.xsd) of each application it names, and
+// gives applications a window with two panels, whose window messages it reports.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -11,10 +13,13 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Talrotro.Messaging;
 using Talrotro.Util;
 using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
+using PrideMex.Hosting;
 using PrideMex.Hosting.Schemas.Wrapper;
+using App = PrideMex.Hosting.Service.ScAppService.Msg;
 using Host = PrideMex.Hosting.Service.ScHostingService.Msg;
 using Wintrv = PrideMex.Hosting.Service.WintrvService.Msg;
 
@@ -24,6 +29,7 @@ namespace Terminal
     {
         private const string HostSchema = "ScHostingService.xsd";
         private const string WintrvSchema = "WintrvService.xsd";
+        private const string AppSchema = "ScAppService.xsd";
 
         /// <summary>Takes the host's responses, which carry the record name "response".</summary>
         private sealed class HostMsgFactory : RequestOnlyServiceMsgFactory<Host.Request>
@@ -43,6 +49,9 @@ namespace Terminal
         private Process _host;
         private Connection _hostConnection;
         private IServiceEndPoint _hostService;
+        private readonly List<ConnectionServer> _appServices = new List<ConnectionServer>();
+        private Form _window;
+        private readonly Dictionary<string, IntPtr> _panels = new Dictionary<string, IntPtr>();
 
         /// <summary>What arrived from the host, one line each, in order.</summary>
         public readonly BlockingCollection<string> Events = new BlockingCollection<string>();
@@ -149,7 +158,12 @@ namespace Terminal
         /// </summary>
         public string Send(string line)
         {
-            string[] parts = line.Trim().Replace("$app", LastApplicationId).Split(new[] { ' ' }, 2);
+            line = line.Trim().Replace("$app", LastApplicationId);
+            if (line.Contains("$panel") || line.Contains("$properties"))
+            {
+                line = line.Replace("$panel", Panel("panel").ToString()).Replace("$properties", Panel("properties").ToString());
+            }
+            string[] parts = line.Split(new[] { ' ' }, 2);
             var request = new Host.Request();
             var selection = (Host.Request.SelectionId)Enum.Parse(typeof(Host.Request.SelectionId), parts[0], true);
             request.makeSelection((int)selection);
@@ -158,6 +172,7 @@ namespace Terminal
             if (request.Selection is Encodeable)
             {
                 SetFields(request.Selection, rest);
+                NameApplication(request.Selection);
             }
             else
             {
@@ -174,6 +189,88 @@ namespace Terminal
                 LastApplicationId = (string)applicationId.GetValue(response.Selection, null);
             }
             return Text(response);
+        }
+
+        /// <summary>
+        /// A request that leaves its applicationId empty gets a new cookie, whose talkback pipe
+        /// the terminal then serves.
+        /// </summary>
+        private void NameApplication(object record)
+        {
+            PropertyInfo applicationId = record.GetType().GetProperty("applicationId");
+            if (applicationId == null || !string.IsNullOrEmpty((string)applicationId.GetValue(record, null)))
+            {
+                return;
+            }
+            string cookie = Guid.NewGuid().ToString("B");
+            var server = new ConnectionServer(new ConnectionInfo
+            {
+                Type = ConnectionType.NamedPipe,
+                Mode = ConnectionMode.Server,
+                PipeInfo = new NamedPipeConnectionInfo { PipeName = cookie + ":AppService" }
+            });
+            server.set_EventListener("", this, new RequestOnlyServiceMsgFactory<App.Request>(AppSchema, "request"));
+            server.Start();
+            lock (_appServices)
+            {
+                _appServices.Add(server);
+            }
+            applicationId.SetValue(record, cookie, null);
+        }
+
+        /// <summary>
+        /// The handle of one of the terminal's two panels ("panel" for applications, "properties"
+        /// for property pages), in a window on a thread of its own; "$panel" and "$properties" in a
+        /// request line stand for them.
+        /// </summary>
+        public IntPtr Panel(string name)
+        {
+            lock (_panels)
+            {
+                if (_window == null)
+                {
+                    var ready = new ManualResetEvent(false);
+                    var thread = new Thread(() =>
+                    {
+                        _window = new Form { Text = "Terminal", ClientSize = new System.Drawing.Size(1000, 400) };
+                        foreach (string panel in new[] { "properties", "panel" })
+                        {
+                            var window = new PanelWindow(panel, Events) { Dock = DockStyle.Left, Width = 500 };
+                            _window.Controls.Add(window);
+                            _panels[panel] = window.Handle;
+                        }
+                        _window.Show();
+                        ready.Set();
+                        Application.Run(_window);
+                    }) { IsBackground = true };
+                    thread.SetApartmentState(ApartmentState.STA);
+                    thread.Start();
+                    ready.WaitOne();
+                }
+                return _panels[name];
+            }
+        }
+
+        /// <summary>A panel of the terminal: reports the host's notifications (WM_APP and up) that reach it.</summary>
+        private sealed class PanelWindow : Panel
+        {
+            private readonly string _name;
+            private readonly BlockingCollection<string> _events;
+
+            public PanelWindow(string name, BlockingCollection<string> events)
+            {
+                _name = name;
+                _events = events;
+            }
+
+            protected override void WndProc(ref Message m)
+            {
+                if (m.Msg >= (int)WM.APP)
+                {
+                    _events.Add(string.Format("{0} {1} {2} {3}", _name, (WM)m.Msg, m.WParam, m.LParam));
+                }
+                base.WndProc(ref m);
+            }
         }
 
         private static void SetFields(object record, string text)
@@ -224,6 +321,12 @@ namespace Terminal
             if (hostRequest != null)
             {
                 Events.Add(string.Format("host {0}: {1}", hostRequest.Request.GetSelectionId(), Text(hostRequest.Request)));
+                return;
+            }
+            var appRequest = request as RequestWrapper<App.Request>;
+            if (appRequest != null)
+            {
+                Events.Add(string.Format("app {0}: {1}", appRequest.Request.GetSelectionId(), Text(appRequest.Request)));
                 return;
             }
             var wintrvRequest = ((RequestWrapper<Wintrv.Request>)request).Request;
@@ -301,6 +404,16 @@ namespace Terminal
                 }
             }
             _helperService.Dispose();
+            lock (_appServices)
+            {
+                _appServices.ForEach(server => server.Dispose());
+            }
+            Form window = _window;
+            _window = null;
+            if (window != null)
+            {
+                window.Invoke((MethodInvoker)window.Close);
+            }
             return exitCode;
         }
 

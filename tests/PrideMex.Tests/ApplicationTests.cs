@@ -5,6 +5,7 @@ using Xunit;
 
 namespace PrideMex.Tests
 {
+    [Collection("Desktop")]
     public class ApplicationTests
     {
         static string DomainOf(string startedLine)

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace PrideMex.Tests
 {
+    [Collection("Desktop")]
     public class HostTests
     {
         [Fact]

@@ -224,6 +224,36 @@ namespace PrideMex.Hosting
             _appFeaturesData = data.ApplicationFeatures ?? string.Empty;
         }
 
+        /// <summary>
+        /// Builds the arguments for a launch in the terminal's panel: a widget with UI whose
+        /// domain the LUW cookie names when it is shared, and whose properties become input
+        /// properties.
+        /// </summary>
+        internal CreateAppArgs(CreateInPanel data, DateTime userTime, uint uiThreadId, IntPtr hWndParent)
+        {
+            _progId = data.TargetingInfo.ProgId;
+            _arguments = data.TargetingInfo.Tails ?? string.Empty;
+            _inputProperties.Add("Mnemonic", data.TargetingInfo.Mnemonic);
+            _inputProperties.Add(InstalledVersionNumberKey, data.TargetingInfo.Versions);
+            _inputProperties.Add(IsSharedDomainKey, data.IsSharedDomain ? "true" : "false");
+            _inputProperties.Add(LuwKey, data.Luw);
+            _inputProperties.Add("application type", "widget");
+            if (string.IsNullOrEmpty(data.WidgetId) == false)
+            {
+                _inputProperties.Add("widget id", data.WidgetId);
+            }
+            foreach (SmartClientProperty property in data.Properties ?? new SmartClientProperty[0])
+            {
+                _inputProperties[property.Name] = property.Value;
+            }
+            _userTime = userTime;
+            _UIThreadID = uiThreadId;
+            _hWndParent = hWndParent;
+            _launchMode = "BIG";
+            _security1 = data.Parsekeyable1 ?? string.Empty;
+            _security2 = data.Parsekeyable2 ?? string.Empty;
+        }
+
         internal CreateAppArgs(
             uint UIThreadID, 
             uint hSplashWnd, 

@@ -28,8 +28,80 @@ namespace PrideMex.Hosting {
             reader.XmlResolver = null;
             reader.MoveToContent();
             reader.ReadStartElement("DataMessage");
-            this.Item = ReadCreateOutOfPanel(reader);
+            reader.MoveToContent();
+            if (reader.LocalName == "CreateInPanel")
+                this.Item = ReadCreateInPanel(reader);
+            else
+                this.Item = ReadCreateOutOfPanel(reader);
             reader.ReadEndElement();
+        }
+
+        static CreateInPanel ReadCreateInPanel(System.Xml.XmlTextReader reader) {
+            CreateInPanel msg = new CreateInPanel();
+            reader.ReadStartElement("CreateInPanel");
+            while (reader.NodeType != System.Xml.XmlNodeType.EndElement) {
+                reader.MoveToContent();
+                if (reader.NodeType == System.Xml.XmlNodeType.Element) {
+                    switch (reader.LocalName) {
+                    case "TargetingInfo":
+                        msg.TargetingInfo = ReadTargetingInfo(reader);
+                        continue;
+                    case "IsSharedDomain":
+                        msg.IsSharedDomain = System.Xml.XmlConvert.ToBoolean(reader.ReadElementString());
+                        continue;
+                    case "Luw":
+                        msg.Luw = System.Xml.XmlConvert.ToInt32(reader.ReadElementString());
+                        continue;
+                    case "Parsekeyable1":
+                        msg.Parsekeyable1 = reader.ReadElementString();
+                        continue;
+                    case "Parsekeyable2":
+                        msg.Parsekeyable2 = reader.ReadElementString();
+                        continue;
+                    case "IsLaunchpad":
+                        msg.IsLaunchpad = System.Xml.XmlConvert.ToBoolean(reader.ReadElementString());
+                        continue;
+                    case "WidgetId":
+                        msg.WidgetId = reader.ReadElementString();
+                        continue;
+                    case "Properties":
+                        msg.Properties = ReadProperties(reader);
+                        continue;
+                    }
+
+                    var name = reader.LocalName;
+                    var xml = reader.ReadElementString();
+                    Util.Logger.WriteLine(Util.LoggingLevels.Warn, "DataMessage.ReadCreateInPanel - Unexpected element '{0}', value='{1}', line:{2}, linePosition:{3}",
+                        name, xml, reader.LineNumber, reader.LinePosition);
+                }
+            }
+            reader.ReadEndElement();
+            return msg;
+        }
+
+        static SmartClientProperty[] ReadProperties(System.Xml.XmlTextReader reader) {
+            var properties = new System.Collections.Generic.List<SmartClientProperty>();
+            if (reader.IsEmptyElement) {
+                reader.Read();
+                return properties.ToArray();
+            }
+            reader.ReadStartElement("Properties");
+            while (reader.MoveToContent() == System.Xml.XmlNodeType.Element) {
+                SmartClientProperty property = new SmartClientProperty();
+                reader.ReadStartElement("Property");
+                while (reader.MoveToContent() == System.Xml.XmlNodeType.Element) {
+                    if (reader.LocalName == "Name")
+                        property.Name = reader.ReadElementString();
+                    else if (reader.LocalName == "Value")
+                        property.Value = reader.ReadElementString();
+                    else
+                        reader.Skip();
+                }
+                reader.ReadEndElement();
+                properties.Add(property);
+            }
+            reader.ReadEndElement();
+            return properties.ToArray();
         }
 
         static CreateOutOfPanel ReadCreateOutOfPanel(System.Xml.XmlTextReader reader) {

@@ -281,9 +281,8 @@ namespace PrideMex.Hosting
                 case Msg.Request.SelectionId.CreateSmartClientApplicationInPanel:
                     Msg.CreateSmartClientApplicationInPanelRequest inPanel = request.CreateSmartClientApplicationInPanel;
                     object inPanelProviderOut;
-                    string inPanelId;
-                    CreateSmartClientApplicationInPanel(inPanel.xml, DateTime.FromOADate(inPanel.userTime), (uint)inPanel.uiThreadId,
-                        (uint)inPanel.hwndParent, null, out inPanelProviderOut, out inPanelId);
+                    string inPanelId = CreateInPanel(inPanel.xml, DateTime.FromOADate(inPanel.userTime), (uint)inPanel.uiThreadId,
+                        (uint)inPanel.hwndParent, null, inPanel.applicationId, out inPanelProviderOut);
                     response.CreateSmartClientApplicationInPanel = new Msg.CreateSmartClientApplicationInPanelResponse { result = Ok(), applicationId = inPanelId };
                     break;
                 case Msg.Request.SelectionId.CreateSmartClientProperty:
@@ -507,12 +506,38 @@ namespace PrideMex.Hosting
 
         public void CreateSmartClientApplicationInPanel(string xml, DateTime userTime, uint uiThreadId, uint hWndParent, object svcProviderIn, out object svcProviderOut, out string applicationId)
         {
-            throw new NotSupportedException("Applications in a panel are not hosted yet");
+            applicationId = CreateInPanel(xml, userTime, uiThreadId, hWndParent, svcProviderIn, null, out svcProviderOut);
+        }
+
+        /// <summary>
+        /// The terminal may name the application, and with it the pipe of its talkback; else a
+        /// new cookie names it. Returns the cookie.
+        /// </summary>
+        private string CreateInPanel(string xml, DateTime userTime, uint uiThreadId, uint hWndParent, object svcProviderIn, string applicationId, out object svcProviderOut)
+        {
+            var message = new DataMessage();
+            message.FromXml(xml);
+            var inPanel = message.Item as CreateInPanel;
+            if (inPanel == null)
+            {
+                throw new ArgumentException("The XML holds no CreateInPanel");
+            }
+            var appArgs = new CreateAppArgs(inPanel, userTime, uiThreadId, (IntPtr)hWndParent) { CreateInfo = xml };
+            ApplicationController.CreateApplication(appArgs, svcProviderIn, applicationId, out svcProviderOut, null);
+            return appArgs.ApplicationId;
         }
 
         public void CreateSmartClientProperty(string applicationId, uint hWndParent, out uint status, out uint height, out uint width)
         {
-            throw new NotSupportedException("Property pages are not hosted yet");
+            IApplicationHost host = ApplicationController.FindHost(applicationId);
+            if (host == null)
+            {
+                throw new ArgumentException("No application " + applicationId);
+            }
+            CreatePropertyInfo info = host.CreatePropertiesWindow((IntPtr)hWndParent) ?? new CreatePropertyInfo(CreatePropertyStatus.NOT_SUPPORTED);
+            status = (uint)info.CreatePropertyStatus;
+            height = (uint)info.Height;
+            width = (uint)info.Width;
         }
 
         public void DestroyApplication(string applicationId)

@@ -43,11 +43,13 @@ namespace PrideMex.Hosting
             else
             {
                 // Mono's WinForms cannot adopt a window of another process, so the application
-                // gets a borderless window of its own, the size of its control.
-                _frame = new Form { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, ClientSize = Size };
+                // gets a borderless window of its own, the size of its control, which the X
+                // server then shows inside the parent window.
+                _frame = new Frame(this) { FormBorderStyle = FormBorderStyle.None, ShowInTaskbar = false, ClientSize = Size };
                 Dock = DockStyle.Fill;
                 _frame.Controls.Add(this);
                 _frame.Show();
+                Win32Import.SetParent(_frame.Handle, hWndParent);
             }
         }
 
@@ -104,6 +106,30 @@ namespace PrideMex.Hosting
         private void Post(uint msg, IntPtr wParam, IntPtr lParam)
         {
             Win32Import.PostMessage(new HandleRef(this, _hWndParent), msg, wParam, lParam);
+        }
+
+        /// <summary>
+        /// The window of its own that holds the control when the parent is another process's.
+        /// The message filter tells the topmost window of the keys and clicks, so this window
+        /// passes them on to the control it holds.
+        /// </summary>
+        private sealed class Frame : Form, IHostMessageFilter
+        {
+            private readonly ParentControl _owner;
+
+            public Frame(ParentControl owner)
+            {
+                _owner = owner;
+            }
+
+            public void PostCloseMsgToParentWnd() { _owner.PostCloseMsgToParentWnd(); }
+            public void PostWMKeyDownNotify(ref Message m) { _owner.PostWMKeyDownNotify(ref m); }
+            public void PostWMKeyUpNotify(ref Message m) { _owner.PostWMKeyUpNotify(ref m); }
+            public void PostWmCharNotify(ref Message m) { _owner.PostWmCharNotify(ref m); }
+            public void PostWmLButtonDownNotify(ref Message m) { _owner.PostWmLButtonDownNotify(ref m); }
+            public void PostWmRButtonUpNotify(ref Message m) { _owner.PostWmRButtonUpNotify(ref m); }
+            public void PostWMTabOutNotify(ref Message m) { _owner.PostWMTabOutNotify(ref m); }
+            public void PostKeyPreviewNotify(ref Message m) { _owner.PostKeyPreviewNotify(ref m); }
         }
     }
 }

@@ -11,7 +11,7 @@ namespace PrideMex.Util
     /// <summary>
     /// The user32 and kernel32 calls of the host. Mono has neither library, so each call does what
     /// Mono's WinForms can do there: it reaches the windows of this process, which are WinForms
-    /// controls, and nothing beyond them.
+    /// controls, and through the X server the windows of another process (the terminal's).
     /// </summary>
     public static class Win32Import
     {
@@ -71,14 +71,15 @@ namespace PrideMex.Util
 
         /// <summary>
         /// Queues the message to the window's procedure on its thread when the window is a control
-        /// of this process; a window of another process is out of reach and gets nothing.
+        /// of this process. A window of another process gets it through the X server (see
+        /// PostX11Message).
         /// </summary>
         public static bool PostMessage(HandleRef hWnd, uint msg, IntPtr wParam, IntPtr lParam)
         {
             Control control = Control.FromHandle(hWnd.Handle);
             if (control == null || control.IsDisposed)
             {
-                return false;
+                return hWnd.Handle != IntPtr.Zero && PostX11Message(hWnd.Handle, msg, wParam, lParam);
             }
             MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
             control.BeginInvoke((MethodInvoker)delegate
@@ -88,6 +89,121 @@ namespace PrideMex.Util
             });
             return true;
         }
+
+        /// <summary>
+        /// Mono's WinForms cannot adopt a window of another process. On X11 the window handle of a
+        /// form is its client window, inside the outer window Mono made for it; moving that outer
+        /// window under the given one shows the form inside it, as SetParent does on Windows.
+        /// </summary>
+        public static bool SetParent(IntPtr hWndChild, IntPtr hWndNewParent)
+        {
+            lock (X11Lock)
+            {
+                IntPtr display = X11Display;
+                IntPtr root, parent, children;
+                int count;
+                if (display == IntPtr.Zero || XQueryTree(display, hWndChild, out root, out parent, out children, out count) == 0)
+                {
+                    return false;
+                }
+                if (children != IntPtr.Zero)
+                {
+                    XFree(children);
+                }
+                XReparentWindow(display, parent, hWndNewParent, 0, 0);
+                XFlush(display);
+                return true;
+            }
+        }
+
+        #region X11: Mono's WinForms on Linux
+
+        /// <summary>
+        /// Mono's WinForms takes an X11 ClientMessage of this atom as a posted message (window,
+        /// message, wParam, lParam) for the window, so a window of another process on the same
+        /// display gets it as PostMessage delivers it on Windows.
+        /// </summary>
+        private const string MonoPostMessageAtom = "_SWF_PostMessageAtom";
+        private const int ClientMessage = 33;
+
+        private static readonly object X11Lock = new object();
+        private static IntPtr _x11Display;
+
+        [StructLayout(LayoutKind.Sequential, Size = 192)]
+        private struct XClientMessageEvent
+        {
+            public int type;
+            public IntPtr serial;
+            public bool send_event;
+            public IntPtr display;
+            public IntPtr window;
+            public IntPtr message_type;
+            public int format;
+            public IntPtr hWnd, msg, wParam, lParam;
+        }
+
+        /// <summary>This process's own connection to the display that $DISPLAY names; zero when there is none.</summary>
+        private static IntPtr X11Display
+        {
+            get
+            {
+                if (_x11Display == IntPtr.Zero && Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    _x11Display = XOpenDisplay(IntPtr.Zero);
+                }
+                return _x11Display;
+            }
+        }
+
+        private static bool PostX11Message(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam)
+        {
+            lock (X11Lock)
+            {
+                IntPtr display = X11Display;
+                if (display == IntPtr.Zero)
+                {
+                    return false;
+                }
+                var message = new XClientMessageEvent
+                {
+                    type = ClientMessage,
+                    display = display,
+                    window = hWnd,
+                    message_type = XInternAtom(display, MonoPostMessageAtom, false),
+                    format = 32,
+                    hWnd = hWnd,
+                    msg = (IntPtr)msg,
+                    wParam = wParam,
+                    lParam = lParam
+                };
+                bool sent = XSendEvent(display, hWnd, false, IntPtr.Zero, ref message) != 0;
+                XFlush(display);
+                return sent;
+            }
+        }
+
+        [DllImport("libX11")]
+        private static extern IntPtr XOpenDisplay(IntPtr displayName);
+
+        [DllImport("libX11")]
+        private static extern IntPtr XInternAtom(IntPtr display, string atomName, bool onlyIfExists);
+
+        [DllImport("libX11")]
+        private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr eventMask, ref XClientMessageEvent sendEvent);
+
+        [DllImport("libX11")]
+        private static extern int XQueryTree(IntPtr display, IntPtr window, out IntPtr root, out IntPtr parent, out IntPtr children, out int count);
+
+        [DllImport("libX11")]
+        private static extern int XReparentWindow(IntPtr display, IntPtr window, IntPtr parent, int x, int y);
+
+        [DllImport("libX11")]
+        private static extern int XFree(IntPtr data);
+
+        [DllImport("libX11")]
+        private static extern int XFlush(IntPtr display);
+
+        #endregion
     }
 
     /// <summary>Small helpers of the host's windows.</summary>
