@@ -9,6 +9,8 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using PrideMex.Hosting;
+using PrideMex.Hosting.Service.Messaging;
+using PrideMex.Util;
 
 namespace SampleApp
 {
@@ -17,7 +19,7 @@ namespace SampleApp
         /// <summary>
         /// The application with a window: a control listing its arguments and input properties,
         /// and a field to type notes in. The argument "properties" gives it a property page;
-        /// "throw" makes it fail at start.
+        /// "throw" makes it fail at start. It shows what the terminal sends it (see Connect).
         /// </summary>
         public static Control CreateJaltetraApplication(string arguments, IDictionary inputProperties, IDictionary outputProperties)
         {
@@ -43,13 +45,73 @@ namespace SampleApp
                 Text = Describe(arguments, inputProperties)
             });
             view.Controls.Add(new TextBox { Name = "Notes", Bounds = new Rectangle(0, 295, 480, 25), TabIndex = 1 });
+            Connect(words, (TextBox)view.Controls["Details"]);
             return view;
         }
 
-        /// <summary>The application without a window, as a custom study runs.</summary>
+        /// <summary>
+        /// Takes the SC messages of the subject "sample" and the host messages the terminal sends.
+        /// The argument request=text makes a host request; image=id[,id...] asks the host for
+        /// images, talkbackimage=id asks for one through the talkback.
+        /// </summary>
+        private static void Connect(string[] words, TextBox details)
+        {
+            Action<string> show = text =>
+            {
+                Trace.WriteLine("SampleApp " + text);
+                if (details.IsHandleCreated)
+                {
+                    details.BeginInvoke((MethodInvoker)(() => details.AppendText(Environment.NewLine + text)));
+                }
+            };
+            var services = (ServiceProviderImpl)ApplicationState.GetData("{204FDB7E-F4E3-4b70-8716-A9B4B7D61339}");
+            services.ProcessScMessage.Subscribe("sample", (subject, headers, payload) => show(string.Format("got {0} ({1}): {2}",
+                subject, string.Join(", ", headers.Keys.Cast<string>().Select(k => k + "=" + headers[k])), Encoding.UTF8.GetString(payload))));
+            services.ProcessScMessage.BeginProcessing();
+
+            var host = (IDictionary)ApplicationState.GetData("{579AC9A4-6DD4-4718-B63A-6F6DDBD78952}");
+            if (host != null)
+            {
+                ((Action<Action<string>>)host["AddHandler"])(message => show("got host message " + message));
+            }
+            foreach (string[] pair in words.Select(w => w.Split(new[] { '=' }, 2)).Where(p => p.Length == 2))
+            {
+                switch (pair[0])
+                {
+                    case "request":
+                        ((Action<string>)host["MakeRequest"])(pair[1]);
+                        break;
+                    case "image":
+                        uint[] imageIds = pair[1].Split(',').Select(uint.Parse).ToArray();
+                        ScGetImageEventHandler answer = (imageId, cookie, result) =>
+                            show(string.Format("got image {0}: {1}", imageId, result.ImagePath ?? "error " + result.ErrorMessage));
+                        if (imageIds.Length == 1)
+                        {
+                            ImageSourceService.Instance.GetImageById(imageIds[0], new object(), answer);
+                        }
+                        else
+                        {
+                            ImageSourceService.Instance.GetImageByIdBulk(imageIds, imageIds.Select(i => new object()).ToArray(), answer);
+                        }
+                        break;
+                    case "talkbackimage":
+                        uint id = uint.Parse(pair[1]);
+                        services.ProcessScMessage.RegisterProcessImageByIdCallback(id, id, (imageId, correlationId, path, error) =>
+                            show(string.Format("got image {0} through the talkback: {1}", imageId, string.IsNullOrEmpty(path) ? "error " + error : path)));
+                        ((ScAppService)ApplicationState.GetData("{549988BB-201B-4519-8D45-AA411CB7B113}")).GetImageById(id, id);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>The application without a window, as a custom study runs; it fails at start when its context is "throw".</summary>
         public static object CreateJaltetraApplicationNoUI(string arguments, IDictionary inputProperties, IDictionary outputProperties)
         {
             Trace.WriteLine("SampleApp started without a window in app domain " + AppDomain.CurrentDomain.Id + ": " + Describe(arguments, inputProperties).Replace(Environment.NewLine, "; "));
+            if ((inputProperties["CsContext"] as string) == "throw")
+            {
+                throw new InvalidOperationException("SampleApp was asked to fail at start");
+            }
             return new object();
         }
 

@@ -1,9 +1,10 @@
 // Stand-in for the terminal, which is another program and not part of this product (see
 // TerminalStandIn). It starts the host, then sends it one hosting-service request per line of its
-// standard input, printing each response and everything the host sends it. At the end of its
-// input it goes away, and the host with it.
+// standard input (or, after "app ", a request on the talkback pipe of the last application it
+// named), printing each response and everything the host sends it. At the end of its input it goes
+// away, and the host with it.
 //
-//   mono Terminal.exe [/httpport:n /hfnport:n /secureport:n /wsport:n /download:dir /loglevel:n /loggedin:bool]
+//   mono Terminal.exe [/httpport:n /hfnport:n /secureport:n /wsport:n /download:dir /loglevel:n /loggedin:bool /images:dir]
 //                     [host options, such as /repository:folder /log:file /devapps:folder]
 using System;
 using System.Collections.Generic;
@@ -15,7 +16,7 @@ namespace Terminal
 {
     static class Program
     {
-        private static readonly string[] TerminalSettings = { "httpport", "hfnport", "secureport", "wsport", "download", "loglevel", "loggedin" };
+        private static readonly string[] TerminalSettings = { "httpport", "hfnport", "secureport", "wsport", "download", "loglevel", "loggedin", "images" };
 
         static int Main(string[] args)
         {
@@ -56,7 +57,7 @@ namespace Terminal
                     }
                     try
                     {
-                        Console.WriteLine("response " + terminal.Send(line));
+                        Console.WriteLine("response " + (line.StartsWith("app ") ? terminal.SendToApplication(line.Substring(4)) : terminal.Send(line)));
                     }
                     catch (Exception e)
                     {

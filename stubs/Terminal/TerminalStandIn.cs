@@ -12,6 +12,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Talrotro.Messaging;
@@ -49,7 +50,7 @@ namespace Terminal
         private Process _host;
         private Connection _hostConnection;
         private IServiceEndPoint _hostService;
-        private readonly List<ConnectionServer> _appServices = new List<ConnectionServer>();
+        private readonly Dictionary<string, AppPipe> _appPipes = new Dictionary<string, AppPipe>();
         private Form _window;
         private readonly Dictionary<string, IntPtr> _panels = new Dictionary<string, IntPtr>();
 
@@ -203,19 +204,105 @@ namespace Terminal
                 return;
             }
             string cookie = Guid.NewGuid().ToString("B");
-            var server = new ConnectionServer(new ConnectionInfo
+            var pipe = new AppPipe(cookie, this);
+            pipe.Start();
+            lock (_appPipes)
             {
-                Type = ConnectionType.NamedPipe,
-                Mode = ConnectionMode.Server,
-                PipeInfo = new NamedPipeConnectionInfo { PipeName = cookie + ":AppService" }
-            });
-            server.set_EventListener("", this, new RequestOnlyServiceMsgFactory<App.Request>(AppSchema, "request"));
-            server.Start();
-            lock (_appServices)
-            {
-                _appServices.Add(server);
+                _appPipes[cookie] = pipe;
             }
             applicationId.SetValue(record, cookie, null);
+        }
+
+        /// <summary>Serves an application's talkback pipe, and keeps its end point for what the terminal sends the application.</summary>
+        private sealed class AppPipe : ConnectionServer
+        {
+            public IServiceEndPoint EndPoint { get; private set; }
+
+            public AppPipe(string cookie, TerminalStandIn terminal)
+                : base(new ConnectionInfo
+                {
+                    Type = ConnectionType.NamedPipe,
+                    Mode = ConnectionMode.Server,
+                    PipeInfo = new NamedPipeConnectionInfo { PipeName = cookie + ":AppService" }
+                })
+            {
+                set_EventListener("", terminal, new RequestOnlyServiceMsgFactory<App.Request>(AppSchema, "request"));
+            }
+
+            protected override bool ConfigChannel(ConfigItem configItem, IConnection connection)
+            {
+                EndPoint = connection.CreateChannel(configItem.m_channelName).CreateServiceEndPoint(configItem.m_serviceMsgFactory);
+                EndPoint.EventListener = (IServiceEndPointEventListener)configItem.m_handler;
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Sends the last application named a request of its talkback pipe (ScAppService.xsd),
+        /// as the line after "app " describes it (see Send); byte fields take UTF-8 text, in which
+        /// \n stands for a line break. Returns "sent".
+        /// </summary>
+        public string SendToApplication(string line)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            var request = new App.Request();
+            var selection = (App.Request.SelectionId)Enum.Parse(typeof(App.Request.SelectionId), parts[0], true);
+            request.makeSelection((int)selection);
+            string rest = parts.Length > 1 ? parts[1] : "";
+            if (request.Selection is Encodeable)
+            {
+                SetFields(request.Selection, rest);
+            }
+            else
+            {
+                typeof(App.Request).GetProperty(selection.ToString()).SetValue(request, rest, null);
+            }
+            AppPipe pipe;
+            lock (_appPipes)
+            {
+                pipe = _appPipes[LastApplicationId];
+            }
+            pipe.EndPoint.SendOneWayRequest(new RequestWrapper<App.Request>(AppSchema, "request") { Request = request });
+            return "sent";
+        }
+
+        /// <summary>The file of the terminal's image folder (the setting "images") that has the image's id as its name.</summary>
+        private void FindImage(int imageId, out string imagePath, out string errorMessage)
+        {
+            string folder = Setting("images", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Images"));
+            imagePath = Directory.Exists(folder) ? Directory.GetFiles(folder, imageId + ".*").FirstOrDefault() ?? "" : "";
+            errorMessage = imagePath.Length == 0 ? "No image " + imageId : "";
+        }
+
+        /// <summary>Answers image requests of the helper service with ProcessImageById requests to the host.</summary>
+        private void AnswerImages(int[] imageIds, int[] correlationIds)
+        {
+            ThreadPool.QueueUserWorkItem(_ =>
+            {
+                for (int i = 0; i < imageIds.Length; i++)
+                {
+                    var answer = new Host.ProcessImageByIdRequest { imageId = imageIds[i], correlationId = correlationIds[i] };
+                    string imagePath, errorMessage;
+                    FindImage(imageIds[i], out imagePath, out errorMessage);
+                    answer.imagePath = imagePath;
+                    answer.errorMessage = errorMessage;
+                    Send(new Host.Request { ProcessImageById = answer });
+                }
+            });
+        }
+
+        /// <summary>Answers image requests of an application's talkback on its pipe.</summary>
+        private void AnswerImages(IServiceEndPoint pipe, IList<int> imageIds, IList<int> correlationIds)
+        {
+            for (int i = 0; i < imageIds.Count; i++)
+            {
+                var answer = new App.ProcessImageById { imageId = imageIds[i], correlationId = correlationIds[i] };
+                string imagePath, errorMessage;
+                FindImage(imageIds[i], out imagePath, out errorMessage);
+                answer.imagePath = imagePath;
+                answer.errorMessage = errorMessage;
+                pipe.SendOneWayRequest(new RequestWrapper<App.Request>(AppSchema, "request") { Request = new App.Request { ProcessImageById = answer } });
+            }
         }
 
         /// <summary>
@@ -304,6 +391,10 @@ namespace Terminal
             {
                 return value;
             }
+            if (target == typeof(byte[]))
+            {
+                return Encoding.UTF8.GetBytes(value.Replace("\\n", "\n"));
+            }
             return Convert.ChangeType(value.Length == 0 ? "0" : value, target, CultureInfo.InvariantCulture);
         }
 
@@ -327,11 +418,27 @@ namespace Terminal
             if (appRequest != null)
             {
                 Events.Add(string.Format("app {0}: {1}", appRequest.Request.GetSelectionId(), Text(appRequest.Request)));
+                if (appRequest.Request.GetSelectionId() == App.Request.SelectionId.GetImageById)
+                {
+                    AnswerImages(sender, new[] { appRequest.Request.GetImageById.imageId }, new[] { appRequest.Request.GetImageById.correlationId });
+                }
+                else if (appRequest.Request.GetSelectionId() == App.Request.SelectionId.GetImageByIdBulk)
+                {
+                    AnswerImages(sender, appRequest.Request.GetImageByIdBulk.imageIds, appRequest.Request.GetImageByIdBulk.correlationIds);
+                }
                 return;
             }
             var wintrvRequest = ((RequestWrapper<Wintrv.Request>)request).Request;
             string channel = sender.Channel.Name;
             Events.Add(string.Format("{0} {1}: {2}", channel, wintrvRequest.GetSelectionId(), Text(wintrvRequest)));
+            if (wintrvRequest.GetSelectionId() == Wintrv.Request.SelectionId.GetImageById)
+            {
+                AnswerImages(new[] { wintrvRequest.GetImageById.imageId }, new[] { wintrvRequest.GetImageById.correlationId });
+            }
+            else if (wintrvRequest.GetSelectionId() == Wintrv.Request.SelectionId.GetImageByIdBulk)
+            {
+                AnswerImages(wintrvRequest.GetImageByIdBulk.imageIds.ToArray(), wintrvRequest.GetImageByIdBulk.correlationIds.ToArray());
+            }
             if (args.Request.IsOneWay)
             {
                 return;
@@ -404,9 +511,9 @@ namespace Terminal
                 }
             }
             _helperService.Dispose();
-            lock (_appServices)
+            lock (_appPipes)
             {
-                _appServices.ForEach(server => server.Dispose());
+                _appPipes.Values.ToList().ForEach(pipe => pipe.Dispose());
             }
             Form window = _window;
             _window = null;

@@ -15,6 +15,8 @@ namespace PrideMex.Tests
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "pridemex-test-" + Guid.NewGuid().ToString("N"));
         public string Repository { get { return Path.Combine(Folder, "Applications"); } }
         public string LogFile { get { return Path.Combine(Folder, "host.log"); } }
+        /// <summary>The images the terminal answers with, one file each, named by the image's id.</summary>
+        public string Images { get { return Path.Combine(Folder, "Images"); } }
 
         public HostSession(params string[] hostArgs)
         {
@@ -25,7 +27,7 @@ namespace PrideMex.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
-            Terminal = new TerminalStandIn(new Dictionary<string, string> { { "loglevel", "4" } });
+            Terminal = new TerminalStandIn(new Dictionary<string, string> { { "loglevel", "4" }, { "images", Images } });
             Terminal.StartHost(Path.Combine(baseDirectory, "PrideMex.exe"),
                 new[] { "/repository:" + Repository, "/log:" + LogFile }.Concat(hostArgs));
         }

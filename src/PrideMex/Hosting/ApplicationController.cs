@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 using PrideMex.Util;
@@ -19,6 +20,7 @@ namespace PrideMex.Hosting
             public IApplicationHost Host;
             public HostingDomain Domain;
             public ApplicationThread Thread;
+            public ProcessSCMessageWrapper ScMessages;
             public bool Released;
         }
 
@@ -81,6 +83,7 @@ namespace PrideMex.Hosting
             }
 
             var processScMessage = new ProcessSCMessageWrapper();
+            application.ScMessages = processScMessage;
             try
             {
                 if (!appArgs.IsUIless)
@@ -114,6 +117,23 @@ namespace PrideMex.Hosting
             {
                 RunningApplication application;
                 return _applications.TryGetValue(cookie, out application) ? application.Host : null;
+            }
+        }
+
+        /// <summary>
+        /// Hands the terminal's answer to an image request into each domain that runs an
+        /// application; the domain that asked for the image calls the callback it registered.
+        /// </summary>
+        public void ProcessImageById(uint imageId, uint correlationId, string imagePath, string errorMessage)
+        {
+            List<ProcessSCMessageWrapper> domains;
+            lock (_applications)
+            {
+                domains = _applications.Values.GroupBy(a => a.Domain).Select(g => g.First().ScMessages).ToList();
+            }
+            foreach (ProcessSCMessageWrapper domain in domains)
+            {
+                domain.ProcessImageById(imageId, correlationId, imagePath, errorMessage);
             }
         }
 

@@ -603,7 +603,7 @@ namespace PrideMex.Hosting
 
         public void ProcessImageById(int imageId, int correlationId, string imagePath, string errorMessage)
         {
-            throw new NotSupportedException("Images are not routed yet");
+            ApplicationController.ProcessImageById((uint)imageId, (uint)correlationId, imagePath, errorMessage);
         }
 
         #endregion

@@ -40,11 +40,13 @@ namespace PrideMex.Util
 
     /// <summary>
     /// Routes the terminal's image answers to the callback registered for the image and
-    /// correlation id. Each callback is called once.
+    /// correlation id. Each callback is called once. The callbacks are kept for the whole app
+    /// domain: an answer reaches the application's own IProcessSCMessage, while ImageSourceService
+    /// registers its callbacks with another one in the same domain.
     /// </summary>
     public sealed class GetImageByIdHelper
     {
-        private readonly Dictionary<KeyValuePair<uint, uint>, InternalScGetImageEventHandler> _callbacks =
+        private static readonly Dictionary<KeyValuePair<uint, uint>, InternalScGetImageEventHandler> _callbacks =
             new Dictionary<KeyValuePair<uint, uint>, InternalScGetImageEventHandler>();
 
         public void RegisterProcessImageByIdCallback(uint imageId, uint correlationId, InternalScGetImageEventHandler callback)
@@ -63,7 +65,7 @@ namespace PrideMex.Util
             {
                 if (!_callbacks.TryGetValue(key, out callback))
                 {
-                    Logger.WriteLine(ILoggingLevel.Warning, "No request for image {0}, correlation id {1}", imageId, correlationId);
+                    Logger.WriteLine(ILoggingLevel.Info, "No request in this domain for image {0}, correlation id {1}", imageId, correlationId);
                     return;
                 }
                 _callbacks.Remove(key);
