@@ -4,7 +4,8 @@
 // named), printing each response and everything the host sends it. At the end of its input it goes
 // away, and the host with it.
 //
-//   mono Terminal.exe [/httpport:n /hfnport:n /secureport:n /wsport:n /download:dir /loglevel:n /loggedin:bool /images:dir]
+//   mono Terminal.exe [/httpport:n /hfnport:n /secureport:n /wsport:n /download:dir /loglevel:n /loggedin:bool /images:dir
+//                      /eventbus:pipe /session:id /citrix:bool /features:name=value,...]
 //                     [host options, such as /repository:folder /log:file /devapps:folder]
 using System;
 using System.Collections.Generic;
@@ -16,7 +17,7 @@ namespace Terminal
 {
     static class Program
     {
-        private static readonly string[] TerminalSettings = { "httpport", "hfnport", "secureport", "wsport", "download", "loglevel", "loggedin", "images" };
+        private static readonly string[] TerminalSettings = { "httpport", "hfnport", "secureport", "wsport", "download", "loglevel", "loggedin", "images", "eventbus", "session", "citrix", "features" };
 
         static int Main(string[] args)
         {

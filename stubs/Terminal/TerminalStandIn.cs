@@ -3,7 +3,9 @@
 // answering from its own settings and reporting what arrives; it starts the host with the pipe
 // names, and sends it the hosting-service requests (ScHostingService.xsd) it is given. It serves
 // the talkback pipe ("{cookie}:AppService", ScAppService.xsd) of each application it names, and
-// gives applications a window with two panels, whose window messages it reports.
+// gives applications a window with two panels, whose window messages it reports. On the event bus
+// (when its settings name a broker) it publishes its environment info and feature set when the host
+// asks for them.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -15,7 +17,9 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using System.Runtime.Serialization.Json;
 using Talrotro.Messaging;
+using Talrotro.Messaging.EventBus;
 using Talrotro.Util;
 using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
 using PrideMex.Hosting;
@@ -53,6 +57,7 @@ namespace Terminal
         private readonly Dictionary<string, AppPipe> _appPipes = new Dictionary<string, AppPipe>();
         private Form _window;
         private readonly Dictionary<string, IntPtr> _panels = new Dictionary<string, IntPtr>();
+        private EventBusClient _eventBus;
 
         /// <summary>What arrived from the host, one line each, in order.</summary>
         public readonly BlockingCollection<string> Events = new BlockingCollection<string>();
@@ -65,7 +70,8 @@ namespace Terminal
 
         /// <param name="settings">
         /// what the helper service answers: httpport, hfnport, secureport, wsport, download,
-        /// loglevel, loggedin
+        /// loglevel, loggedin, images; and eventbus (the broker's pipe), session, citrix and
+        /// features (name=value,...) for the event bus
         /// </param>
         public TerminalStandIn(Dictionary<string, string> settings)
         {
@@ -84,6 +90,57 @@ namespace Terminal
             _helperService.set_EventListener("wintrvsvc", this, factory);
             _helperService.set_EventListener("log", this, factory);
             _helperService.Start();
+            ServeEventBus();
+        }
+
+        /// <summary>
+        /// Answers the host's commands on the event bus ("sc_cmd"): publishes the environment info
+        /// ("sc_env") and the feature set ("sc_features") from the settings.
+        /// </summary>
+        private void ServeEventBus()
+        {
+            if (Setting("eventbus", null) == null)
+            {
+                return;
+            }
+            _eventBus = new EventBusClient();
+            _eventBus.Connect(Setting("eventbus", null), Setting("session", "terminal"), "Terminal", false);
+            _eventBus.Subscribe("sc_cmd", (sender, args) =>
+            {
+                if (args.TopicEvent.Content.Contains("\"pub_sc_env\""))
+                {
+                    var info = new EnvironmentInfoData
+                    {
+                        proxyInfo = new ProxyInfo { httpProxyPort = int.Parse(Setting("httpport", "18080")), hfnProxyPort = int.Parse(Setting("hfnport", "18081")) },
+                        downloadDirectory = Setting("download", Path.GetTempPath()),
+                        isBBACitrix = bool.Parse(Setting("citrix", "false")),
+                        isLoggedIn = bool.Parse(Setting("loggedin", "true"))
+                    };
+                    _eventBus.Publish(new TopicEvent { Topic = "sc_env", Content = Json(info) });
+                }
+                else if (args.TopicEvent.Content.Contains("\"pub_sc_features\""))
+                {
+                    string features = Setting("features", "");
+                    var featureSet = new FeatureSetData
+                    {
+                        application = "PrideMex",
+                        hash = features.GetHashCode().ToString(),
+                        features = features.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                            .Select(f => f.Split('=')).ToDictionary(f => f[0], f => f.Length > 1 ? f[1] : "")
+                    };
+                    _eventBus.Publish(new TopicEvent { Topic = "sc_features", Content = Json(featureSet) });
+                }
+            });
+        }
+
+        private static string Json<T>(T data)
+        {
+            var serializer = new DataContractJsonSerializer(typeof(T), new DataContractJsonSerializerSettings { UseSimpleDictionaryFormat = true });
+            using (var stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, data);
+                return Encoding.UTF8.GetString(stream.ToArray());
+            }
         }
 
         private string Setting(string name, string defaultValue)
@@ -97,6 +154,11 @@ namespace Terminal
         {
             var args = new List<string> { Quote(hostExe), "/wintrvsvc:" + HelperPipe, "/hostsvc:" + HostPipe,
                                           "/wintrvpid:" + Process.GetCurrentProcess().Id };
+            if (_eventBus != null)
+            {
+                args.Add("/eventbus:" + Setting("eventbus", null));
+                args.Add("/session:" + Setting("session", "terminal"));
+            }
             args.AddRange(hostArgs.Select(Quote));
             _host = Process.Start(new ProcessStartInfo("mono", string.Join(" ", args)) { UseShellExecute = false });
 
@@ -511,6 +573,12 @@ namespace Terminal
                 }
             }
             _helperService.Dispose();
+            EventBusClient eventBus = _eventBus;
+            _eventBus = null;
+            if (eventBus != null)
+            {
+                eventBus.Dispose();
+            }
             lock (_appPipes)
             {
                 _appPipes.Values.ToList().ForEach(pipe => pipe.Dispose());

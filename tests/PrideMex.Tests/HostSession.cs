@@ -19,6 +19,12 @@ namespace PrideMex.Tests
         public string Images { get { return Path.Combine(Folder, "Images"); } }
 
         public HostSession(params string[] hostArgs)
+            : this(new Dictionary<string, string>(), hostArgs)
+        {
+        }
+
+        /// <param name="settings">settings of the terminal stand-in, besides its log level and images</param>
+        public HostSession(Dictionary<string, string> settings, params string[] hostArgs)
         {
             string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
             foreach (string file in Directory.GetFiles(Path.Combine(baseDirectory, "Applications"), "*", SearchOption.AllDirectories))
@@ -27,9 +33,40 @@ namespace PrideMex.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
-            Terminal = new TerminalStandIn(new Dictionary<string, string> { { "loglevel", "4" }, { "images", Images } });
+            settings["loglevel"] = "4";
+            settings["images"] = Images;
+            Terminal = new TerminalStandIn(settings);
             Terminal.StartHost(Path.Combine(baseDirectory, "PrideMex.exe"),
                 new[] { "/repository:" + Repository, "/log:" + LogFile }.Concat(hostArgs));
+        }
+
+        /// <summary>Installs a copy of the sample application as the given version into the folder.</summary>
+        public static void InstallSample(string root, string version)
+        {
+            string sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Applications", "SAMPLE.APP", "1.0.0.0");
+            string target = Path.Combine(root, "SAMPLE.APP", version);
+            Directory.CreateDirectory(target);
+            File.Copy(Path.Combine(sample, "SampleApp.dll"), Path.Combine(target, "SampleApp.dll"));
+            File.WriteAllText(Path.Combine(target, "application.xml"), File.ReadAllText(Path.Combine(sample, "application.xml"))
+                .Replace("<Version>1.0.0.0</Version>", "<Version>" + version + "</Version>")
+                .Replace("0b8e5c3d-1f2a-4d6e-8b7c-9a0f1e2d3c4b", "0b8e5c3d-1f2a-4d6e-8b7c-9a0f1e2d3c4" + version[0]));
+        }
+
+        /// <summary>Runs the example remote tool with the operation and its arguments; returns what it prints.</summary>
+        public static string RemoteTool(params string[] operation)
+        {
+            string tool = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Applications", "PRIDEMEX.REMOTESERVICES", "1.0.0.0", "PrideMex.RemoteServices.exe");
+            var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + tool + "\" " + string.Join(" ", operation))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            };
+            using (var process = System.Diagnostics.Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd().Trim();
+                process.WaitForExit();
+                return output;
+            }
         }
 
         public string Send(string line)

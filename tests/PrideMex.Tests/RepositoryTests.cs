@@ -12,22 +12,39 @@ namespace PrideMex.Tests
 
         public RepositoryTests()
         {
-            string sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Applications", "SAMPLE.APP", "1.0.0.0");
-            foreach (string version in new[] { "1.0.0.0", "2.0.0.0" })
-            {
-                string target = Path.Combine(_folder, "SAMPLE.APP", version);
-                Directory.CreateDirectory(target);
-                File.Copy(Path.Combine(sample, "SampleApp.dll"), Path.Combine(target, "SampleApp.dll"));
-                File.WriteAllText(Path.Combine(target, "application.xml"), File.ReadAllText(Path.Combine(sample, "application.xml"))
-                    .Replace("<Version>1.0.0.0</Version>", "<Version>" + version + "</Version>")
-                    .Replace("0b8e5c3d-1f2a-4d6e-8b7c-9a0f1e2d3c4b", "0b8e5c3d-1f2a-4d6e-8b7c-9a0f1e2d3c4" + version[0]));
-            }
+            HostSession.InstallSample(_folder, "1.0.0.0");
+            HostSession.InstallSample(_folder, "2.0.0.0");
             _repository = new LocalApplicationRepository(_folder, null);
         }
 
         public void Dispose()
         {
             Directory.Delete(_folder, true);
+            if (Directory.Exists(_folder + "-dev"))
+            {
+                Directory.Delete(_folder + "-dev", true);
+            }
+        }
+
+        [Fact]
+        public void DevelopmentApplicationsReplaceTheirEarlierLoadAndTakeTheirGrant()
+        {
+            string devApps = _folder + "-dev";
+            HostSession.InstallSample(devApps, "3.0.0.0");
+            var repository = new LocalApplicationRepository(_folder, devApps);
+            Assert.Equal("2.0.0.0", repository.GetApplicationDescription("SAMPLE.APP", null).Version.ToString());
+
+            repository.LoadDevApps();
+            ApplicationDescription devVersion = repository.GetApplicationDescription("SAMPLE.APP", null);
+            Assert.Equal("3.0.0.0", devVersion.Version.ToString());
+            Assert.True(devVersion.IsDevApp);
+            repository.SetDevAppCasPolicy(Path.Combine(devVersion.LocalDirectory, "SampleApp.dll"), 2);
+            Assert.Equal(2, repository.GetApplicationDescription("SAMPLE.APP", null).TrustLevel);
+
+            Directory.Delete(Path.Combine(devApps, "SAMPLE.APP", "3.0.0.0"), true);
+            repository.LoadDevApps();
+            Assert.Equal("2.0.0.0", repository.GetApplicationDescription("SAMPLE.APP", null).Version.ToString());
+            Assert.Throws<InvalidOperationException>(() => _repository.LoadDevApps());
         }
 
         [Fact]

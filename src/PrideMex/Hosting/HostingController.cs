@@ -9,6 +9,8 @@ using System.Threading;
 using System.Windows.Forms;
 
 using Talrotro.Messaging;
+using Talrotro.Messaging.EventBus;
+using PrideMex.Hosting.Remoting;
 using PrideMex.Hosting.Schemas.Wrapper;
 using PrideMex.Hosting.Service.Messaging;
 using PrideMex.Hosting.Silverlight;
@@ -27,8 +29,9 @@ namespace PrideMex.Hosting
     /// <remarks>
     /// Command line: /hostsvc:&lt;pipe&gt; (the hosting service pipe to serve),
     /// /wintrvsvc:&lt;pipe&gt; (the terminal's helper service), /repository:&lt;folder&gt;,
-    /// /devapps:&lt;folder&gt;, /log:&lt;file&gt;, /wintrvpid:&lt;pid&gt;, and MODE:/SBOX: startup
-    /// parameters.
+    /// /devapps:&lt;folder&gt;, /log:&lt;file&gt;, /wintrvpid:&lt;pid&gt;, /eventbus:&lt;pipe&gt; and
+    /// /session:&lt;id&gt; (the event-bus broker and the session of its topics), and MODE:/SBOX:
+    /// startup parameters.
     /// </remarks>
     public sealed class HostingController : MarshalByRefObjectNoLifetime, IHostingController, IServiceEndPointEventListener, IConnectionServerEventListener
     {
@@ -43,6 +46,8 @@ namespace PrideMex.Hosting
         private ConnectionServer _hostingService;
         private IServiceEndPoint _terminal;
         private WintrvServiceProxy _wintrvService;
+        private EnvironmentInfoMonitor _environmentInfoMonitor;
+        private FeatureSetMonitor _featureSetMonitor;
 
         #region Static members other parts of the host read
 
@@ -179,6 +184,36 @@ namespace PrideMex.Hosting
             _hostingService.ServerEventListener = this;
             _hostingService.set_EventListener("", this, new RequestOnlyServiceMsgFactory<Msg.Request>(ServiceSchemaName, "request"));
             _hostingService.Start();
+
+            RemotingServer.Initialize(Repository);
+            StartMonitors();
+        }
+
+        /// <summary>
+        /// Follows the environment info and the feature set that the terminal publishes on the
+        /// event bus, when the command line names its broker.
+        /// </summary>
+        private void StartMonitors()
+        {
+            string brokerPipe = Option("eventbus");
+            if (brokerPipe == null)
+            {
+                return;
+            }
+            try
+            {
+                SmartClientEventBus.Connect(brokerPipe, Option("session", ""), "PrideMex");
+            }
+            catch (Exception e)
+            {
+                Logger.LogException(e);
+                return;
+            }
+            _environmentInfoMonitor = new EnvironmentInfoMonitor();
+            _environmentInfoMonitor.EnvironmentInfoChanged += (sender, e) => ConfigSettings.Instance.SetEnvironmentInfo(e.EnvironmentInfo);
+            _environmentInfoMonitor.Start();
+            _featureSetMonitor = new FeatureSetMonitor();
+            _featureSetMonitor.Start();
         }
 
         private void Stop()
@@ -550,7 +585,7 @@ namespace PrideMex.Hosting
 
         public void GatewayCommand(string command, bool synchronous)
         {
-            throw new NotSupportedException("Gateway commands are not served yet");
+            Repository.GatewayCommand(command, synchronous);
         }
 
         public void CurrentApplicationVersion(string progId, ref string version)
@@ -575,12 +610,17 @@ namespace PrideMex.Hosting
 
         public void LoadDevApps()
         {
-            throw new NotSupportedException("Development applications are not loaded yet");
+            Repository.LoadDevApps();
+            MetadataCache.Clear();
         }
 
+        /// <summary>Re-reads the metadata of every version; the result lists the versions of progId then installed.</summary>
         public void RefreshApplicationMetadata(string progId, ref string result)
         {
-            throw new NotSupportedException("Metadata is not refreshed yet");
+            MetadataCache.Clear();
+            Repository.RefreshMetadata();
+            result = string.Join(",", Repository.GetApplicationVersions(new ApplicationToken { Token = progId, Type = ApplicationTokenType.ProgId }, null)
+                .SelectMany(a => a.Versions).Select(v => v.Version.ToString()));
         }
 
         /// <summary>Sets the level by name (Verbose, Info, ...) or by number.</summary>

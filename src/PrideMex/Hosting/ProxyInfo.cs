@@ -2,20 +2,22 @@ using System.Runtime.Serialization;
 
 namespace PrideMex.Hosting
 {
-    /// <summary>
-    /// None of these properties carry [DataMember], so a data contract serializer ignores them.
-    /// </summary>
     [DataContract]
     public class ProxyInfo
     {
+        [DataMember]
         public int httpProxyPort { get; set; }
 
+        [DataMember]
         public int hfnProxyPort { get; set; }
 
+        [DataMember]
         public int secureProxyPort { get; set; }
 
+        [DataMember]
         public int websocketPort { get; set; }
 
+        [DataMember]
         public int publicBundlePort { get; set; }
     }
 }

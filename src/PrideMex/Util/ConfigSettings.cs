@@ -86,6 +86,20 @@ namespace PrideMex.Util
             UserTerminal.ProxyPort = port;
         }
 
+        /// <summary>Takes up the environment info the terminal publishes on the event bus.</summary>
+        internal void SetEnvironmentInfo(PrideMex.Hosting.EnvironmentInfoData info)
+        {
+            if (info == null)
+            {
+                return;
+            }
+            IsBBACitrixEnvironment = info.isBBACitrix;
+            if (info.proxyInfo != null)
+            {
+                SetProxyPort((uint)info.proxyInfo.hfnProxyPort);
+            }
+        }
+
         public void MarshalToDomain(AppDomain domain)
         {
             domain.SetData(DomainDataKey, this);

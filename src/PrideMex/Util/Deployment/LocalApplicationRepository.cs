@@ -225,6 +225,40 @@ namespace PrideMex.Util.Deployment
             }
         }
 
+        /// <summary>
+        /// Runs a command of the repository's gateway: the requests of the repository protocol
+        /// that take no values, by name (RefreshMetadata, LoadDevApps). A command that is not
+        /// synchronous runs on a thread of the pool.
+        /// </summary>
+        public void GatewayCommand(string command, bool synchronous)
+        {
+            Action run;
+            switch (command)
+            {
+                case "RefreshMetadata": run = RefreshMetadata; break;
+                case "LoadDevApps": run = LoadDevApps; break;
+                default: throw new ArgumentException("Unknown gateway command " + command);
+            }
+            if (synchronous)
+            {
+                run();
+            }
+            else
+            {
+                System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    try
+                    {
+                        run();
+                    }
+                    catch (Exception e)
+                    {
+                        Logger.LogException(e);
+                    }
+                });
+            }
+        }
+
         public void ExportVersion(string progId, string version, string path)
         {
             Entry entry = Find(progId, version);
