@@ -3,6 +3,8 @@
 // folder (Applications/SAMPLE.APP/1.0.0.0 next to the terminal stand-in).
 using System;
 using System.Collections;
+using System.ComponentModel.Design;
+using System.IO;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
@@ -11,6 +13,7 @@ using System.Windows.Forms;
 using PrideMex.Hosting;
 using PrideMex.Hosting.Service.Messaging;
 using PrideMex.Util;
+using Talrotro;
 
 namespace SampleApp
 {
@@ -115,6 +118,25 @@ namespace SampleApp
             return new object();
         }
 
+        /// <summary>
+        /// The application as the Office host runs it without a window: the cookie is the Office
+        /// proxy's service container. It shows what the add-in sends it; with the application data
+        /// "throw" it fails at start.
+        /// </summary>
+        public static void RegisterFactory(object cookie)
+        {
+            var services = (IServiceContainer)cookie;
+            var inputProperties = (IDictionary)ApplicationState.GetData("InputProperties");
+            Trace.WriteLine("SampleApp registered for Office as " + ((CreateAppArgs)services.GetService(typeof(CreateAppArgs))).ProgId
+                            + " in app domain " + AppDomain.CurrentDomain.Id + ": " + Describe("", inputProperties).Replace(Environment.NewLine, "; "));
+            if ((inputProperties["application data"] as string) == "throw")
+            {
+                throw new InvalidOperationException("SampleApp was asked to fail at start");
+            }
+            services.AddService(typeof(MessageHandler), new MessageHandler((schema, headers, data) =>
+                Trace.WriteLine(string.Format("SampleApp got {0} from the add-in: {1}", schema, Encoding.UTF8.GetString(data)))));
+        }
+
         private static string Describe(string arguments, IDictionary inputProperties)
         {
             var text = new StringBuilder("Arguments: " + arguments + Environment.NewLine);
@@ -123,6 +145,40 @@ namespace SampleApp
                 text.AppendLine(key + " = " + inputProperties[key]);
             }
             return text.ToString();
+        }
+    }
+
+    /// <summary>
+    /// A stand-in for the App Portal's policy manager application (TALROTRO.APPPORTAL.CONTROLLER),
+    /// which is no part of the host. Told of the user's session, it has the host stop the App
+    /// Portal applications when the user logs out, and check them when the user logs in.
+    /// </summary>
+    public static class AppPortalController
+    {
+        public static void RegisterFactory(object cookie)
+        {
+            var services = (IServiceContainer)cookie;
+            var reply = (Action<string, byte[]>)services.GetService(typeof(Action<string, byte[]>));
+            services.AddService(typeof(MessageHandler), new MessageHandler((schema, headers, data) =>
+            {
+                var message = new PrideMex.Hosting.Office.Internal.TopLevelMessage();
+                CodecUtil.BerDecode(message, data);
+                if (message.GetSelectionId() != PrideMex.Hosting.Office.Internal.TopLevelMessage.SelectionId.SessionEvent)
+                {
+                    return;
+                }
+                bool loggedIn = message.SessionEvent.IsLogged;
+                Trace.WriteLine("AppPortalController: the user is " + (loggedIn ? "logged in" : "logged out"));
+                var policy = new PrideMex.Hosting.Office.Internal.TopLevelMessage
+                {
+                    PolicyUpdate = new PrideMex.Hosting.Office.Internal.Policy { StopExisting = !loggedIn, CheckPermissions = loggedIn }
+                };
+                using (var stream = new MemoryStream())
+                {
+                    CodecUtil.BerEncode(stream, policy);
+                    reply(schema, stream.ToArray());
+                }
+            }));
         }
     }
 }

@@ -186,7 +186,7 @@ namespace Terminal
                     connection.Dispose();
                     if (attempt == 300 || _host.HasExited)
                     {
-                        throw new TimeoutException("The host does not serve " + HostPipe);
+                        throw new TimeoutException("The host does not serve " + HostPipe + (_host.HasExited ? "; it exited with " + _host.ExitCode : ""));
                     }
                     Thread.Sleep(100);
                 }
@@ -422,7 +422,7 @@ namespace Terminal
             }
         }
 
-        private static void SetFields(object record, string text)
+        public static void SetFields(object record, string text)
         {
             while (text.Length > 0)
             {

@@ -8,10 +8,14 @@ using Xunit;
 
 namespace PrideMex.Tests
 {
-    /// <summary>A host started by the terminal stand-in, with a copy of the sample install folder and a log of its own.</summary>
+    /// <summary>
+    /// A host started by the terminal stand-in (or, in the Office host role, by the add-in
+    /// stand-in), with a copy of the sample install folder and a log of its own.
+    /// </summary>
     sealed class HostSession : IDisposable
     {
         public readonly TerminalStandIn Terminal;
+        public readonly OfficeAddIn.OfficeAddInStandIn AddIn;
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "pridemex-test-" + Guid.NewGuid().ToString("N"));
         public string Repository { get { return Path.Combine(Folder, "Applications"); } }
         public string LogFile { get { return Path.Combine(Folder, "host.log"); } }
@@ -25,6 +29,17 @@ namespace PrideMex.Tests
 
         /// <param name="settings">settings of the terminal stand-in, besides its log level and images</param>
         public HostSession(Dictionary<string, string> settings, params string[] hostArgs)
+            : this(settings, false, hostArgs)
+        {
+        }
+
+        /// <summary>The Office host, started by the add-in stand-in; the terminal's settings stay live.</summary>
+        public static HostSession Office(Dictionary<string, string> settings)
+        {
+            return new HostSession(settings, true, new string[0]);
+        }
+
+        private HostSession(Dictionary<string, string> settings, bool office, string[] hostArgs)
         {
             string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
             foreach (string file in Directory.GetFiles(Path.Combine(baseDirectory, "Applications"), "*", SearchOption.AllDirectories))
@@ -35,9 +50,18 @@ namespace PrideMex.Tests
             }
             settings["loglevel"] = "4";
             settings["images"] = Images;
-            Terminal = new TerminalStandIn(settings);
-            Terminal.StartHost(Path.Combine(baseDirectory, "PrideMex.exe"),
-                new[] { "/repository:" + Repository, "/log:" + LogFile }.Concat(hostArgs));
+            hostArgs = new[] { "/repository:" + Repository, "/log:" + LogFile }.Concat(hostArgs).ToArray();
+            if (office)
+            {
+                AddIn = new OfficeAddIn.OfficeAddInStandIn(settings);
+                Terminal = AddIn.Terminal;
+                AddIn.StartHost(hostArgs);
+            }
+            else
+            {
+                Terminal = new TerminalStandIn(settings);
+                Terminal.StartHost(Path.Combine(baseDirectory, "PrideMex.exe"), hostArgs);
+            }
         }
 
         /// <summary>Installs a copy of the sample application as the given version into the folder.</summary>
@@ -111,6 +135,10 @@ namespace PrideMex.Tests
 
         public void Dispose()
         {
+            if (AddIn != null)
+            {
+                AddIn.Close(20000);
+            }
             Terminal.Close(20000);
             try { Directory.Delete(Folder, true); } catch (IOException) { }
         }

@@ -77,7 +77,15 @@ namespace PrideMex.Hosting
                         ApplicationName = policy.DescriptionText,
                         ApplicationBase = AppDomain.CurrentDomain.BaseDirectory
                     };
-                    record.SetDomain(new HostingDomain(setup, policy.IsPossible, appArgs.IsUIless, true, appArgs.UsesPermanentDomain, description.ProgId));
+                    // An Office application's domain takes the URIs the add-in gave in place of
+                    // the terminal's environment.
+                    bool useInitInfo = appArgs.IsOfficeApp && Office.OfficeController.InitInfo != null;
+                    if (useInitInfo)
+                    {
+                        setup.AppDomainInitializer = Office.OfficeController.ApplyInitInfo;
+                        setup.AppDomainInitializerArguments = Office.OfficeController.InitInfo;
+                    }
+                    record.SetDomain(new HostingDomain(setup, policy.IsPossible, appArgs.IsUIless, !useInitInfo, appArgs.UsesPermanentDomain, description.ProgId));
                 }
                 application.Domain = record.Domain;
             }
@@ -90,8 +98,11 @@ namespace PrideMex.Hosting
                 {
                     application.Thread = (ApplicationThread)application.Domain.CreateInstanceAndUnwrap(typeof(ApplicationThread), new object[] { description.ProgId });
                 }
-                application.Host = (IApplicationHost)application.Domain.CreateInstanceAndUnwrap(typeof(ApplicationHost),
-                    new object[] { application.Thread, description, _repository, appArgs, cookieGuid });
+                application.Host = appArgs.IsOfficeUiLessApp
+                    ? (IApplicationHost)application.Domain.CreateInstanceAndUnwrap(typeof(Office.OfficeUiLessHost),
+                        new object[] { description, _repository, appArgs, cookieGuid })
+                    : (IApplicationHost)application.Domain.CreateInstanceAndUnwrap(typeof(ApplicationHost),
+                        new object[] { application.Thread, description, _repository, appArgs, cookieGuid });
                 lock (_applications)
                 {
                     _applications[cookie] = application;

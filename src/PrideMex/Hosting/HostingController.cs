@@ -10,6 +10,7 @@ using System.Windows.Forms;
 
 using Talrotro.Messaging;
 using Talrotro.Messaging.EventBus;
+using PrideMex.Hosting.Office;
 using PrideMex.Hosting.Remoting;
 using PrideMex.Hosting.Schemas.Wrapper;
 using PrideMex.Hosting.Service.Messaging;
@@ -23,8 +24,9 @@ namespace PrideMex.Hosting
 {
     /// <summary>
     /// The host process: it reads its settings from the command line, connects to the terminal's
-    /// helper service, serves the hosting service to the terminal on a named pipe, and runs the
-    /// UI message loop until it is shut down or the terminal goes away.
+    /// helper service, serves the hosting service to the terminal on a named pipe (in the Office
+    /// host role, the OfficeHost protocol to the add-in), and runs the UI message loop until it is
+    /// shut down or the terminal (the add-in) goes away.
     /// </summary>
     /// <remarks>
     /// Command line: /hostsvc:&lt;pipe&gt; (the hosting service pipe to serve),
@@ -66,6 +68,8 @@ namespace PrideMex.Hosting
         }
 
         internal static ApplicationController ApplicationController { get; private set; }
+
+        internal static OfficeController OfficeController { get; private set; }
 
         public static StartupParameters StartupParameters { get; private set; }
 
@@ -182,8 +186,20 @@ namespace PrideMex.Hosting
                 PipeInfo = new NamedPipeConnectionInfo { PipeName = hostPipe }
             });
             _hostingService.ServerEventListener = this;
-            _hostingService.set_EventListener("", this, new RequestOnlyServiceMsgFactory<Msg.Request>(ServiceSchemaName, "request"));
+            if (HostRole == HostRole.OfficeHost)
+            {
+                OfficeController = new OfficeController(ApplicationController);
+                _hostingService.set_EventListener("", OfficeController, new OfficeHostMsgFactory());
+            }
+            else
+            {
+                _hostingService.set_EventListener("", this, new RequestOnlyServiceMsgFactory<Msg.Request>(ServiceSchemaName, "request"));
+            }
             _hostingService.Start();
+            if (OfficeController != null)
+            {
+                OfficeController.StartSession();
+            }
 
             RemotingServer.Initialize(Repository);
             StartMonitors();
@@ -218,6 +234,10 @@ namespace PrideMex.Hosting
 
         private void Stop()
         {
+            if (OfficeController != null)
+            {
+                OfficeController.Dispose();
+            }
             _hostingService.Dispose();
             if (_wintrvService != null)
             {

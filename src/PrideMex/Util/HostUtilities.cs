@@ -163,8 +163,8 @@ namespace PrideMex.Util
     /// </summary>
     public static class WebServiceUrl
     {
-        private const string HttpProxyKey = "{49D564C4-034C-4f01-B9AF-B62C84B6010B}";
-        private const string HfnProxyKey = "{8A5A1626-8743-4414-BDE6-6C47C42DB436}";
+        internal const string HttpProxyKey = "{49D564C4-034C-4f01-B9AF-B62C84B6010B}";
+        internal const string HfnProxyKey = "{8A5A1626-8743-4414-BDE6-6C47C42DB436}";
 
         public static string Root
         {

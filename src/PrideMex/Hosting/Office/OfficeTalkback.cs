@@ -5,7 +5,6 @@ namespace PrideMex.Hosting.Office
     using Talrotro.Messaging;
     using PrideMex.Util;
     using PrideMex.Hosting.Interfaces;
-    using PrideMex.Partial;
 
     #region Public Types
 

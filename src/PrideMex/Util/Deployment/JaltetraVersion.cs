@@ -139,11 +139,13 @@ namespace PrideMex.Util.Deployment
 
     /// <summary>
     /// The "allowed versions" a launch carries: entries separated by commas, each a version
-    /// number followed by its options after semicolons, or the word obtain-from-server.
+    /// number followed by its options after semicolons, or one of the words obtain-from-server and
+    /// latest-installed.
     /// </summary>
     public static class AllowedVersionStrings
     {
         public const string ObtainFromServer = "obtain-from-server";
+        public const string LatestInstalled = "latest-installed";
 
         /// <summary>The allowed versions that admit exactly the given version.</summary>
         public static string ComposeSpecificVersion(string version)

@@ -380,12 +380,13 @@ namespace PrideMex.Util.Deployment
         }
 
         /// <summary>
-        /// Whether the version is among the allowed versions; none given, or obtain-from-server,
-        /// allows every version.
+        /// Whether the version is among the allowed versions; none given, obtain-from-server or
+        /// latest-installed allows every version.
         /// </summary>
         private static bool IsAllowed(JaltetraVersionNumber number, string allowedVersions)
         {
-            if (string.IsNullOrWhiteSpace(allowedVersions) || allowedVersions.Trim() == AllowedVersionStrings.ObtainFromServer)
+            if (string.IsNullOrWhiteSpace(allowedVersions) || allowedVersions.Trim() == AllowedVersionStrings.ObtainFromServer
+                || allowedVersions.Trim() == AllowedVersionStrings.LatestInstalled)
             {
                 return true;
             }
