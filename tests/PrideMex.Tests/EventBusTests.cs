@@ -35,8 +35,13 @@ namespace PrideMex.Tests
 
         public void Dispose()
         {
-            if (!Process.HasExited)
+            try
+            {
                 Process.Kill();
+            }
+            catch (Exception) // it has gone already
+            {
+            }
             Process.Dispose();
         }
     }

@@ -56,7 +56,13 @@ namespace PrideMex.Tests
             {
                 Assert.Contains("\"isBBACitrix\":true", host.WaitForLog("Got new EnvironmentInfo")[0]);
                 Assert.Contains("\"charts\":\"on\"", host.WaitForLog("Got new FeatureSet")[0]);
-                Assert.Equal("True", HostSession.RemoteTool("IsTalrotroAnywhere"));
+                // The monitor logs the environment info before the host takes it up.
+                string anywhere = "";
+                for (int i = 0; i < 20 && anywhere != "True"; i++, System.Threading.Thread.Sleep(250))
+                {
+                    anywhere = HostSession.RemoteTool("IsTalrotroAnywhere");
+                }
+                Assert.Equal("True", anywhere);
             }
         }
     }
