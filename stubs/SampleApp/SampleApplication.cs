@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.ComponentModel.Design;
-using System.IO;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
@@ -13,7 +12,6 @@ using System.Windows.Forms;
 using PrideMex.Hosting;
 using PrideMex.Hosting.Service.Messaging;
 using PrideMex.Util;
-using Talrotro;
 
 namespace SampleApp
 {
@@ -145,40 +143,6 @@ namespace SampleApp
                 text.AppendLine(key + " = " + inputProperties[key]);
             }
             return text.ToString();
-        }
-    }
-
-    /// <summary>
-    /// A stand-in for the App Portal's policy manager application (TALROTRO.APPPORTAL.CONTROLLER),
-    /// which is no part of the host. Told of the user's session, it has the host stop the App
-    /// Portal applications when the user logs out, and check them when the user logs in.
-    /// </summary>
-    public static class AppPortalController
-    {
-        public static void RegisterFactory(object cookie)
-        {
-            var services = (IServiceContainer)cookie;
-            var reply = (Action<string, byte[]>)services.GetService(typeof(Action<string, byte[]>));
-            services.AddService(typeof(MessageHandler), new MessageHandler((schema, headers, data) =>
-            {
-                var message = new PrideMex.Hosting.Office.Internal.TopLevelMessage();
-                CodecUtil.BerDecode(message, data);
-                if (message.GetSelectionId() != PrideMex.Hosting.Office.Internal.TopLevelMessage.SelectionId.SessionEvent)
-                {
-                    return;
-                }
-                bool loggedIn = message.SessionEvent.IsLogged;
-                Trace.WriteLine("AppPortalController: the user is " + (loggedIn ? "logged in" : "logged out"));
-                var policy = new PrideMex.Hosting.Office.Internal.TopLevelMessage
-                {
-                    PolicyUpdate = new PrideMex.Hosting.Office.Internal.Policy { StopExisting = !loggedIn, CheckPermissions = loggedIn }
-                };
-                using (var stream = new MemoryStream())
-                {
-                    CodecUtil.BerEncode(stream, policy);
-                    reply(schema, stream.ToArray());
-                }
-            }));
         }
     }
 }

@@ -62,7 +62,7 @@ namespace Terminal
         /// <summary>What arrived from the host, one line each, in order.</summary>
         public readonly BlockingCollection<string> Events = new BlockingCollection<string>();
 
-        /// <summary>The application id the host gave last; "$app" in a request line stands for it.</summary>
+        /// <summary>The application id the host gave, or the terminal named, last; "$app" in a request line stands for it.</summary>
         public string LastApplicationId { get; private set; }
 
         public string HelperPipe { get; private set; }
@@ -273,6 +273,7 @@ namespace Terminal
                 _appPipes[cookie] = pipe;
             }
             applicationId.SetValue(record, cookie, null);
+            LastApplicationId = cookie;
         }
 
         /// <summary>Serves an application's talkback pipe, and keeps its end point for what the terminal sends the application.</summary>

@@ -22,7 +22,7 @@ namespace PrideMex.Tests
         }
 
         /// <summary>Runs xdotool, which plays the user's keys and clicks on the X display.</summary>
-        static string Xdotool(string arguments)
+        internal static string Xdotool(string arguments)
         {
             using (var process = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true }))
             {

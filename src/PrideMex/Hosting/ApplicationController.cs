@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 
+using PrideMex.Hosting.ValueObjects;
 using PrideMex.Util;
 using PrideMex.Util.Deployment;
 
@@ -15,12 +16,13 @@ namespace PrideMex.Hosting
     /// </summary>
     internal sealed class ApplicationController
     {
-        private sealed class RunningApplication
+        internal sealed class RunningApplication
         {
             public IApplicationHost Host;
             public HostingDomain Domain;
             public ApplicationThread Thread;
             public ProcessSCMessageWrapper ScMessages;
+            public RedirectedHost Redirected;
             public bool Released;
         }
 
@@ -56,6 +58,68 @@ namespace PrideMex.Hosting
             {
                 throw new ApplicationException(string.Format("No installed version of {0} is allowed ({1})", appArgs.ProgId, appArgs.AllowedVersions));
             }
+            Prepare(description, appArgs);
+
+            StartupParameters startupParameters;
+            if (appArgs.NeedRedirect(description.Version, appArgs.Arguments, out startupParameters)
+                && startupParameters.Mode.StartsWith("OOP", StringComparison.OrdinalIgnoreCase))
+            {
+                Redirect(appArgs, description, startupParameters, cookie);
+                svcProviderOut = null;
+                return;
+            }
+            RunningApplication application = string.IsNullOrEmpty(startupParameters.Sandbox)
+                ? CreateHost(appArgs, description, cookieGuid)
+                : Register(cookie, new RunningApplication { Host = new Sandbox.SandboxHost(appArgs, description, cookieGuid) });
+
+            var processScMessage = new ProcessSCMessageWrapper();
+            application.ScMessages = processScMessage;
+            try
+            {
+                string closedCookie = cookie;
+                var closed = new CrossAppDomainEventProxy((sender, e) => ThreadPool.QueueUserWorkItem(_ => DestroyApplication(closedCookie)));
+                application.Host.SetAppInitArgs(additionalMessages ?? new object[0, 2], svcProviderIn, processScMessage, closed);
+                application.Host.CreateAppCommunicationComponent(appArgs);
+                application.Host.CreateApplication(description, false, -1, appArgs.UserTime);
+            }
+            catch (Exception)
+            {
+                DestroyApplication(cookie, application);
+                throw;
+            }
+            svcProviderOut = processScMessage;
+        }
+
+        /// <summary>
+        /// Launches the application in a host process of its own, started with the version's
+        /// startup parameters; it gets the out-of-panel XML with the startup options in place of
+        /// the version's, so it does not redirect again.
+        /// </summary>
+        private void Redirect(CreateAppArgs appArgs, ApplicationDescription description, StartupParameters startupParameters, string cookie)
+        {
+            if (appArgs.CreateInfo == null)
+            {
+                throw new NotSupportedException("Only a launch from out-of-panel XML is redirected to another host");
+            }
+            string xml = CreateAppArgs.GetCreateOutOfPanelXmlForRedirect(appArgs.CreateInfo, description.Version.ToString(), startupParameters);
+            var redirected = new RedirectedHost(startupParameters, HostingController.RedirectArguments,
+                () => ThreadPool.QueueUserWorkItem(_ => DestroyApplication(cookie)));
+            Register(cookie, new RunningApplication { Redirected = redirected });
+            try
+            {
+                redirected.CreateOutOfPanel(cookie, xml, appArgs.UserTime, appArgs.UIThreadID);
+            }
+            catch (Exception)
+            {
+                DestroyApplication(cookie);
+                throw;
+            }
+            Logger.WriteLine(ILoggingLevel.Info, "Redirected {0} {1} as {2} to a host started with {3}", description.ProgId, description.Version, cookie, startupParameters);
+        }
+
+        /// <summary>Sets what a launch decides of the version's description: its mode and windows.</summary>
+        internal static void Prepare(ApplicationDescription description, CreateAppArgs appArgs)
+        {
             description.LaunchMode = appArgs.LaunchMode;
             description.ParentHandleWnd = appArgs.HWndParent;
             description.PopupSplashWnd = (IntPtr)appArgs.SplashWnd;
@@ -63,7 +127,15 @@ namespace PrideMex.Hosting
             description.IsRunningInPanel = appArgs.HWndParent != IntPtr.Zero;
             description.IsStartedByBig = appArgs.HWndParent != IntPtr.Zero;
             appArgs.IsSilverlightApp = description.AppType == ApplicationType.Silverlight;
+        }
 
+        /// <summary>
+        /// Creates the application's host in a domain its sharing policy allows (a new one when
+        /// none is there), with the application's UI thread, and registers it under its cookie.
+        /// </summary>
+        internal RunningApplication CreateHost(CreateAppArgs appArgs, ApplicationDescription description, Guid cookieGuid)
+        {
+            string cookie = cookieGuid.ToString("B");
             var policy = new DomainSharingPolicy(appArgs, description);
             Logger.WriteLine(ILoggingLevel.Info, "Creating {0} {1} ({2}) as {3}", description.ProgId, description.Version, policy.DescriptionText, cookie);
 
@@ -89,9 +161,6 @@ namespace PrideMex.Hosting
                 }
                 application.Domain = record.Domain;
             }
-
-            var processScMessage = new ProcessSCMessageWrapper();
-            application.ScMessages = processScMessage;
             try
             {
                 if (!appArgs.IsUIless)
@@ -103,23 +172,22 @@ namespace PrideMex.Hosting
                         new object[] { description, _repository, appArgs, cookieGuid })
                     : (IApplicationHost)application.Domain.CreateInstanceAndUnwrap(typeof(ApplicationHost),
                         new object[] { application.Thread, description, _repository, appArgs, cookieGuid });
-                lock (_applications)
-                {
-                    _applications[cookie] = application;
-                }
-
-                string closedCookie = cookie;
-                var closed = new CrossAppDomainEventProxy((sender, e) => ThreadPool.QueueUserWorkItem(_ => DestroyApplication(closedCookie)));
-                application.Host.SetAppInitArgs(additionalMessages ?? new object[0, 2], svcProviderIn, processScMessage, closed);
-                application.Host.CreateAppCommunicationComponent(appArgs);
-                application.Host.CreateApplication(description, false, -1, appArgs.UserTime);
             }
             catch (Exception)
             {
                 DestroyApplication(cookie, application);
                 throw;
             }
-            svcProviderOut = processScMessage;
+            return Register(cookie, application);
+        }
+
+        private RunningApplication Register(string cookie, RunningApplication application)
+        {
+            lock (_applications)
+            {
+                _applications[cookie] = application;
+            }
+            return application;
         }
 
         public IApplicationHost FindHost(string cookie)
@@ -133,19 +201,32 @@ namespace PrideMex.Hosting
 
         /// <summary>
         /// Hands the terminal's answer to an image request into each domain that runs an
-        /// application; the domain that asked for the image calls the callback it registered.
+        /// application, and to each sandboxed application; the one that asked for the image calls
+        /// the callback it registered.
         /// </summary>
         public void ProcessImageById(uint imageId, uint correlationId, string imagePath, string errorMessage)
         {
             List<ProcessSCMessageWrapper> domains;
             lock (_applications)
             {
-                domains = _applications.Values.GroupBy(a => a.Domain).Select(g => g.First().ScMessages).ToList();
+                // An application with no domain of this host's (a sandboxed one) gets its own answer.
+                domains = _applications.Values.Where(a => a.ScMessages != null).GroupBy(a => (object)a.Domain ?? a).Select(g => g.First().ScMessages).ToList();
             }
             foreach (ProcessSCMessageWrapper domain in domains)
             {
                 domain.ProcessImageById(imageId, correlationId, imagePath, errorMessage);
             }
+        }
+
+        /// <summary>Destroys every application, as the host stops.</summary>
+        public void DestroyAll()
+        {
+            List<string> cookies;
+            lock (_applications)
+            {
+                cookies = _applications.Keys.ToList();
+            }
+            cookies.ForEach(cookie => DestroyApplication(cookie));
         }
 
         /// <summary>
@@ -187,12 +268,19 @@ namespace PrideMex.Hosting
                 {
                     application.Thread.Dispose();
                 }
+                if (application.Redirected != null)
+                {
+                    application.Redirected.Dispose();
+                }
             }
             catch (Exception e)
             {
                 Logger.LogException(e);
             }
-            _domains.Release(application.Domain, false);
+            if (application.Domain != null)
+            {
+                _domains.Release(application.Domain, false);
+            }
             Logger.WriteLine(ILoggingLevel.Info, "Destroyed application {0}", cookie);
             Action<string> destroyed = ApplicationDestroyed;
             if (destroyed != null)

@@ -73,6 +73,16 @@ namespace PrideMex.Hosting
 
         public static StartupParameters StartupParameters { get; private set; }
 
+        /// <summary>The settings this host hands on to a host it redirects an application to.</summary>
+        internal static IEnumerable<string> RedirectArguments
+        {
+            get
+            {
+                return _instance._options.Where(o => o.Key != "hostsvc" && o.Key != "log").Select(o => "/" + o.Key + ":" + o.Value)
+                    .Concat(new[] { "/log:" + Path.ChangeExtension(Logger.LoggerSink.LogFile, ".redirected" + Path.GetExtension(Logger.LoggerSink.LogFile)) });
+            }
+        }
+
         /// <summary>The description of the version of progId that launches by default.</summary>
         public static ApplicationDescription GetApplicationDescription(string progId)
         {
@@ -234,6 +244,7 @@ namespace PrideMex.Hosting
 
         private void Stop()
         {
+            ApplicationController.DestroyAll();
             if (OfficeController != null)
             {
                 OfficeController.Dispose();
@@ -465,6 +476,7 @@ namespace PrideMex.Hosting
         public void OnConnectionRemoved(ConnectionServer server, IConnection connection)
         {
             Logger.WriteLine(ILoggingLevel.Info, "Terminal disconnected from the hosting service");
+            _terminal = null;
             Shutdown();
         }
 

@@ -39,7 +39,19 @@ namespace PrideMex.Util.Deployment
             public bool UsesConfigFile;
             public bool CustomStudySupportsPipeClient;
             [XmlArrayItem("File")]
-            public string[] Files = new string[0];
+            public ManifestFile[] Files = new ManifestFile[0];
+        }
+
+        /// <summary>
+        /// A file of the version, as the metadata lists it: its path in the version's folder, and
+        /// the SHA-1 of its content (base64) when it was installed, if the metadata records one.
+        /// </summary>
+        public sealed class ManifestFile
+        {
+            [XmlAttribute("hash")]
+            public string Hash;
+            [XmlText]
+            public string Path;
         }
 
         private sealed class Entry
@@ -488,11 +500,12 @@ namespace PrideMex.Util.Deployment
                 IsDevApp = e.IsDevApp,
                 UsesConfigFile = m.UsesConfigFile,
                 CustomStudySupportsPipeClient = m.CustomStudySupportsPipeClient,
-                VersionManifest = new VersionManifest(m.Files.Select(f => DescribeFile(e.Directory, f)).ToArray())
+                VersionManifest = new VersionManifest(m.Files.Select(f => DescribeFile(e.Directory, f.Path, f.Hash)).ToArray())
             };
         }
 
-        private static JaltetraFile DescribeFile(string directory, string appRelativePath)
+        /// <summary>The file's hash is the one the metadata records, else that of its content now.</summary>
+        private static JaltetraFile DescribeFile(string directory, string appRelativePath, string recordedHash)
         {
             string path = Path.Combine(directory, appRelativePath.Replace('\\', Path.DirectorySeparatorChar));
             string assemblyName = null;
@@ -511,7 +524,7 @@ namespace PrideMex.Util.Deployment
             {
                 AppRelativePath = appRelativePath,
                 FullAssemblyName = assemblyName,
-                Hash = File.Exists(path) ? FileUtil.ComputeSHA1Hash(path) : null
+                Hash = recordedHash != null ? Convert.FromBase64String(recordedHash) : File.Exists(path) ? FileUtil.ComputeSHA1Hash(path) : null
             };
         }
 

@@ -1,0 +1,109 @@
+using System.IO;
+using Xunit;
+
+namespace PrideMex.Tests
+{
+    [Collection("Desktop")]
+    public class SandboxTests
+    {
+        static string OutOfPanel(string tails, string versionStartupOptions)
+        {
+            return "CreateSmartClientApplicationOutOfPanel uiThreadId=1 xml=<DataMessage><CreateOutOfPanel><TargetingInfo><ProgId>SAMPLE.APP</ProgId>" +
+                   "<Versions>1.0.0.0</Versions><Tails>" + tails + "</Tails></TargetingInfo><VersionStartupOptions>" + versionStartupOptions +
+                   "</VersionStartupOptions></CreateOutOfPanel></DataMessage>";
+        }
+
+        [Fact]
+        public void SandboxedApplicationRunsInATargetProcessAndClosesWithItsWindow()
+        {
+            using (var host = new HostSession())
+            {
+                Assert.Contains("resultCode = 0", host.Send(OutOfPanel("sandboxed", "1.0.0.0;SBOX=RED")));
+                Assert.Contains("errorCode = 0", host.WaitForEvent("NotifyCreateOutOfPanelCompletion"));
+                Assert.NotEmpty(host.WaitForLog("spawned for " + host.Terminal.LastApplicationId));
+                Assert.Contains("Arguments: sandboxed", host.WaitForLog("[sandbox] SampleApp started")[0]);
+
+                string window = "";
+                for (int i = 0; i < 50 && window.Length == 0; i++, System.Threading.Thread.Sleep(100))
+                {
+                    window = PanelTests.Xdotool("search --name \"^Sample application$\"").Trim();
+                }
+                PanelTests.Xdotool("windowclose " + window);
+                Assert.Contains(host.Terminal.LastApplicationId, host.WaitForEvent("host ApplicationDestroyed"));
+            }
+        }
+
+        [Fact]
+        public void SandboxedApplicationInPanelGetsItsPropertyPageImagesMessagesAndDestroy()
+        {
+            using (var host = new HostSession())
+            {
+                host.Send("CreateSmartClientApplicationInPanel uiThreadId=1 hwndParent=$panel xml=<DataMessage><CreateInPanel><TargetingInfo>" +
+                          "<ProgId>SAMPLE.APP</ProgId><Tails>properties image=5</Tails></TargetingInfo><Properties><Property>" +
+                          "<Name>VersionStartupOptions</Name><Value>1.0.0.0;SBOX=RED</Value></Property></Properties></CreateInPanel></DataMessage>");
+                Assert.Contains("appStatus = 1", host.WaitForEvent("app SCAppStartupInfo"));
+                Assert.Contains("status = 1 height = 120 width = 240", host.Send("CreateSmartClientProperty applicationId=$app hWndParent=$properties"));
+
+                // The sandboxed application asked for image 5 with correlation id 1; the host's answer reaches it.
+                host.Send("ProcessImageById imageId=5 correlationId=1 imagePath=/images/5.png errorMessage=");
+                Assert.NotEmpty(host.WaitForLog("[sandbox] SampleApp got image 5: /images/5.png"));
+                host.Terminal.SendToApplication("ProcessSCMessage header=sample body=boxed");
+                Assert.NotEmpty(host.WaitForLog("[sandbox] SampleApp got sample (): boxed"));
+
+                string id = host.Terminal.LastApplicationId;
+                host.Send("DestroyApplication " + id);
+                Assert.Contains(id, host.WaitForEvent("host ApplicationDestroyed"));
+                Assert.NotEmpty(host.WaitForLog("[sandbox] Destroyed application " + id));
+            }
+        }
+
+        [Fact]
+        public void TargetReachesTheRepositoryThroughTheRepositoryService()
+        {
+            using (var host = new HostSession())
+            {
+                host.Send(OutOfPanel("sandboxed", "1.0.0.0;SBOX=RED"));
+                host.WaitForLog("[sandbox] SampleApp started");
+                string usage = Path.Combine(host.Repository, "SAMPLE.APP", "usage.log");
+                for (int i = 0; i < 50 && !(File.Exists(usage) && File.ReadAllText(usage).Contains("access")); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Contains("hit 1.0.0.0 launch=0ms method=sandbox", File.ReadAllText(usage));
+                Assert.Contains("access 1.0.0.0", File.ReadAllText(usage));
+            }
+        }
+
+        [Fact]
+        public void PolicyFileWhoseHashDoesNotMatchIsRefused()
+        {
+            using (var host = new HostSession())
+            {
+                File.AppendAllText(Path.Combine(host.Repository, "SAMPLE.APP", "1.0.0.0", "manifest.pol"), "<!-- changed -->");
+                host.Send(OutOfPanel("sandboxed", "1.0.0.0;SBOX=RED"));
+                string completion = host.WaitForEvent("NotifyCreateOutOfPanelCompletion");
+                Assert.Contains("errorCode = 1 errorMessage = 'Sandbox policy file appears to be modified.'", completion);
+            }
+        }
+
+        [Fact]
+        public void OopModeRedirectsTheLaunchToAHostOfItsOwn()
+        {
+            using (var host = new HostSession())
+            {
+                Assert.Contains("resultCode = 0", host.Send(OutOfPanel("redirected", "1.0.0.0;MODE=OOP")));
+                string id = host.Terminal.LastApplicationId;
+                Assert.NotEmpty(host.WaitForLog("Redirected SAMPLE.APP 1.0.0.0 as " + id + " to a host started with MODE:OOP"));
+                string redirectedLog = Path.ChangeExtension(host.LogFile, ".redirected.log");
+                for (int i = 0; i < 100 && !(File.Exists(redirectedLog) && File.ReadAllText(redirectedLog).Contains("Arguments: redirected")); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Contains("Arguments: redirected", File.ReadAllText(redirectedLog));
+
+                host.Send("DestroyApplication " + id);
+                Assert.Contains(id, host.WaitForEvent("host ApplicationDestroyed"));
+            }
+        }
+    }
+}
