@@ -48,9 +48,9 @@ public class CompositeAsyncResult : AsyncResult
     private void CheckComplete()
     {
         int count = Interlocked.Increment(ref _count);
-        // Compares _total with count without changing it; only the check that reaches the total
-        // proceeds.
-        if (Interlocked.CompareExchange(ref _total, count, count) != count)
+        // Only the check that reaches the total proceeds. _total is volatile, so it is read as it
+        // is: Mono 6.8's JIT loses count when it is both value and comparand of CompareExchange.
+        if (_total != count)
             return;
 
         Exception error = null;
