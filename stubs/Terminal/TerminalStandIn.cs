@@ -479,7 +479,9 @@ namespace Terminal
             var appRequest = request as RequestWrapper<App.Request>;
             if (appRequest != null)
             {
-                Events.Add(string.Format("app {0}: {1}", appRequest.Request.GetSelectionId(), Text(appRequest.Request)));
+                App.ProcessSCMessage message = appRequest.Request.GetSelectionId() == App.Request.SelectionId.ProcessSCMessage ? appRequest.Request.ProcessSCMessage : null;
+                Events.Add(string.Format("app {0}: {1}{2}", appRequest.Request.GetSelectionId(), Text(appRequest.Request), message == null ? ""
+                    : string.Format(" header = '{0}' body = '{1}'", Encoding.UTF8.GetString(message.header ?? new byte[0]), Encoding.UTF8.GetString(message.body ?? new byte[0]))));
                 if (appRequest.Request.GetSelectionId() == App.Request.SelectionId.GetImageById)
                 {
                     AnswerImages(sender, new[] { appRequest.Request.GetImageById.imageId }, new[] { appRequest.Request.GetImageById.correlationId });

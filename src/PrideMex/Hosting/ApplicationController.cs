@@ -94,13 +94,17 @@ namespace PrideMex.Hosting
             application.ScMessages = processScMessage;
             try
             {
-                if (!appArgs.IsUIless)
+                // A Silverlight application's window belongs to the Silverlight host process.
+                if (!appArgs.IsUIless && !appArgs.IsSilverlightApp)
                 {
                     application.Thread = (ApplicationThread)application.Domain.CreateInstanceAndUnwrap(typeof(ApplicationThread), new object[] { description.ProgId });
                 }
                 application.Host = appArgs.IsOfficeUiLessApp
                     ? (IApplicationHost)application.Domain.CreateInstanceAndUnwrap(typeof(Office.OfficeUiLessHost),
                         new object[] { description, _repository, appArgs, cookieGuid })
+                    : appArgs.IsSilverlightApp
+                    ? (IApplicationHost)application.Domain.CreateInstanceAndUnwrap(typeof(Silverlight.SilverApplicationHost),
+                        new object[] { appArgs, description, _repository, cookieGuid })
                     : (IApplicationHost)application.Domain.CreateInstanceAndUnwrap(typeof(ApplicationHost),
                         new object[] { application.Thread, description, _repository, appArgs, cookieGuid });
                 lock (_applications)
@@ -111,7 +115,12 @@ namespace PrideMex.Hosting
                 string closedCookie = cookie;
                 var closed = new CrossAppDomainEventProxy((sender, e) => ThreadPool.QueueUserWorkItem(_ => DestroyApplication(closedCookie)));
                 application.Host.SetAppInitArgs(additionalMessages ?? new object[0, 2], svcProviderIn, processScMessage, closed);
-                application.Host.CreateAppCommunicationComponent(appArgs);
+                // A Silverlight host opens the Blur port of its application, which only a Blur
+                // application has.
+                if (!appArgs.IsSilverlightApp || appArgs.IsBlurApp)
+                {
+                    application.Host.CreateAppCommunicationComponent(appArgs);
+                }
                 application.Host.CreateApplication(description, false, -1, appArgs.UserTime);
             }
             catch (Exception)

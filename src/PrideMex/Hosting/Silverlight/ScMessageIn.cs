@@ -6,10 +6,11 @@ namespace PrideMex.Hosting.Silverlight
 {
   /// <summary>
   /// This type is exposed to COM with a dual interface so the plugin host can call back into .NET.
+  /// It reaches the ProcessSCMessageWrapper of the host's domain by reference.
   /// </summary>
   [ComVisible( true )]
   [ClassInterface( ClassInterfaceType.AutoDual )]
-  public sealed class ScMessageIn : IProcessSCMessage
+  public sealed class ScMessageIn : MarshalByRefObjectNoLifetime, IProcessSCMessage
   {
     private readonly SilverApplicationHost _host;
 

@@ -24,7 +24,7 @@ using PrideMex.Util.Deployment;
 namespace PrideMex.Hosting.Silverlight {
     [SecuritySafeCritical]
   [PermissionSet( SecurityAction.Assert, Name = "FullTrust" )]
-  public class SilverApplicationHost : IApplicationHost, IDisposable {
+  public class SilverApplicationHost : MarshalByRefObjectNoLifetime, IApplicationHost, IDisposable {
 
     [SecurityCritical]
     private class DataBuffer {
@@ -149,7 +149,8 @@ namespace PrideMex.Hosting.Silverlight {
 
     [SecurityCritical]
     private void CheckSetWin8Support() {
-      bool isOSWin7 = Environment.OSVersion.Version < new Version(6, 2);
+      // Only Windows 8 or later needs native Silverlight; Mono on Linux reports its kernel's version here.
+      bool isOSWin7 = Environment.OSVersion.Platform != PlatformID.Win32NT || Environment.OSVersion.Version < new Version(6, 2);
       if (isOSWin7) return;
       // SL 3 is not registered to open a file based on an application manifest (application/vnd.ms-xbap)
       // Per the Silverlight team, our only option at this point is to force SL host to use non buggy native mode

@@ -664,8 +664,9 @@ namespace PrideMex.Hosting.Silverlight
                 _connection.EventListener = this;
                 _connection.StatusEventListener = this;
                 // The message rides in the async state so it is written only after the connection
-                // completes.
-                _connection.BeginConnect(true, OnPipeConnected, msg);
+                // completes. The host process has just been started, so the connect waits (up to
+                // 30 s) for it to serve its pipe.
+                _connection.BeginConnect(true, OnPipeConnected, msg, 30000);
                 Logger.WriteLine(ILoggingLevel.Info, "Silverlight host control pipe connecting {0}", _connection.Name);
             }
             else
