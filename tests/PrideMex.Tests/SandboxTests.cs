@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using Xunit;
+using Msg = PrideMex.Hosting.Service.ScHostingService.Msg;
 
 namespace PrideMex.Tests
 {
@@ -103,6 +106,37 @@ namespace PrideMex.Tests
 
                 host.Send("DestroyApplication " + id);
                 Assert.Contains(id, host.WaitForEvent("host ApplicationDestroyed"));
+            }
+        }
+
+        [Fact]
+        public void OopModeRedirectsALaunchWithArgumentsWithItsScProperties()
+        {
+            using (var host = new HostSession())
+            {
+                string id = System.Guid.NewGuid().ToString("B");
+                var request = new Msg.Request
+                {
+                    CreateSmartClientApplication = new Msg.CreateSmartClientApplicationRequest
+                    {
+                        applicationId = id, progId = "SAMPLE.APP", arguments = "cad", launchMode = "OutOfPanel", uiThreadId = 1,
+                        additionalMessages = new List<Msg.Message>
+                        {
+                            new Msg.Message
+                            {
+                                header = Encoding.ASCII.GetBytes("sc_properties xml"),
+                                body = Encoding.ASCII.GetBytes("<input name='allowed versions' value='1.0.0.0'/><input name='VersionStartupOptions' value='1.0.0.0;MODE=OOP'/>")
+                            }
+                        }
+                    }
+                };
+                Assert.Equal(0, host.Terminal.Send(request).CreateSmartClientApplication.result.resultCode);
+                string redirectedLog = Path.ChangeExtension(host.LogFile, ".redirected.log");
+                for (int i = 0; i < 100 && !(File.Exists(redirectedLog) && File.ReadAllText(redirectedLog).Contains("Arguments: cad")); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Contains("StartupOptions = MODE:OOP", File.ReadAllText(redirectedLog));
             }
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Threading;
 
 using PrideMex.Hosting.ValueObjects;
@@ -64,7 +65,7 @@ namespace PrideMex.Hosting
             if (appArgs.NeedRedirect(description.Version, appArgs.Arguments, out startupParameters)
                 && startupParameters.Mode.StartsWith("OOP", StringComparison.OrdinalIgnoreCase))
             {
-                Redirect(appArgs, description, startupParameters, cookie);
+                Redirect(appArgs, description, startupParameters, cookie, additionalMessages);
                 svcProviderOut = null;
                 return;
             }
@@ -97,29 +98,43 @@ namespace PrideMex.Hosting
 
         /// <summary>
         /// Launches the application in a host process of its own, started with the version's
-        /// startup parameters; it gets the out-of-panel XML with the startup options in place of
-        /// the version's, so it does not redirect again.
+        /// startup parameters. It gets the out-of-panel XML, or the SC properties of a launch with
+        /// arguments, with the startup options in place of the version's, so it does not redirect
+        /// again.
         /// </summary>
-        private void Redirect(CreateAppArgs appArgs, ApplicationDescription description, StartupParameters startupParameters, string cookie)
+        private void Redirect(CreateAppArgs appArgs, ApplicationDescription description, StartupParameters startupParameters, string cookie, object[,] additionalMessages)
         {
-            if (appArgs.CreateInfo == null)
-            {
-                throw new NotSupportedException("Only a launch from out-of-panel XML is redirected to another host");
-            }
-            string xml = CreateAppArgs.GetCreateOutOfPanelXmlForRedirect(appArgs.CreateInfo, description.Version.ToString(), startupParameters);
+            string version = description.Version.ToString();
             var redirected = new RedirectedHost(startupParameters, HostingController.RedirectArguments,
                 () => ThreadPool.QueueUserWorkItem(_ => DestroyApplication(cookie)));
             Register(cookie, new RunningApplication { Redirected = redirected });
             try
             {
-                redirected.CreateOutOfPanel(cookie, xml, appArgs.UserTime, appArgs.UIThreadID);
+                if (appArgs.CreateInfo != null)
+                {
+                    redirected.CreateOutOfPanel(cookie, CreateAppArgs.GetCreateOutOfPanelXmlForRedirect(appArgs.CreateInfo, version, startupParameters),
+                        appArgs.UserTime, appArgs.UIThreadID);
+                }
+                else
+                {
+                    var messages = new object[additionalMessages == null ? 0 : additionalMessages.GetLength(0), 2];
+                    for (int i = 0; i < messages.GetLength(0); i++)
+                    {
+                        string header = Encoding.ASCII.GetString((byte[])additionalMessages[i, 0]);
+                        messages[i, 0] = additionalMessages[i, 0];
+                        messages[i, 1] = header.Contains("sc_properties") && header.Contains("xml")
+                            ? Encoding.ASCII.GetBytes(CreateAppArgs.GetScPropertiesForRedirect(Encoding.ASCII.GetString((byte[])additionalMessages[i, 1]), version, startupParameters))
+                            : additionalMessages[i, 1];
+                    }
+                    redirected.CreateApplication(cookie, appArgs, messages);
+                }
             }
             catch (Exception)
             {
                 DestroyApplication(cookie);
                 throw;
             }
-            Logger.WriteLine(ILoggingLevel.Info, "Redirected {0} {1} as {2} to a host started with {3}", description.ProgId, description.Version, cookie, startupParameters);
+            Logger.WriteLine(ILoggingLevel.Info, "Redirected {0} {1} as {2} to a host started with {3}", description.ProgId, version, cookie, startupParameters);
         }
 
         /// <summary>Sets what a launch decides of the version's description: its mode and windows.</summary>

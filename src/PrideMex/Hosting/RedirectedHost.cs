@@ -15,7 +15,8 @@ namespace PrideMex.Hosting
     /// <summary>
     /// An application redirected to a host process of its own (startup options MODE:OOP...). This
     /// host starts that host with the startup parameters and its own settings, and is its terminal
-    /// for the application: it sends it the create request, hears when the application is
+    /// for the application: it sends it the create request (out-of-panel XML, or a launch with
+    /// arguments and SC properties), hears when the application is
     /// destroyed there, and ends it by going away.
     /// </summary>
     internal sealed class RedirectedHost : IServiceEndPointEventListener, IDisposable
@@ -104,6 +105,34 @@ namespace PrideMex.Hosting
                 uiThreadId = (int)uiThreadId
             };
             Msg.GenericResult result = ((ResponseWrapper<Msg.Response>)_service.InvokeRequest(request)).Response.CreateSmartClientApplicationOutOfPanel;
+            if (result.resultCode != 0)
+            {
+                throw new ApplicationException(result.error);
+            }
+        }
+
+        /// <summary>Has the other host create the application with the launch's arguments and messages.</summary>
+        public void CreateApplication(string applicationId, CreateAppArgs appArgs, object[,] additionalMessages)
+        {
+            var request = new RequestWrapper<Msg.Request>(ServiceSchemaName, "request");
+            request.Request.CreateSmartClientApplication = new Msg.CreateSmartClientApplicationRequest
+            {
+                applicationId = applicationId,
+                uiThreadId = (int)appArgs.UIThreadID,
+                progId = appArgs.ProgId,
+                arguments = appArgs.Arguments,
+                hWndParent = appArgs.HWndParent.ToInt32(),
+                language = appArgs.Language ?? "",
+                launchMode = appArgs.LaunchMode ?? "",
+                security1 = appArgs.Security1 ?? "",
+                security2 = appArgs.Security2 ?? "",
+                userTime = appArgs.UserTime.ToOADate(),
+                keyboardType = appArgs.KeyboardType ?? "",
+                colorPalette = (appArgs.ColorPalette ?? new uint[0]).Select(c => (int)c).ToList(),
+                additionalMessages = Enumerable.Range(0, additionalMessages.GetLength(0))
+                    .Select(i => new Msg.Message { header = (byte[])additionalMessages[i, 0], body = (byte[])additionalMessages[i, 1] }).ToList()
+            };
+            Msg.GenericResult result = ((ResponseWrapper<Msg.Response>)_service.InvokeRequest(request)).Response.CreateSmartClientApplication.result;
             if (result.resultCode != 0)
             {
                 throw new ApplicationException(result.error);
