@@ -36,19 +36,6 @@ namespace Terminal
         private const string WintrvSchema = "WintrvService.xsd";
         private const string AppSchema = "ScAppService.xsd";
 
-        /// <summary>Takes the host's responses, which carry the record name "response".</summary>
-        private sealed class HostMsgFactory : RequestOnlyServiceMsgFactory<Host.Request>
-        {
-            public HostMsgFactory() : base(HostSchema, "request") { }
-
-            public override IResponse CreateResponse(int correlationId, InMsgStream inMsgStream)
-            {
-                var response = new ResponseWrapper<Host.Response>(HostSchema, "response") { CorrelationId = correlationId };
-                response.Deserialize(inMsgStream);
-                return response;
-            }
-        }
-
         private readonly Dictionary<string, string> _settings;
         private readonly ConnectionServer _helperService;
         private Process _host;
@@ -171,7 +158,7 @@ namespace Terminal
             for (int attempt = 0; ; attempt++)
             {
                 var connection = new Connection(info);
-                IServiceEndPoint endPoint = connection.GetPassthroughChannel().CreateServiceEndPoint(new HostMsgFactory());
+                IServiceEndPoint endPoint = connection.GetPassthroughChannel().CreateServiceEndPoint(new ServiceMsgFactory<Host.Request, Host.Response>(HostSchema, "request"));
                 endPoint.EventListener = this;
                 endPoint.DefaultInvokeTimeoutMilliseconds = 120000;
                 try

@@ -51,7 +51,7 @@ namespace PrideMex.Hosting
             for (int attempt = 0; ; attempt++)
             {
                 var connection = new Connection(info);
-                IServiceEndPoint service = connection.GetPassthroughChannel().CreateServiceEndPoint(new HostingServiceMsgFactory());
+                IServiceEndPoint service = connection.GetPassthroughChannel().CreateServiceEndPoint(new ServiceMsgFactory<Msg.Request, Msg.Response>(ServiceSchemaName, "request"));
                 service.EventListener = this;
                 try
                 {
@@ -69,22 +69,6 @@ namespace PrideMex.Hosting
                     }
                     Thread.Sleep(100);
                 }
-            }
-        }
-
-        /// <summary>Reads the other host's requests (ApplicationDestroyed) and responses, which carry the record name "response".</summary>
-        private sealed class HostingServiceMsgFactory : RequestOnlyServiceMsgFactory<Msg.Request>
-        {
-            public HostingServiceMsgFactory()
-                : base(ServiceSchemaName, "request")
-            {
-            }
-
-            public override IResponse CreateResponse(int correlationId, Talrotro.Util.InMsgStream inMsgStream)
-            {
-                var response = new ResponseWrapper<Msg.Response>(ServiceSchemaName, "response") { CorrelationId = correlationId };
-                response.Deserialize(inMsgStream);
-                return response;
             }
         }
 

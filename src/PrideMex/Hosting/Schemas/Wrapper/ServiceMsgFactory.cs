@@ -14,12 +14,12 @@ namespace PrideMex.Hosting.Schemas.Wrapper
 
         public ResponseWrapper<TResponse> CreateResponseWrapper()
         {
-            return new ResponseWrapper<TResponse>(SchemaName, RecordName);
+            return new ResponseWrapper<TResponse>(SchemaName, "response");
         }
 
         public override IResponse CreateResponse(int correlationId, Talrotro.Util.InMsgStream inMsgStream)
         {
-            var wrapper = new ResponseWrapper<TResponse>(SchemaName, RecordName) { CorrelationId = correlationId};
+            var wrapper = new ResponseWrapper<TResponse>(SchemaName, "response") { CorrelationId = correlationId};
             wrapper.Deserialize(inMsgStream);
             return wrapper;
         }
