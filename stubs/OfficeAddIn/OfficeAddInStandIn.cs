@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using Talrotro;
 using Talrotro.Messaging;
 using PrideMex.Hosting.Office;
@@ -38,46 +37,17 @@ namespace OfficeAddIn
             var args = new List<string> { "\"" + System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OfficeAddIn.exe") + "\"", "/host", "/hostsvc:" + _hostPipe, "/wintrvsvc:" + Terminal.HelperPipe };
             args.AddRange(hostArgs.Select(a => a.Contains(" ") ? "\"" + a + "\"" : a));
             _host = Process.Start(new ProcessStartInfo("mono", string.Join(" ", args)) { UseShellExecute = false });
-            for (int attempt = 0; ; attempt++)
-            {
-                var connection = new Connection(new ConnectionInfo
-                {
-                    Type = ConnectionType.NamedPipe,
-                    Mode = ConnectionMode.Client,
-                    PipeInfo = new NamedPipeConnectionInfo { PipeName = _hostPipe }
-                });
-                IServiceEndPoint endPoint = connection.GetPassthroughChannel().CreateServiceEndPoint(new OfficeHostMsgFactory());
-                endPoint.EventListener = this;
-                try
-                {
-                    connection.EndConnect(connection.BeginConnect(true, null, null));
-                    _connection = connection;
-                    _endPoint = endPoint;
-                    return;
-                }
-                catch (Exception)
-                {
-                    connection.Dispose();
-                    if (attempt == 300 || _host.HasExited)
-                    {
-                        throw new TimeoutException("The Office host does not serve " + _hostPipe);
-                    }
-                    Thread.Sleep(100);
-                }
-            }
+            _endPoint = TerminalStandIn.Connect(_hostPipe, _host, new OfficeHostMsgFactory(), this, out _connection);
         }
 
         /// <summary>
         /// Sends the message a line describes: the selection of OfficeHost.xsd's TopLevelMessage,
-        /// then field=value pairs (see TerminalStandIn.Send); SendMessage's data is UTF-8 text.
+        /// then field=value pairs (see TerminalStandIn.Fill); SendMessage's data is UTF-8 text.
         /// </summary>
         public void Send(string line)
         {
-            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
             var request = new OfficeHostRequestWrapper();
-            var selection = (TopLevelMessage.SelectionId)Enum.Parse(typeof(TopLevelMessage.SelectionId), parts[0], true);
-            request.Message.makeSelection((int)selection);
-            TerminalStandIn.SetFields(request.Message.Selection, parts.Length > 1 ? parts[1] : "");
+            TerminalStandIn.Fill(request.Message, line);
             _endPoint.SendOneWayRequest(request);
         }
 

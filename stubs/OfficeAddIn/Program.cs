@@ -9,13 +9,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using PrideMex.Hosting;
+using Terminal;
 
 namespace OfficeAddIn
 {
     static class Program
     {
-        private static readonly string[] TerminalSettings = { "httpport", "hfnport", "secureport", "wsport", "download", "loglevel", "loggedin" };
-
         [STAThread]
         static int Main(string[] args)
         {
@@ -23,21 +22,8 @@ namespace OfficeAddIn
             {
                 return EntryPoint.AddInHostMain(args.Skip(1).ToArray());
             }
-            var settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             var hostArgs = new List<string>();
-            foreach (string arg in args)
-            {
-                int colon = arg.IndexOf(':');
-                string name = arg.StartsWith("/") && colon > 1 ? arg.Substring(1, colon - 1) : null;
-                if (name != null && TerminalSettings.Contains(name, StringComparer.OrdinalIgnoreCase))
-                {
-                    settings[name] = arg.Substring(colon + 1);
-                }
-                else
-                {
-                    hostArgs.Add(arg);
-                }
-            }
+            Dictionary<string, string> settings = TerminalStandIn.Settings(args, hostArgs);
             using (var addIn = new OfficeAddInStandIn(settings))
             {
                 new Thread(() =>

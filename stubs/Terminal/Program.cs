@@ -10,32 +10,16 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Threading;
 
 namespace Terminal
 {
     static class Program
     {
-        private static readonly string[] TerminalSettings = { "httpport", "hfnport", "secureport", "wsport", "download", "loglevel", "loggedin", "images", "eventbus", "session", "citrix", "features" };
-
         static int Main(string[] args)
         {
-            var settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             var hostArgs = new List<string>();
-            foreach (string arg in args)
-            {
-                int colon = arg.IndexOf(':');
-                string name = arg.StartsWith("/") && colon > 1 ? arg.Substring(1, colon - 1) : null;
-                if (name != null && TerminalSettings.Contains(name, StringComparer.OrdinalIgnoreCase))
-                {
-                    settings[name] = arg.Substring(colon + 1);
-                }
-                else
-                {
-                    hostArgs.Add(arg);
-                }
-            }
+            Dictionary<string, string> settings = TerminalStandIn.Settings(args, hostArgs);
 
             using (var terminal = new TerminalStandIn(settings))
             {

@@ -60,6 +60,29 @@ namespace Terminal
         /// loglevel, loggedin, images; and eventbus (the broker's pipe), session, citrix and
         /// features (name=value,...) for the event bus
         /// </param>
+        /// <summary>The command-line options (/name:value) that are the terminal's settings.</summary>
+        public static readonly string[] SettingNames = { "httpport", "hfnport", "secureport", "wsport", "download", "loglevel", "loggedin", "images", "eventbus", "session", "citrix", "features" };
+
+        /// <summary>The terminal's settings among the command-line options; the others are the host's.</summary>
+        public static Dictionary<string, string> Settings(string[] args, List<string> hostArgs)
+        {
+            var settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string arg in args)
+            {
+                int colon = arg.IndexOf(':');
+                string name = arg.StartsWith("/") && colon > 1 ? arg.Substring(1, colon - 1) : null;
+                if (name != null && SettingNames.Contains(name, StringComparer.OrdinalIgnoreCase))
+                {
+                    settings[name] = arg.Substring(colon + 1);
+                }
+                else
+                {
+                    hostArgs.Add(arg);
+                }
+            }
+            return settings;
+        }
+
         public TerminalStandIn(Dictionary<string, string> settings)
         {
             _settings = settings;
@@ -149,31 +172,38 @@ namespace Terminal
             args.AddRange(hostArgs.Select(Quote));
             _host = Process.Start(new ProcessStartInfo("mono", string.Join(" ", args)) { UseShellExecute = false });
 
+            _hostService = Connect(HostPipe, _host, new ServiceMsgFactory<Host.Request, Host.Response>(HostSchema, "request"), this, out _hostConnection);
+        }
+
+        /// <summary>
+        /// Connects to the pipe the started host serves, trying again until it does; gives up
+        /// when the host has exited, or after 30 seconds.
+        /// </summary>
+        public static IServiceEndPoint Connect(string pipeName, Process host, IServiceMsgFactory factory, IServiceEndPointEventListener listener, out Connection connection)
+        {
             var info = new ConnectionInfo
             {
                 Type = ConnectionType.NamedPipe,
                 Mode = ConnectionMode.Client,
-                PipeInfo = new NamedPipeConnectionInfo { PipeName = HostPipe }
+                PipeInfo = new NamedPipeConnectionInfo { PipeName = pipeName }
             };
             for (int attempt = 0; ; attempt++)
             {
-                var connection = new Connection(info);
-                IServiceEndPoint endPoint = connection.GetPassthroughChannel().CreateServiceEndPoint(new ServiceMsgFactory<Host.Request, Host.Response>(HostSchema, "request"));
-                endPoint.EventListener = this;
+                connection = new Connection(info);
+                IServiceEndPoint endPoint = connection.GetPassthroughChannel().CreateServiceEndPoint(factory);
+                endPoint.EventListener = listener;
                 endPoint.DefaultInvokeTimeoutMilliseconds = 120000;
                 try
                 {
                     connection.EndConnect(connection.BeginConnect(true, null, null));
-                    _hostConnection = connection;
-                    _hostService = endPoint;
-                    return;
+                    return endPoint;
                 }
                 catch (Exception)
                 {
                     connection.Dispose();
-                    if (attempt == 300 || _host.HasExited)
+                    if (attempt == 300 || host.HasExited)
                     {
-                        throw new TimeoutException("The host does not serve " + HostPipe + (_host.HasExited ? "; it exited with " + _host.ExitCode : ""));
+                        throw new TimeoutException("The host does not serve " + pipeName + (host.HasExited ? "; it exited with " + host.ExitCode : ""));
                     }
                     Thread.Sleep(100);
                 }
@@ -213,20 +243,11 @@ namespace Terminal
             {
                 line = line.Replace("$panel", Panel("panel").ToString()).Replace("$properties", Panel("properties").ToString());
             }
-            string[] parts = line.Split(new[] { ' ' }, 2);
             var request = new Host.Request();
-            var selection = (Host.Request.SelectionId)Enum.Parse(typeof(Host.Request.SelectionId), parts[0], true);
-            request.makeSelection((int)selection);
-            string rest = parts.Length > 1 ? parts[1] : "";
-            PropertyInfo property = typeof(Host.Request).GetProperty(selection.ToString());
+            Fill(request, line);
             if (request.Selection is Encodeable)
             {
-                SetFields(request.Selection, rest);
                 NameApplication(request.Selection);
-            }
-            else
-            {
-                property.SetValue(request, Parse(rest, property.PropertyType), null);
             }
             Host.Response response = Send(request);
             if (response == null)
@@ -294,19 +315,8 @@ namespace Terminal
         /// </summary>
         public string SendToApplication(string line)
         {
-            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
             var request = new App.Request();
-            var selection = (App.Request.SelectionId)Enum.Parse(typeof(App.Request.SelectionId), parts[0], true);
-            request.makeSelection((int)selection);
-            string rest = parts.Length > 1 ? parts[1] : "";
-            if (request.Selection is Encodeable)
-            {
-                SetFields(request.Selection, rest);
-            }
-            else
-            {
-                typeof(App.Request).GetProperty(selection.ToString()).SetValue(request, rest, null);
-            }
+            Fill(request, line);
             AppPipe pipe;
             lock (_appPipes)
             {
@@ -410,7 +420,29 @@ namespace Terminal
             }
         }
 
-        public static void SetFields(object record, string text)
+        /// <summary>
+        /// Makes the choice the line describes (see Send): the selection its first word names, and
+        /// the record's fields or the value from the rest of the line.
+        /// </summary>
+        public static void Fill(EncodeableChoice choice, string line)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            string rest = parts.Length > 1 ? parts[1] : "";
+            object selection = Enum.Parse(choice.GetType().GetNestedType("SelectionId"), parts[0], true);
+            choice.makeSelection((int)selection);
+            object record = choice.GetType().GetProperty("Selection").GetValue(choice, null);
+            if (record is Encodeable)
+            {
+                SetFields(record, rest);
+            }
+            else
+            {
+                PropertyInfo property = choice.GetType().GetProperty(selection.ToString());
+                property.SetValue(choice, Parse(rest, property.PropertyType), null);
+            }
+        }
+
+        private static void SetFields(object record, string text)
         {
             while (text.Length > 0)
             {
