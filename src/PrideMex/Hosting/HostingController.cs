@@ -160,7 +160,9 @@ namespace PrideMex.Hosting
         private void Start()
         {
             LoggerSink sink = Logger.LoggerSink;
-            sink.LogFile = Option("log", Path.Combine(Path.GetTempPath(), "PrideMex", string.Format("PrideMex.{0}.log", Process.GetCurrentProcess().Id)));
+            // Beside the Silverlight host's log: a folder "PrideMex" in the temp folder would clash,
+            // on Mono, with the socket of the legacy IPC channel "PrideMex" (RemotingServer).
+            sink.LogFile = Option("log", Path.Combine(Path.GetTempPath(), "Talrotro", "Log", string.Format("PrideMex.{0}.log", Process.GetCurrentProcess().Id)));
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(sink.LogFile)));
 
             if (!ScCrashReport.Init())
