@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Talrotro;
 using Talrotro.Messaging;
@@ -303,13 +302,7 @@ namespace PrideMex.Hosting.Office
 
         private static void TellAddIn(IServiceEndPoint addIn, ExcelAddIn.TopLevelMessage message)
         {
-            using (var data = new MemoryStream())
-            {
-                CodecUtil.BerEncode(data, message);
-                var request = new OfficeHostRequestWrapper();
-                request.Message.SendMessage = new SendMessage { to = "", schema = AddInSchema, encoding = OfficeProxy.BerEncoding, data = data.ToArray(), cookie = new byte[0] };
-                addIn.SendOneWayRequest(request);
-            }
+            addIn.SendOneWayRequest(OfficeProxy.Envelope("", AddInSchema, message));
         }
 
         #endregion

@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.ComponentModel.Design;
 using System.Globalization;
+using System.IO;
+using Talrotro;
 using Talrotro.Messaging;
+using Talrotrolp.Bravelor.impl.infr.codec.encodeable;
 using PrideMex.Hosting.Blur;
 using PrideMex.Util;
 using PrideMex.Util.Deployment;
@@ -62,6 +65,24 @@ namespace PrideMex.Hosting.Office
             };
         }
 
+        /// <summary>A message of OfficeHost.xsd that carries the data to the peer under the schema's name.</summary>
+        public static OfficeHostRequestWrapper Envelope(string to, string schema, byte[] data)
+        {
+            var request = new OfficeHostRequestWrapper();
+            request.Message.SendMessage = new SendMessage { to = to, schema = schema, encoding = BerEncoding, data = data, cookie = new byte[0] };
+            return request;
+        }
+
+        /// <summary>A message of OfficeHost.xsd that carries the BER of the message to the peer under the schema's name.</summary>
+        public static OfficeHostRequestWrapper Envelope(string to, string schema, Encodeable message)
+        {
+            using (var data = new MemoryStream())
+            {
+                CodecUtil.BerEncode(data, message);
+                return Envelope(to, schema, data.ToArray());
+            }
+        }
+
         /// <summary>Sends the data, under the schema's name, to whoever is connected to the router pipe.</summary>
         private void Send(string schema, byte[] data)
         {
@@ -72,9 +93,7 @@ namespace PrideMex.Hosting.Office
             }
             foreach (IServiceEndPoint peer in peers)
             {
-                var request = new OfficeHostRequestWrapper();
-                request.Message.SendMessage = new SendMessage { to = _cookie, schema = schema, encoding = BerEncoding, data = data, cookie = new byte[0] };
-                peer.SendOneWayRequest(request);
+                peer.SendOneWayRequest(Envelope(_cookie, schema, data));
             }
         }
 

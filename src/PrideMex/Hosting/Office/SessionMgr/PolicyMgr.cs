@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Talrotro;
 using Talrotro.Messaging;
 using PrideMex.Util;
@@ -87,13 +86,7 @@ namespace PrideMex.Hosting.Office.SessionMgr
                     return;
                 }
                 var message = new Internal.TopLevelMessage { SessionEvent = new Internal.SessionEvent { IsLogged = _loggedIn } };
-                using (var data = new MemoryStream())
-                {
-                    CodecUtil.BerEncode(data, message);
-                    var request = new OfficeHostRequestWrapper();
-                    request.Message.SendMessage = new SendMessage { to = _pipeName, schema = Schema, encoding = OfficeProxy.BerEncoding, data = data.ToArray(), cookie = new byte[0] };
-                    _endPoint.SendOneWayRequest(request);
-                }
+                _endPoint.SendOneWayRequest(OfficeProxy.Envelope(_pipeName, Schema, message));
                 _sessionSent = true;
             }
         }
