@@ -64,6 +64,19 @@ namespace PrideMex.Tests
             }
         }
 
+        /// <summary>The text of the file once it holds the text sought, or as it is when the time is up.</summary>
+        public static string WaitForFile(string file, string text, int timeoutMilliseconds)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(timeoutMilliseconds); ; Thread.Sleep(100))
+            {
+                string content = File.Exists(file) ? File.ReadAllText(file) : "";
+                if (content.Contains(text) || DateTime.Now > end)
+                {
+                    return content;
+                }
+            }
+        }
+
         /// <summary>Installs a copy of the sample application as the given version into the folder.</summary>
         public static void InstallSample(string root, string version)
         {
@@ -116,16 +129,7 @@ namespace PrideMex.Tests
         /// <summary>The log lines that contain the text, once there is one.</summary>
         public string[] WaitForLog(string text, int timeoutMilliseconds = 20000)
         {
-            for (DateTime end = DateTime.Now.AddMilliseconds(timeoutMilliseconds); ; Thread.Sleep(100))
-            {
-                string[] lines = File.Exists(LogFile)
-                    ? File.ReadAllLines(LogFile).Where(l => l.Contains(text)).ToArray()
-                    : new string[0];
-                if (lines.Length > 0 || DateTime.Now > end)
-                {
-                    return lines;
-                }
-            }
+            return WaitForFile(LogFile, text, timeoutMilliseconds).Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Contains(text)).ToArray();
         }
 
         public string[] Log(string text)

@@ -32,6 +32,17 @@ namespace PrideMex.Tests
             }
         }
 
+        /// <summary>The ids of the windows the name matches, once there is one, or none after 5 seconds.</summary>
+        internal static string WaitForWindow(string name)
+        {
+            string windows = "";
+            for (int i = 0; i < 50 && windows.Length == 0; i++, System.Threading.Thread.Sleep(100))
+            {
+                windows = Xdotool("search --name \"" + name + "\"").Trim();
+            }
+            return windows;
+        }
+
         [Fact]
         public void ApplicationInPanelReportsItsStatusAndSize()
         {
@@ -93,12 +104,7 @@ namespace PrideMex.Tests
 
                 host.Send("CreateSmartClientApplication progId=SAMPLE.APP launchMode=OutOfPanel arguments=throw uiThreadId=1");
                 Assert.Contains("SampleApp was asked to fail at start", host.WaitForEvent("failed to start"));
-                string errorForm = "";
-                for (int i = 0; i < 50 && errorForm.Length == 0; i++, System.Threading.Thread.Sleep(100))
-                {
-                    errorForm = Xdotool("search --name \"Sample application - Smart Client\"");
-                }
-                Assert.NotEmpty(errorForm);
+                Assert.NotEmpty(WaitForWindow("Sample application - Smart Client"));
             }
         }
 

@@ -26,12 +26,7 @@ namespace PrideMex.Tests
                 Assert.NotEmpty(host.WaitForLog("spawned for " + host.Terminal.LastApplicationId));
                 Assert.Contains("Arguments: sandboxed", host.WaitForLog("[sandbox] SampleApp started")[0]);
 
-                string window = "";
-                for (int i = 0; i < 50 && window.Length == 0; i++, System.Threading.Thread.Sleep(100))
-                {
-                    window = PanelTests.Xdotool("search --name \"^Sample application$\"").Trim();
-                }
-                PanelTests.Xdotool("windowclose " + window);
+                PanelTests.Xdotool("windowclose " + PanelTests.WaitForWindow("^Sample application$"));
                 Assert.Contains(host.Terminal.LastApplicationId, host.WaitForEvent("host ApplicationDestroyed"));
             }
         }
@@ -68,12 +63,9 @@ namespace PrideMex.Tests
                 host.Send(OutOfPanel("sandboxed", "1.0.0.0;SBOX=RED"));
                 host.WaitForLog("[sandbox] SampleApp started");
                 string usage = Path.Combine(host.Repository, "SAMPLE.APP", "usage.log");
-                for (int i = 0; i < 50 && !(File.Exists(usage) && File.ReadAllText(usage).Contains("access")); i++)
-                {
-                    System.Threading.Thread.Sleep(100);
-                }
-                Assert.Contains("hit 1.0.0.0 launch=0ms method=sandbox", File.ReadAllText(usage));
-                Assert.Contains("access 1.0.0.0", File.ReadAllText(usage));
+                string used = HostSession.WaitForFile(usage, "access", 5000);
+                Assert.Contains("hit 1.0.0.0 launch=0ms method=sandbox", used);
+                Assert.Contains("access 1.0.0.0", used);
             }
         }
 
@@ -98,11 +90,7 @@ namespace PrideMex.Tests
                 string id = host.Terminal.LastApplicationId;
                 Assert.NotEmpty(host.WaitForLog("Redirected SAMPLE.APP 1.0.0.0 as " + id + " to a host started with MODE:OOP"));
                 string redirectedLog = Path.ChangeExtension(host.LogFile, ".redirected.log");
-                for (int i = 0; i < 100 && !(File.Exists(redirectedLog) && File.ReadAllText(redirectedLog).Contains("Arguments: redirected")); i++)
-                {
-                    System.Threading.Thread.Sleep(100);
-                }
-                Assert.Contains("Arguments: redirected", File.ReadAllText(redirectedLog));
+                Assert.Contains("Arguments: redirected", HostSession.WaitForFile(redirectedLog, "Arguments: redirected", 10000));
 
                 host.Send("DestroyApplication " + id);
                 Assert.Contains(id, host.WaitForEvent("host ApplicationDestroyed"));
@@ -132,11 +120,7 @@ namespace PrideMex.Tests
                 };
                 Assert.Equal(0, host.Terminal.Send(request).CreateSmartClientApplication.result.resultCode);
                 string redirectedLog = Path.ChangeExtension(host.LogFile, ".redirected.log");
-                for (int i = 0; i < 100 && !(File.Exists(redirectedLog) && File.ReadAllText(redirectedLog).Contains("Arguments: cad")); i++)
-                {
-                    System.Threading.Thread.Sleep(100);
-                }
-                Assert.Contains("StartupOptions = MODE:OOP", File.ReadAllText(redirectedLog));
+                Assert.Contains("StartupOptions = MODE:OOP", HostSession.WaitForFile(redirectedLog, "Arguments: cad", 10000));
             }
         }
     }
