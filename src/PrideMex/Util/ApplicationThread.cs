@@ -77,7 +77,10 @@ namespace PrideMex.Util
             return new FormsBackgroundInvoker(_marshaler);
         }
 
-        /// <summary>Closes the windows of the thread and ends its message loop.</summary>
+        /// <summary>
+        /// Closes the windows of the thread and ends its message loop, and waits (up to 10
+        /// seconds) for the thread to end, so that its domain is not unloaded under it.
+        /// </summary>
         public void Dispose()
         {
             if (!_marshaler.IsDisposed)
@@ -88,6 +91,10 @@ namespace PrideMex.Util
                     _marshaler.Dispose();
                     Application.ExitThread();
                 });
+            }
+            if (Thread.CurrentThread != _thread)
+            {
+                _thread.Join(10000);
             }
         }
 
