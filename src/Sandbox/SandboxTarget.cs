@@ -17,7 +17,7 @@ namespace PrideMex.Hosting.Sandbox
     /// spawns under a sandboxed application's policy. It starts its target services, connects to
     /// the pipe the host named (/hostsvc:), lowers its token, and hosts the application as the
     /// host's calls over the sandbox process protocol say. It reaches the repository, and logs,
-    /// through the host's repository service. It ends with its application, or when the host goes.
+    /// through the host's repository service, and the terminal's helper service on its own pipe. It ends with its application, or when the host goes.
     /// </summary>
     public sealed class SandboxTarget : IServiceEndPointEventListener
     {
@@ -65,6 +65,7 @@ namespace PrideMex.Hosting.Sandbox
             host.EventListener = target;
             repository.EventListener = target;
             connection.EndConnect(connection.BeginConnect(true, null, null));
+            ConnectHelperService(args, host);
             Check(services.LowerToken(), "LowerToken");
 
             Logger.LoggerSink.Level = ILoggingLevel.Verbose;
@@ -73,6 +74,22 @@ namespace PrideMex.Hosting.Sandbox
             System.Windows.Forms.Application.Run();
             connection.Dispose();
             return 0;
+        }
+
+        /// <summary>
+        /// Reaches the terminal's helper service on the pipe the host named (/wintrvsvc:), for the
+        /// application's image requests. The host gives no pipe handle on Mono: the target then
+        /// opens the pipe by its name itself.
+        /// </summary>
+        private static void ConnectHelperService(string[] args, IServiceEndPoint host)
+        {
+            string helperPipe = args.Where(a => a.StartsWith("/wintrvsvc:")).Select(a => a.Substring("/wintrvsvc:".Length)).FirstOrDefault();
+            if (helperPipe != null && new SandboxPipeProvider(host).GetPipeHandle(helperPipe) == IntPtr.Zero)
+            {
+                var helper = new WintrvServiceProxy();
+                helper.Connect(helperPipe, true);
+                WintrvHelperSvcWrapper.WintrvHelperSvc = helper;
+            }
         }
 
         private static void Check(int hresult, string call)

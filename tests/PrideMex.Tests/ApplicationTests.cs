@@ -24,7 +24,7 @@ namespace PrideMex.Tests
                 Assert.Contains("Arguments: hello", host.WaitForLog("SampleApp started in app domain")[0]);
                 // The launch statistics carry the handle of the application's window.
                 string launch = host.WaitForLog("STATS|LAUNCH|SAMPLE.APP|")[0];
-                Assert.NotEqual("0", launch.Split('|')[2]);
+                Assert.NotEqual("0", launch.Split('|')[3]);
             }
         }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 using Msg = PrideMex.Hosting.Service.ScHostingService.Msg;
 
@@ -36,15 +37,16 @@ namespace PrideMex.Tests
         {
             using (var host = new HostSession())
             {
+                Directory.CreateDirectory(host.Images);
+                File.WriteAllText(Path.Combine(host.Images, "5.png"), "");
                 host.Send("CreateSmartClientApplicationInPanel uiThreadId=1 hwndParent=$panel xml=<DataMessage><CreateInPanel><TargetingInfo>" +
                           "<ProgId>SAMPLE.APP</ProgId><Tails>properties image=5</Tails></TargetingInfo><Properties><Property>" +
                           "<Name>VersionStartupOptions</Name><Value>1.0.0.0;SBOX=RED</Value></Property></Properties></CreateInPanel></DataMessage>");
                 Assert.Contains("appStatus = 1", host.WaitForEvent("app SCAppStartupInfo"));
                 Assert.Contains("status = 1 height = 120 width = 240", host.Send("CreateSmartClientProperty applicationId=$app hWndParent=$properties"));
 
-                // The sandboxed application asked for image 5 with correlation id 1; the host's answer reaches it.
-                host.Send("ProcessImageById imageId=5 correlationId=1 imagePath=/images/5.png errorMessage=");
-                Assert.NotEmpty(host.WaitForLog("[sandbox] SampleApp got image 5: /images/5.png"));
+                // The target asks the terminal for image 5; the terminal's answer comes through the host.
+                Assert.NotEmpty(host.WaitForLog("[sandbox] SampleApp got image 5: " + Path.Combine(host.Images, "5.png")));
                 host.Terminal.SendToApplication("ProcessSCMessage header=sample body=boxed");
                 Assert.NotEmpty(host.WaitForLog("[sandbox] SampleApp got sample (): boxed"));
 
@@ -70,14 +72,21 @@ namespace PrideMex.Tests
         }
 
         [Fact]
-        public void PolicyFileWhoseHashDoesNotMatchIsRefused()
+        public void PolicyFileWhoseHashDoesNotMatchOrIsNotRecordedIsRefused()
         {
             using (var host = new HostSession())
             {
-                File.AppendAllText(Path.Combine(host.Repository, "SAMPLE.APP", "1.0.0.0", "manifest.pol"), "<!-- changed -->");
+                string version = Path.Combine(host.Repository, "SAMPLE.APP", "1.0.0.0");
+                File.AppendAllText(Path.Combine(version, "manifest.pol"), "<!-- changed -->");
                 host.Send(OutOfPanel("sandboxed", "1.0.0.0;SBOX=RED"));
                 string completion = host.WaitForEvent("NotifyCreateOutOfPanelCompletion");
                 Assert.Contains("errorCode = 1 errorMessage = 'Sandbox policy file appears to be modified.'", completion);
+
+                string metadata = Path.Combine(version, "application.xml");
+                File.WriteAllText(metadata, Regex.Replace(File.ReadAllText(metadata), " hash=\"[^\"]*\"", ""));
+                host.Send("RefreshApplicationMetadata progId=SAMPLE.APP");
+                host.Send(OutOfPanel("sandboxed", "1.0.0.0;SBOX=RED"));
+                Assert.Contains("errorCode = 1", host.WaitForEvent("NotifyCreateOutOfPanelCompletion"));
             }
         }
 

@@ -198,6 +198,11 @@ namespace PrideMex.Hosting.Sandbox
                 _policy.CopyTo((TargetPolicy)policy);
                 var process = new PROCESSINFORMATION();
                 string commandLine = string.Format("/hostsvc:{0}", "sandbox-" + host.ApplicationCookie);
+                var helperService = WintrvHelperSvcWrapper.WintrvHelperSvc as WintrvServiceProxy;
+                if (helperService != null)
+                {
+                    commandLine += " /wintrvsvc:" + helperService.PipeName;
+                }
                 Check(_broker.SpawnTarget(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, TargetExe), commandLine, policy, ref process), "SpawnTarget");
                 Logger.WriteLine(ILoggingLevel.Info, "Sandbox target {0} spawned for {1}", process.dwProcessId, host.ApplicationCookie);
                 _targets[host] = target;

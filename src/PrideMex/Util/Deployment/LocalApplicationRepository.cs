@@ -504,7 +504,7 @@ namespace PrideMex.Util.Deployment
             };
         }
 
-        /// <summary>The file's hash is the one the metadata records, else that of its content now.</summary>
+        /// <summary>The file's hash is the one the metadata records, else none.</summary>
         private static JaltetraFile DescribeFile(string directory, string appRelativePath, string recordedHash)
         {
             string path = Path.Combine(directory, appRelativePath.Replace('\\', Path.DirectorySeparatorChar));
@@ -524,7 +524,7 @@ namespace PrideMex.Util.Deployment
             {
                 AppRelativePath = appRelativePath,
                 FullAssemblyName = assemblyName,
-                Hash = recordedHash != null ? Convert.FromBase64String(recordedHash) : File.Exists(path) ? FileUtil.ComputeSHA1Hash(path) : null
+                Hash = recordedHash != null ? Convert.FromBase64String(recordedHash) : null
             };
         }
 
