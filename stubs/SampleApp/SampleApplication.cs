@@ -25,7 +25,7 @@ namespace SampleApp
         public static Control CreateJaltetraApplication(string arguments, IDictionary inputProperties, IDictionary outputProperties)
         {
             Trace.WriteLine("SampleApp started in app domain " + AppDomain.CurrentDomain.Id + ": " + Describe(arguments, inputProperties).Replace(Environment.NewLine, "; "));
-            string[] words = arguments.Split(' ');
+            string[] words = (arguments ?? "").Split(' ');
             if (words.Contains("throw"))
             {
                 throw new InvalidOperationException("SampleApp was asked to fail at start");
@@ -53,7 +53,8 @@ namespace SampleApp
         /// <summary>
         /// Takes the SC messages of the subject "sample" and the host messages the terminal sends.
         /// The argument request=text makes a host request; image=id[,id...] asks the host for
-        /// images, talkbackimage=id asks for one through the talkback.
+        /// images, talkbackimage=id asks for one through the talkback. A launch that gives no host
+        /// access or no talkback gets a note of it instead.
         /// </summary>
         private static void Connect(string[] words, TextBox details)
         {
@@ -80,6 +81,11 @@ namespace SampleApp
                 switch (pair[0])
                 {
                     case "request":
+                        if (host == null)
+                        {
+                            show("has no host access for the request " + pair[1]);
+                            break;
+                        }
                         ((Action<string>)host["MakeRequest"])(pair[1]);
                         break;
                     case "image":
@@ -96,10 +102,16 @@ namespace SampleApp
                         }
                         break;
                     case "talkbackimage":
+                        var talkback = (ScAppService)ApplicationState.GetData("{549988BB-201B-4519-8D45-AA411CB7B113}");
+                        if (talkback == null)
+                        {
+                            show("has no talkback for the image " + pair[1]);
+                            break;
+                        }
                         uint id = uint.Parse(pair[1]);
                         services.ProcessScMessage.RegisterProcessImageByIdCallback(id, id, (imageId, correlationId, path, error) =>
                             show(string.Format("got image {0} through the talkback: {1}", imageId, string.IsNullOrEmpty(path) ? "error " + error : path)));
-                        ((ScAppService)ApplicationState.GetData("{549988BB-201B-4519-8D45-AA411CB7B113}")).GetImageById(id, id);
+                        talkback.GetImageById(id, id);
                         break;
                 }
             }

@@ -15,7 +15,6 @@ using PrideMex.Hosting.Remoting;
 using PrideMex.Hosting.Schemas.Wrapper;
 using PrideMex.Hosting.Service.Messaging;
 using PrideMex.Hosting.Silverlight;
-using PrideMex.Hosting.ValueObjects;
 using PrideMex.Util;
 using PrideMex.Util.Deployment;
 using Msg = PrideMex.Hosting.Service.ScHostingService.Msg;
@@ -71,8 +70,6 @@ namespace PrideMex.Hosting
 
         internal static OfficeController OfficeController { get; private set; }
 
-        public static StartupParameters StartupParameters { get; private set; }
-
         /// <summary>The settings this host hands on to a host it redirects an application to.</summary>
         internal static IEnumerable<string> RedirectArguments
         {
@@ -125,7 +122,6 @@ namespace PrideMex.Hosting
         private static int Run(string[] args, HostRole role)
         {
             var options = ParseOptions(args);
-            StartupParameters = StartupParameters.ParseParameters(string.Join(" ", args));
             uint wintrvPid;
             uint.TryParse(options.ContainsKey("wintrvpid") ? options["wintrvpid"] : "0", out wintrvPid);
             StartupMainData = new StartupMainData
