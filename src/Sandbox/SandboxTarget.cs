@@ -45,7 +45,8 @@ namespace PrideMex.Hosting.Sandbox
         [STAThread]
         public static int Main(string[] args)
         {
-            string pipeName = args.Where(a => a.StartsWith("/hostsvc:")).Select(a => a.Substring("/hostsvc:".Length)).FirstOrDefault();
+            Dictionary<string, string> options = HostingController.ParseOptions(args);
+            string pipeName = options["hostsvc"];
             HostingController.StartupMainData = new StartupMainData { HostRole = HostRole.SandboxTarget, DotnetMode = DotnetMode.MSRuntime2 };
             ITargetServices services = new SandboxInterface();
             Check(services.InitTarget(), "InitTarget");
@@ -65,7 +66,7 @@ namespace PrideMex.Hosting.Sandbox
             host.EventListener = target;
             repository.EventListener = target;
             connection.EndConnect(connection.BeginConnect(true, null, null));
-            ConnectHelperService(args, host);
+            ConnectHelperService(options, host);
             Check(services.LowerToken(), "LowerToken");
 
             Logger.LoggerSink.Level = ILoggingLevel.Verbose;
@@ -81,10 +82,10 @@ namespace PrideMex.Hosting.Sandbox
         /// application's image requests. The host gives no pipe handle on Mono: the target then
         /// opens the pipe by its name itself.
         /// </summary>
-        private static void ConnectHelperService(string[] args, IServiceEndPoint host)
+        private static void ConnectHelperService(Dictionary<string, string> options, IServiceEndPoint host)
         {
-            string helperPipe = args.Where(a => a.StartsWith("/wintrvsvc:")).Select(a => a.Substring("/wintrvsvc:".Length)).FirstOrDefault();
-            if (helperPipe != null && new SandboxPipeProvider(host).GetPipeHandle(helperPipe) == IntPtr.Zero)
+            string helperPipe;
+            if (options.TryGetValue("wintrvsvc", out helperPipe) && new SandboxPipeProvider(host).GetPipeHandle(helperPipe) == IntPtr.Zero)
             {
                 var helper = new WintrvServiceProxy();
                 helper.Connect(helperPipe, true);

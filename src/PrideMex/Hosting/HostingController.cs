@@ -255,7 +255,7 @@ namespace PrideMex.Hosting
             }
         }
 
-        private static Dictionary<string, string> ParseOptions(string[] args)
+        internal static Dictionary<string, string> ParseOptions(string[] args)
         {
             var options = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
             foreach (string arg in args.Where(a => a.StartsWith("/") && a.IndexOf(':') > 1))
