@@ -18,6 +18,7 @@ namespace PrideMex.Tests
             using (var host = new HostSession())
             {
                 host.Send(InPanel("messages"));
+                host.WaitForEvent("app SCAppStartupInfo");
                 host.Terminal.SendToApplication("ProcessSCMessage header=other body=nobody");
                 host.Terminal.SendToApplication("ProcessSCMessage header=sample\\nkind=note body=hello");
                 Assert.NotEmpty(host.WaitForLog("SampleApp got sample (kind=note): hello"));
