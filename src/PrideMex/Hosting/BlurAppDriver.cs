@@ -59,10 +59,12 @@ namespace PrideMex.Hosting
         }
 
         private int _retryCount = 0;
+        private int _objectId = 1;
         private System.Timers.Timer _retryTimer;
 
         public void CreateObject(int objectId)
         {
+            _objectId = objectId;
             _routerProxy.CreateObject(objectId);
 
             // check if we need situation like we launched the process but we didn't
@@ -91,8 +93,8 @@ namespace PrideMex.Hosting
                     {
                         Logger.WriteLine(LoggingLevel.Warning, "{0} is not alive, retry launch", _progId);
                         CreateApp();
-                        // Retries always ask for object 1, not the id originally requested.
-                        CreateObject(1);
+                        // Retries ask for the id originally requested.
+                        CreateObject(_objectId);
                     }
                 }
             }
