@@ -15,6 +15,7 @@ namespace PrideMex.Hosting {
             private readonly AssemblyPaths _paths;
             private HostingDomain _domain;
             private int _useCount;
+            private bool _released;
 
             private BlurStudyBarrier _blurStudyBarrier = new BlurStudyBarrier();
 
@@ -57,10 +58,13 @@ namespace PrideMex.Hosting {
 
             public HostingDomain Aquire() {
                 lock(this) {
-                    while(_useCount == 0) {
+                    while(_useCount == 0 && !_released) {
                         // Blocks until the creating thread calls SetDomain, possibly with null;
                         // there is no timeout.
                         Monitor.Wait(this); //just forever
+                    }
+                    if(_released) {
+                        return null;
                     }
 					
                     ++_useCount;
@@ -69,14 +73,17 @@ namespace PrideMex.Hosting {
             }
 
             /// <summary>
-            /// No lock of its own; it relies on the caller holding _synchRoot, as Release in the
+            /// Takes the node lock, like Aquire; the caller also holds _synchRoot, as Release in the
             /// outer class does.
             /// </summary>
             public bool Release() {
-                if(_useCount <= 0) {
-                    throw new InvalidOperationException("Invalid HostingDomain.Node.Release call: _useCount was " + _useCount);
+                lock(this) {
+                    if(_useCount <= 0) {
+                        throw new InvalidOperationException("Invalid HostingDomain.Node.Release call: _useCount was " + _useCount);
+                    }
+                    _released = --_useCount == 0;
+                    return _released;
                 }
-                return --_useCount == 0;
             }
         };
 
