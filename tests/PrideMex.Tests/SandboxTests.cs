@@ -122,7 +122,8 @@ namespace PrideMex.Tests
                             new Msg.Message
                             {
                                 header = Encoding.ASCII.GetBytes("sc_properties xml"),
-                                body = Encoding.ASCII.GetBytes("<input name='allowed versions' value='1.0.0.0'/><input name='VersionStartupOptions' value='1.0.0.0;MODE=OOP'/>")
+                                body = Encoding.ASCII.GetBytes("<input name='allowed versions' value='1.0.0.0'/><input name='VersionStartupOptions' value='1.0.0.0;MODE=OOP'/>" +
+                                    "<input name='Mnemonic' value='ABC'></input>")
                             }
                         }
                     }

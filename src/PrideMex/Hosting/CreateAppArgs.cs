@@ -888,8 +888,7 @@ namespace PrideMex.Hosting
             var startInd = 0;
             var endInd = 0;
 
-            // The scan depends on '<' and '/>' positions: a '<' with no later "/>" makes the loop
-            // search again from the same point.
+            // The scan depends on '<' and '/>' positions: a '<' with no later "/>" ends the scan.
             while ((startInd = originalXml.IndexOf("<", endInd, StringComparison.Ordinal)) >= 0)
             {
                 if ((endInd = originalXml.IndexOf("/>", startInd, StringComparison.Ordinal)) >= 0)
@@ -913,6 +912,10 @@ namespace PrideMex.Hosting
                     {
                         result.Append(node);
                     }
+                }
+                else
+                {
+                    break;
                 }
             }
 
