@@ -49,7 +49,8 @@ namespace PrideMex.Tests
                 const string id = "{11111111-2222-3333-4444-555555555555}";
                 Assert.Contains("resultCode = 0", host.Send("CreateSmartClientApplicationOutOfPanel applicationId=" + id + " uiThreadId=5 xml=" +
                     "<DataMessage><CreateOutOfPanel><TargetingInfo><ProgId>SAMPLE.APP</ProgId><Versions>1.0.0.0</Versions>" +
-                    "<Tails>from xml</Tails></TargetingInfo><Language>0</Language></CreateOutOfPanel></DataMessage>"));
+                    "<Tails>from xml</Tails></TargetingInfo><Language>0</Language><Dictionary><items><Key>k</Key><Value>v</Value></items></Dictionary>" +
+                    "</CreateOutOfPanel></DataMessage>"));
                 Assert.Contains("errorCode = 0", host.WaitForEvent("NotifyCreateOutOfPanelCompletion"));
                 Assert.Contains("Arguments: from xml", host.WaitForLog("SampleApp started in app domain")[0]);
                 Assert.NotEmpty(host.Log("as " + id));

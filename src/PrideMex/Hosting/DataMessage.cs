@@ -158,7 +158,7 @@ namespace PrideMex.Hosting {
                     }
 
                     var name = reader.LocalName;
-                    var xml = reader.ReadElementString();
+                    var xml = reader.ReadOuterXml();
                     Util.Logger.WriteLine(Util.LoggingLevels.Warn, "DataMessage.ReadCreateOutOfPanel- Unexpected element '{0}', value='{1}', line:{2}, linePosition:{3}",
                         name, xml, reader.LineNumber, reader.LinePosition);
                 }
