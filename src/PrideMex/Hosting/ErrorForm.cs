@@ -36,6 +36,7 @@ namespace PrideMex.Hosting
         /// itself in Load until the first is answered.
         /// </summary>
         private static bool      _fDisplayed            = false;
+        private bool             _ownsDisplayed         = false;
 
         public ErrorForm( bool showQuit, string applicationTitle, Exception exception )
         {
@@ -170,6 +171,7 @@ namespace PrideMex.Hosting
                 return;
             }
             _fDisplayed = true;
+            _ownsDisplayed = true;
 
             _errorControl.Dock = DockStyle.Fill;
             panel1.Controls.Add( _errorControl );
@@ -195,6 +197,10 @@ namespace PrideMex.Hosting
 
         protected override void OnClosed( EventArgs e )
         {
+            if ( _ownsDisplayed )
+            {
+                _fDisplayed = false;
+            }
             if ( _hWndBlackBox != IntPtr.Zero )
             {
                 Win32Import.EnableWindow( _hWndBlackBox, true );
