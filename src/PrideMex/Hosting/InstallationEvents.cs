@@ -63,11 +63,12 @@ namespace PrideMex.Hosting
 
         private void FireAsync(EventHandler handler)
         {
-            // BeginInvoke on a delegate with several subscribers throws, so only a single
-            // subscriber is supported here.
+            // BeginInvoke on a delegate with several subscribers throws, so each
+            // subscriber is invoked on its own.
             if (handler != null)
-                handler.BeginInvoke(this, EventArgs.Empty,
-                                    AsyncCallback, handler);
+                foreach (EventHandler single in handler.GetInvocationList())
+                    single.BeginInvoke(this, EventArgs.Empty,
+                                       AsyncCallback, single);
         }
 
         /// <summary>
