@@ -205,6 +205,8 @@ namespace PrideMex.Hosting.Office
 		public object Clone() {
 			AppCreationFailed newAppCreationFailed =
 				new AppCreationFailed();
+			newAppCreationFailed.d_PipeName = this.d_PipeName;
+			newAppCreationFailed.d_Reason = this.d_Reason;
 			return newAppCreationFailed;
 		}
 
