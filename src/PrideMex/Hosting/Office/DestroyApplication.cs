@@ -171,6 +171,7 @@ namespace PrideMex.Hosting.Office
 		public object Clone() {
 			DestroyApplication newDestroyApplication =
 				new DestroyApplication();
+			newDestroyApplication.d_PipeName = this.d_PipeName;
 			return newDestroyApplication;
 		}
 
