@@ -205,6 +205,8 @@ namespace PrideMex.Hosting.Office
 		public object Clone() {
 			InitInfo newInitInfo =
 				new InitInfo();
+			newInitInfo.d_proxiUri = this.d_proxiUri;
+			newInitInfo.d_localUri = this.d_localUri;
 			return newInitInfo;
 		}
 
@@ -231,7 +233,12 @@ namespace PrideMex.Hosting.Office
 		}
 
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			unchecked {
+				int hash = 17;
+				hash = hash * 31 + (d_proxiUri == null ? 0 : d_proxiUri.GetHashCode());
+				hash = hash * 31 + (d_localUri == null ? 0 : d_localUri.GetHashCode());
+				return hash;
+			}
 		}
 		#endregion
 
