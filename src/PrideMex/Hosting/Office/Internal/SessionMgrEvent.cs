@@ -32,7 +32,9 @@ namespace PrideMex.Hosting.Office.Internal
 
         public object Clone()
         {
-            return new SessionEvent();
+            SessionEvent clone = new SessionEvent();
+            clone.d_IsLogged = this.d_IsLogged;
+            return clone;
         }
 
         public void reset()
@@ -162,7 +164,10 @@ namespace PrideMex.Hosting.Office.Internal
 
         public object Clone()
         {
-            return new Policy();
+            Policy clone = new Policy();
+            clone.d_StopExisting = this.d_StopExisting;
+            clone.d_CheckPermissions = this.d_CheckPermissions;
+            return clone;
         }
 
         public void reset()
