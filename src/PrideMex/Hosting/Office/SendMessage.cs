@@ -309,6 +309,11 @@ namespace PrideMex.Hosting.Office
 		public object Clone() {
 			SendMessage newSendMessage =
 				new SendMessage();
+			newSendMessage.d_to = this.d_to;
+			newSendMessage.d_schema = this.d_schema;
+			newSendMessage.d_encoding = this.d_encoding;
+			newSendMessage.d_data = this.d_data == null ? null : (byte[]) this.d_data.Clone();
+			newSendMessage.d_cookie = this.d_cookie == null ? null : (byte[]) this.d_cookie.Clone();
 			return newSendMessage;
 		}
 
@@ -322,7 +327,7 @@ namespace PrideMex.Hosting.Office
 		public override bool Equals(object o) {
 			if (o is SendMessage) {
 				SendMessage temp = (SendMessage) o;
-				if (d_to != null && !d_to.Equals(temp.d_to)) {
+				if (!System.String.Equals(d_to, temp.d_to)) {
 					return false;
 				}
 				if (d_schema != null && !d_schema.Equals(temp.d_schema)) {
@@ -331,10 +336,10 @@ namespace PrideMex.Hosting.Office
 				if (d_encoding != (int) temp.d_encoding) {
 					return false;
 				}
-				if (d_data != (byte[]) temp.d_data) {
+				if (!BytesEqual(d_data, temp.d_data)) {
 					return false;
 				}
-				if (d_cookie != (byte[]) temp.d_cookie) {
+				if (!BytesEqual(d_cookie, temp.d_cookie)) {
 					return false;
 				}
 	
@@ -361,6 +366,21 @@ namespace PrideMex.Hosting.Office
 			this.d_encoding = (int) 0;
 			this.d_data = new byte[0];
 			this.d_cookie = new byte[0];
+		}
+
+		private static bool BytesEqual(byte[] a, byte[] b) {
+			if (a == b) {
+				return true;
+			}
+			if (a == null || b == null || a.Length != b.Length) {
+				return false;
+			}
+			for (int i = 0; i < a.Length; i++) {
+				if (a[i] != b[i]) {
+					return false;
+				}
+			}
+			return true;
 		}
 		#endregion
 
