@@ -91,9 +91,8 @@ namespace PrideMex.Hosting
         /// </summary>
         protected virtual void ProcessPendingRequests(object param)
         {
-            // _provider is checked without the lock and is not volatile, so a call that found it
-            // null can enqueue after this drain has finished; that item stays queued until another
-            // drain.
+            // _provider is checked without the lock, so a call that found it null can enqueue
+            // after this drain has finished; that call then drains again itself.
             if (_provider != null)
             {
                 lock (_synch)
@@ -150,6 +149,9 @@ namespace PrideMex.Hosting
                 {
                     _processSCMessageQueue.Enqueue(new ProcessSCMessageArgs(header, data));
                 }
+
+                if (_provider != null)
+                    ProcessPendingRequests(null);
             }
             else
             {
@@ -169,6 +171,9 @@ namespace PrideMex.Hosting
                 {
                     _processImageIdQueue.Enqueue(new ProcessImageByIdArgs(imageId, cookie, imagePath, errorMessage));
                 }
+
+                if (_provider != null)
+                    ProcessPendingRequests(null);
             }
             else
             {
