@@ -1071,7 +1071,7 @@ namespace PrideMex.Hosting.Sandbox.Process.Schemas {
                 if (null != d_keyboardType && !d_keyboardType.Equals(x.d_keyboardType)) {
                     return false;
                 }
-                if (ReferenceEquals(d_colorPalette, x.d_colorPalette) == false) {
+                if (sameItems(d_colorPalette, x.d_colorPalette) == false) {
                     return false;
                 }
                 if (d_blurPort != x.d_blurPort) {
@@ -1101,7 +1101,7 @@ namespace PrideMex.Hosting.Sandbox.Process.Schemas {
                 if (d_IsBlurCustomStudy != x.d_IsBlurCustomStudy) {
                     return false;
                 }
-                if (null != (object)d_inputProperties && !d_inputProperties.Equals(x.d_inputProperties)) {
+                if (null != (object)d_inputProperties && !sameItems(d_inputProperties, x.d_inputProperties)) {
                     return false;
                 }
                 return true;
@@ -1154,6 +1154,24 @@ namespace PrideMex.Hosting.Sandbox.Process.Schemas {
             // A fresh empty sequence list, so the default message carries no input properties and
             // is never null.
             d_inputProperties = new List<InputProperty>();
+        }
+
+        /// <summary>
+        /// Compares two lists element by element, in order.
+        /// </summary>
+        private static bool sameItems<T>(IList<T> a, IList<T> b) {
+            if (ReferenceEquals(a, b)) {
+                return true;
+            }
+            if (a == null || b == null || a.Count != b.Count) {
+                return false;
+            }
+            for (int i = 0; i < a.Count; i++) {
+                if (!Object.Equals(a[i], b[i])) {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>
