@@ -49,12 +49,14 @@ public class    CreatePropertiesWindowRequest
     }
 
     /// <summary>
-    /// Returns a fresh default instance, not a copy: applicationCookie comes back as "" and
-    /// parentHandle as 0.
+    /// Returns a new instance carrying the same applicationCookie and parentHandle.
     /// </summary>
     public object Clone(
     ) {
-        return new CreatePropertiesWindowRequest();
+        CreatePropertiesWindowRequest copy = new CreatePropertiesWindowRequest();
+        copy.d_applicationCookie = d_applicationCookie;
+        copy.d_parentHandle = d_parentHandle;
+        return copy;
     }
 
     public void reset(
@@ -191,10 +193,10 @@ public class    CreatePropertiesWindowRequest
     }
 
     /// <summary>
-    /// Uses reference identity, so two instances that compare Equal can still hash differently.
+    /// Uses parentHandle only, since Equals may ignore the cookie, so Equal instances hash alike.
     /// </summary>
     public override int GetHashCode() {
-        return base.GetHashCode();
+        return d_parentHandle.GetHashCode();
     }
 
     /// <summary>
