@@ -360,7 +360,11 @@ namespace PrideMex.Hosting.Sandbox.Process.Schemas
 		/// <code>CreatePropertyInfo</code> object instances.
 		/// </summary>
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			int hash = 17;
+			hash = hash * 31 + d_status;
+			hash = hash * 31 + d_height;
+			hash = hash * 31 + d_width;
+			return hash;
 		}
 		#endregion
 
