@@ -128,18 +128,17 @@ public class    ProcessSCMessageRequest
     }
 
     /// <summary>
-    /// Unlike ManipulateAttribute, the returned arrays are discarded here, so header and data keep
-    /// their previous array references after this call.
+    /// As in ManipulateAttribute, the returned arrays replace header and data after this call.
     /// </summary>
     public int ManipulateAttributes(AttributeManipulator manip) {
         d_appCookie = manip.manipulateAttribute(
                                         d_appCookie,
                                         ATTRIBUTE_INFO_ARRAY[
                                             ATTRIBUTE_INDEX_ATTRIBUTE1]);
-        manip.manipulateAttribute(d_header,
+        d_header = manip.manipulateAttribute(d_header,
                                         ATTRIBUTE_INFO_ARRAY[
                                             ATTRIBUTE_INDEX_ATTRIBUTE2]);
-        manip.manipulateAttribute(d_data,
+        d_data = manip.manipulateAttribute(d_data,
                                         ATTRIBUTE_INFO_ARRAY[
                                             ATTRIBUTE_INDEX_ATTRIBUTE3]);
         return 0;
@@ -235,10 +234,11 @@ public class    ProcessSCMessageRequest
     }
 
     /// <summary>
-    /// Reference-based hash, so equal instances may hash differently.
+    /// Hash of the header and data array references, consistent with Equals.
     /// </summary>
     public override int GetHashCode() {
-        return base.GetHashCode();
+        int h = (d_header == null) ? 0 : d_header.GetHashCode();
+        return h * 31 + ((d_data == null) ? 0 : d_data.GetHashCode());
     }
 
     /// <summary>
