@@ -28,11 +28,13 @@ namespace PrideMex.Hosting.Sandbox.Process.Schemas
         /// </summary>
         public object Clone()
         {
-            // The copy takes the id and the same object reference held by this instance, so the
-            // two Requests share one selection object.
+            // The copy takes the id and a clone of the selection object held by this instance, so
+            // the two Requests do not share one selection object.
             Request ret = new Request();
             ret.d_selectionId = this.d_selectionId;
-            ret.d_selection = this.d_selection;
+            ret.d_selection = (this.d_selection is ICloneable)
+                ? ((ICloneable) this.d_selection).Clone()
+                : this.d_selection;
             return (ret);
         }
         #endregion
