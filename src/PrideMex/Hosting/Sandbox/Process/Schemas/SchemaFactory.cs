@@ -333,13 +333,13 @@ namespace PrideMex.Hosting.Sandbox.Process.Schemas
         }
 
         /// <summary>
-        /// The return values are dropped here, unlike in ManipulateAttribute, so any new array the
-        /// manipulator returns does not replace d_header or d_body on this path.
+        /// The return values replace d_header and d_body, as in ManipulateAttribute, so any new
+        /// array the manipulator returns takes the place of the old one on this path.
         /// </summary>
         public int ManipulateAttributes(AttributeManipulator manip)
         {
-            manip.manipulateAttribute(d_header, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE1]);
-            manip.manipulateAttribute(d_body, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE2]);
+            d_header = manip.manipulateAttribute(d_header, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE1]);
+            d_body = manip.manipulateAttribute(d_body, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE2]);
             return 0;
         }
 
