@@ -44,12 +44,16 @@ new AttributeInfo(1, 0, @"InitCalled", false),
             init();
         }
         /// <summary>
-        /// Returns an instance with all flags false and process_state 0. The current state is not
-        /// copied.
+        /// Returns an instance with the same flags and process_state as this one.
         /// </summary>
         public object Clone()
         {
-            return new ProcessState();
+            ProcessState copy = new ProcessState();
+            copy.d_Kernel32Loaded = d_Kernel32Loaded;
+            copy.d_InitCalled = d_InitCalled;
+            copy.d_RevertedToSelf = d_RevertedToSelf;
+            copy.d_process_state = d_process_state;
+            return copy;
         }
 
         public void reset()
