@@ -38,12 +38,15 @@ namespace PrideMex.Hosting.Sandbox.Schemas {
             init();
         }
         /// <summary>
-        /// The returned Rule is built by the constructor, so it carries default values, not this
-        /// instance's fields.
+        /// The returned Rule is built by the constructor and then given this instance's field
+        /// values.
         /// </summary>
         public object Clone()
         {
             Rule obj = new Rule();
+            obj.d_SubSystem = d_SubSystem;
+            obj.d_Semantics = d_Semantics;
+            obj.d_Pattern = d_Pattern;
            return obj;
         }
         public void reset()
@@ -234,7 +237,7 @@ namespace PrideMex.Hosting.Sandbox.Schemas {
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return unchecked(d_SubSystem * 31 + d_Semantics);
         }
 
         /// <summary>
