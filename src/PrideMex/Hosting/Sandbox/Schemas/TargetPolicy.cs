@@ -23,7 +23,11 @@ namespace PrideMex.Hosting.Sandbox.Schemas
         }
         public object Clone()
         {
-            return new TargetPolicy();
+            TargetPolicy copy = (TargetPolicy)this.MemberwiseClone();
+            copy.d_Rules = d_Rules == null ? null : new List<Rule>(d_Rules);
+            copy.d_DllToUnload = d_DllToUnload == null ? null : new List<string>(d_DllToUnload);
+            copy.d_KernelObject = d_KernelObject == null ? null : new List<KernelObject>(d_KernelObject);
+            return copy;
         }
         /// <summary>
         /// Shares init with the constructor, so the defaults are defined in one place. Reset
@@ -765,15 +769,15 @@ namespace PrideMex.Hosting.Sandbox.Schemas
                 {
                     return false;
                 }
-                if (d_Rules != null && !this.d_Rules.Equals(rhs.d_Rules))
+                if (d_Rules != null && !ListEquals(this.d_Rules, rhs.d_Rules))
                 {
                     return false;
                 }
-                if (d_DllToUnload != null && !this.d_DllToUnload.Equals(rhs.d_DllToUnload))
+                if (d_DllToUnload != null && !ListEquals(this.d_DllToUnload, rhs.d_DllToUnload))
                 {
                     return false;
                 }
-                if (d_KernelObject != null && !this.d_KernelObject.Equals(rhs.d_KernelObject))
+                if (d_KernelObject != null && !ListEquals(this.d_KernelObject, rhs.d_KernelObject))
                 {
                     return false;
                 }
@@ -796,6 +800,21 @@ namespace PrideMex.Hosting.Sandbox.Schemas
         public override int GetHashCode()
         {
             return base.GetHashCode();
+        }
+        private static bool ListEquals<T>(IList<T> a, IList<T> b)
+        {
+            if (b == null || a.Count != b.Count)
+            {
+                return false;
+            }
+            for (int i = 0; i < a.Count; i++)
+            {
+                if (!Object.Equals(a[i], b[i]))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
         /// <summary>
         /// Defaults are 0 for numbers, false for flags, empty strings for AppContainer and
