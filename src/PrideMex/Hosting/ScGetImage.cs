@@ -222,8 +222,8 @@ namespace PrideMex.Hosting
 
         /// <summary>
         /// Requests are queued so that one started from inside a handler during Process is run by
-        /// the outer loop instead of recursing; the queue and monitor take no lock and assume a
-        /// single calling thread at a time.
+        /// the outer loop instead of recursing; the queue and monitor are guarded by a lock on
+        /// _requests, which the calling thread may re-enter.
         /// </summary>
         private void GetImageByIdCore(uint imageId, object cookie, ScGetImageEventHandler handler)
         {
@@ -237,20 +237,23 @@ namespace PrideMex.Hosting
                 throw new ArgumentNullException("handler");
             }
 
-            _requests.Enqueue(new ImageRequest(imageId, cookie, handler));
-
-            // Already draining further up the stack: that loop will pick this request up.
-            if (_monitor.Busy)
+            lock (_requests)
             {
-                return;
-            }
+                _requests.Enqueue(new ImageRequest(imageId, cookie, handler));
 
-            using (_monitor.Enter())
-            {
-                while (_requests.Count != 0)
+                // Already draining further up the stack: that loop will pick this request up.
+                if (_monitor.Busy)
                 {
-                    var request = _requests.Dequeue();
-                    request.Process();
+                    return;
+                }
+
+                using (_monitor.Enter())
+                {
+                    while (_requests.Count != 0)
+                    {
+                        var request = _requests.Dequeue();
+                        request.Process();
+                    }
                 }
             }
         }
@@ -262,19 +265,22 @@ namespace PrideMex.Hosting
             uint[] imageIds, object[] cookies,
             ScGetImageEventHandler handler)
         {
-            _requests.Enqueue(new BulkImageRequest(imageIds, cookies, handler));
-
-            if (_monitor.Busy)
+            lock (_requests)
             {
-                return;
-            }
+                _requests.Enqueue(new BulkImageRequest(imageIds, cookies, handler));
 
-            using (_monitor.Enter())
-            {
-                while (_requests.Count != 0)
+                if (_monitor.Busy)
                 {
-                    var request = _requests.Dequeue();
-                    request.Process();
+                    return;
+                }
+
+                using (_monitor.Enter())
+                {
+                    while (_requests.Count != 0)
+                    {
+                        var request = _requests.Dequeue();
+                        request.Process();
+                    }
                 }
             }
         }
@@ -410,8 +416,8 @@ namespace PrideMex.Hosting
 
             var evt = new ManualResetEvent(false);
             int total = imageIds.Length;
-            var paths = new List<string>();
-            var errors = new List<string>();
+            var paths = new string[total];
+            var errors = new string[total];
 
             // Returns early because with no ids the handler never runs and evt would never be set.
             if (total == 0)
@@ -431,21 +437,22 @@ namespace PrideMex.Hosting
                 GetImageByIdBulkCore(imageIds, cookies,
                     (uint ImageId, object RequestCookie, GetImageByIdResult Result) =>
                     {
-                        // Handler calls may come from different threads; sync serializes the list
+                        // Handler calls may come from different threads; sync serializes the array
                         // updates and the count.
                         lock (sync)
                         {
-                            // Results are appended in arrival order, not the order of imageIds;
-                            // each index pairs a path with an error, one of them empty.
+                            // Results are stored at the position of their cookie, matching the
+                            // order of imageIds; each index pairs a path with an error, one of them empty.
+                            int index = Array.IndexOf(cookies, RequestCookie);
                             if (Result.IsCompleted)
                             {
-                                paths.Add(Result.ImagePath);
-                                errors.Add(string.Empty);
+                                paths[index] = Result.ImagePath;
+                                errors[index] = string.Empty;
                             }
                             else
                             {
-                                paths.Add(string.Empty);
-                                errors.Add(Result.ErrorMessage);
+                                paths[index] = string.Empty;
+                                errors[index] = Result.ErrorMessage;
                             }
 
                             // Set once every id has answered; e.g. with 3 ids the third reply
