@@ -49,7 +49,7 @@ namespace PrideMex.Hosting.Schemas
         }
 
 	/// <summary>
-	/// Returns a new default instance holding a fresh empty Application and a null Version; current
+	/// Returns a new default instance holding a fresh empty Application and Version; current
 	/// values are not copied.
 	/// </summary>
 	public object Clone() {
@@ -189,14 +189,14 @@ public int ManipulateAttribute(AttributeManipulator manip, int attributeId)
         }
 
         /// <summary>
-        /// Application always starts populated but Version starts null, so AccessAttributes may
-        /// visit a null Version.
+        /// Application and Version always start populated, so AccessAttributes visits non-null
+        /// values after a reset.
         /// </summary>
         private void init()
         {
 
             d_Application = new TokenValueAndType();
-            d_Version = null;
+            d_Version = new TokenValueAndType();
         }
 
     }
