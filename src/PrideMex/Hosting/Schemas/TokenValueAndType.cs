@@ -51,11 +51,13 @@ namespace PrideMex.Hosting.Schemas
         }
 
 	/// <summary>
-	/// Returns a fresh instance with empty strings; the current tokenValue and tokenType are not
-	/// carried over.
+	/// Returns a new instance carrying the current tokenValue and tokenType.
 	/// </summary>
 	public object Clone() {
-		return new TokenValueAndType();
+		TokenValueAndType copy = new TokenValueAndType();
+		copy.d_tokenValue = d_tokenValue;
+		copy.d_tokenType = d_tokenType;
+		return copy;
 	}
 
         public void reset()
@@ -183,12 +185,13 @@ public int ManipulateAttribute(AttributeManipulator manip, int attributeId)
         }
 
         /// <summary>
-        /// Falls back to reference hashing, so two instances that compare equal can still hash
-        /// differently.
+        /// Hashes the field values, so instances with equal non-null fields hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int h1 = (null == d_tokenValue) ? 0 : d_tokenValue.GetHashCode();
+            int h2 = (null == d_tokenType) ? 0 : d_tokenType.GetHashCode();
+            return h1 * 31 + h2;
         }
 
         /// <summary>
