@@ -20,7 +20,7 @@ namespace PrideMex.Hosting
             readonly BlurStudyBarrier _blurStudyBarrier = new BlurStudyBarrier();
 
             /// <summary>
-            /// Starts at zero; SetDomain adds one, or two for a permanent domain, and each Acquire
+            /// Starts at zero; SetDomain adds one, or two for a permanent domain, and each lookup
             /// that reuses the record adds one.
             /// </summary>
             int _useCount;
@@ -64,6 +64,8 @@ namespace PrideMex.Hosting
             }
 
             public bool Release() { return --_useCount == 0; }
+
+            public void AddUse() { _useCount++; }
 
             public void Dispose()
             {
@@ -125,11 +127,13 @@ namespace PrideMex.Hosting
 
                     _byKey.Add(sharingKey, record);
                 }
+
+                if (!increaseUseCount) { record.AddUse(); }
             }
 
-            // Newly created records get their count in SetDomain, so only reused records are
-            // counted here.
-            return record.Acquire(!increaseUseCount, isDataLayerAppInBlurStudy, files);
+            // Newly created records get their count in SetDomain, and reused records were
+            // counted above under the lock.
+            return record.Acquire(false, isDataLayerAppInBlurStudy, files);
         }
 
         /// <summary>
