@@ -177,6 +177,9 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
       d_version = manip.manipulateAttribute(d_version, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE5]);
       // Unlike the scalar fields above, the result of this call is not assigned back, so
       // d_reparent keeps whatever instance it already holds.
+      if (d_reparent == null) {
+        d_reparent = new Reparent();
+      }
       manip.manipulateAttribute(d_reparent, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE6]);
       return 0;
     }
@@ -954,13 +957,12 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
     }
 
     /// <summary>
-    /// Here the arrays are passed without assigning the result, unlike ManipulateAttribute below,
-    /// which stores the returned array.
+    /// Here the returned arrays are stored back into the fields, as in ManipulateAttribute below.
     /// </summary>
     public int ManipulateAttributes(AttributeManipulator manip)
     {
-      manip.manipulateAttribute(d_header, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE1]);
-      manip.manipulateAttribute(d_body, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE2]);
+      d_header = manip.manipulateAttribute(d_header, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE1]);
+      d_body = manip.manipulateAttribute(d_body, ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE2]);
       return 0;
     }
 
