@@ -16,12 +16,15 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
 		}
 
 		/// <summary>
-		/// Returns a fresh instance with default field values; none of this object's fields are
-		/// carried over to the copy.
+		/// Returns a fresh instance holding the same field values as this object.
 		/// </summary>
 		public object Clone()
 		{
 			ProcessImageById ret = new ProcessImageById();
+			ret.d_imageId = d_imageId;
+			ret.d_correlationId = d_correlationId;
+			ret.d_imagePath = d_imagePath;
+			ret.d_errorMessage = d_errorMessage;
 			return ret;
 		}
 		public void reset()
