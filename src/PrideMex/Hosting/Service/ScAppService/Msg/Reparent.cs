@@ -10,7 +10,10 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
     {
         public object Clone()
         {
-            return new Reparent();
+            Reparent copy = new Reparent();
+            copy.d_hwndChild = d_hwndChild;
+            copy.d_hwndParent = d_hwndParent;
+            return copy;
         }
 
         /// <summary>
