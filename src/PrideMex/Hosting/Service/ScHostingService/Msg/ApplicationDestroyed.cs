@@ -16,10 +16,13 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
             init();
         }
         /// <summary>
-        /// Clone returns a default instance with an empty id and a zero pid, not a copy.
+        /// Clone returns a copy carrying the same id and pid.
         /// </summary>
         public Object Clone() {
-            return new ApplicationDestroyed();
+            ApplicationDestroyed copy = new ApplicationDestroyed();
+            copy.d_applicationId = d_applicationId;
+            copy.d_hostPid = d_hostPid;
+            return copy;
         }
 
         public void reset() {
