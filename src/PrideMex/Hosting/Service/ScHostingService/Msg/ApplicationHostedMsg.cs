@@ -90,7 +90,10 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
 
         public object Clone()
         {
-            return new CreateSmartClientApplicationRequest();
+            CreateSmartClientApplicationRequest copy = (CreateSmartClientApplicationRequest)this.MemberwiseClone();
+            copy.d_colorPalette = this.d_colorPalette == null ? null : new System.Collections.Generic.List<int>(this.d_colorPalette);
+            copy.d_additionalMessages = this.d_additionalMessages == null ? null : new System.Collections.Generic.List<Message>(this.d_additionalMessages);
+            return copy;
         }
 
         // Reset the object to its initial state
@@ -327,9 +330,9 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
                     return false;
                 if (this.d_keyboardType != null && !this.d_keyboardType.Equals(rhs.d_keyboardType))
                     return false;
-                if (this.d_colorPalette != rhs.d_colorPalette)
+                if (this.d_colorPalette != rhs.d_colorPalette && (this.d_colorPalette == null || rhs.d_colorPalette == null || !System.Linq.Enumerable.SequenceEqual(this.d_colorPalette, rhs.d_colorPalette)))
                     return false;
-                if (this.d_additionalMessages != null && !this.d_additionalMessages.Equals(rhs.d_additionalMessages))
+                if (this.d_additionalMessages != null && (rhs.d_additionalMessages == null || !System.Linq.Enumerable.SequenceEqual(this.d_additionalMessages, rhs.d_additionalMessages)))
                     return false;
                 return true;
             }
@@ -445,7 +448,7 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
 
         public object Clone()
         {
-            return new CreateSmartClientWindowlessApplicationRequest();
+            return this.MemberwiseClone();
         }
 
         // Reset the object to its initial state
