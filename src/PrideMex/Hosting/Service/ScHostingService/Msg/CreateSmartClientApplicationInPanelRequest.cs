@@ -29,6 +29,11 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
         public object Clone()
         {
             CreateSmartClientApplicationInPanelRequest e = new CreateSmartClientApplicationInPanelRequest();
+            e.d_applicationId = d_applicationId;
+            e.d_xml = d_xml;
+            e.d_userTime = d_userTime;
+            e.d_uiThreadId = d_uiThreadId;
+            e.d_hwndParent = d_hwndParent;
             return e;
         }
 
