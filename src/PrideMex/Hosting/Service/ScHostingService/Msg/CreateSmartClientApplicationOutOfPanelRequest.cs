@@ -30,6 +30,11 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
         public object Clone()
         {
             CreateSmartClientApplicationOutOfPanelRequest e = new CreateSmartClientApplicationOutOfPanelRequest();
+            e.d_xml = d_xml;
+            e.d_userTime = d_userTime;
+            e.d_uiThreadId = d_uiThreadId;
+            e.d_hWndSplash = d_hWndSplash;
+            e.d_applicationId = d_applicationId;
             return e;
         }
 
@@ -405,7 +410,7 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
                 }
 
                 //Check value of ApplicationId
-                if (d_applicationId != null && !d_applicationId.Equals(temp.d_applicationId))
+                if (!string.Equals(d_applicationId, temp.d_applicationId))
                 {
                     return false;
                 }
