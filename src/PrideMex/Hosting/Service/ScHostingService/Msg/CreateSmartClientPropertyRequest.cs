@@ -28,6 +28,8 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
         public object Clone()
         {
             CreateSmartClientPropertyRequest e = new CreateSmartClientPropertyRequest();
+            e.d_applicationId = d_applicationId;
+            e.d_hWndParent = d_hWndParent;
             return e;
         }
 
