@@ -28,6 +28,8 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
         public object Clone()
         {
             CurrentApplicationVersionRequest e = new CurrentApplicationVersionRequest();
+            e.d_progId = d_progId;
+            e.d_version = d_version;
             return e;
         }
 
