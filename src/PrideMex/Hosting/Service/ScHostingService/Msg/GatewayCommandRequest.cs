@@ -17,11 +17,14 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
             init();
         }
         /// <summary>
-        /// Clone returns a fresh default instance, not a copy: command is empty and synchronous is
-        /// false whatever this instance holds.
+        /// Clone returns a new instance holding the same command and synchronous values as this
+        /// instance.
         /// </summary>
         public Object Clone() {
-            return new GatewayCommandRequest();
+            GatewayCommandRequest copy = new GatewayCommandRequest();
+            copy.d_command = d_command;
+            copy.d_synchronous = d_synchronous;
+            return copy;
         }
 
         public void reset() {
