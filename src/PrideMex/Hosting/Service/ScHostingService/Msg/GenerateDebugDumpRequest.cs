@@ -17,10 +17,10 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
             init();
         }
         /// <summary>
-        /// Clone returns a fresh default instance with both strings empty, not a copy of this one.
+        /// Clone returns a new instance carrying both strings of this one.
         /// </summary>
         public Object Clone() {
-            return new GenerateDebugDumpRequest();
+            return MemberwiseClone();
         }
 
         public void reset() {
