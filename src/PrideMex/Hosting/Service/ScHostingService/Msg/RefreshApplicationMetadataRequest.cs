@@ -28,6 +28,8 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
         public object Clone()
         {
             RefreshApplicationMetadataRequest e = new RefreshApplicationMetadataRequest();
+            e.d_progId = d_progId;
+            e.d_metadataResult = d_metadataResult;
             return e;
         }
 
