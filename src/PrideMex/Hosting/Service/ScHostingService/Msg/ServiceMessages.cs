@@ -652,9 +652,9 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
     public override bool Equals (object o) {
         if(o is Message) {
             Message other =(Message) o;
-            if (d_header!=other.d_header) 
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(d_header, other.d_header)) 
                 return false;
-            if (d_body!=other.d_body) 
+            if (!System.Collections.StructuralComparisons.StructuralEqualityComparer.Equals(d_body, other.d_body)) 
                 return false;
             return true;
         }
