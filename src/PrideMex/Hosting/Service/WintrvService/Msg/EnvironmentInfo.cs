@@ -69,7 +69,9 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
         // CLASS CLONING
         public object Clone ()
         {
-            return new EnvironmentInfo();
+            EnvironmentInfo copy = (EnvironmentInfo)this.MemberwiseClone();
+            copy.d_proxyInfo = d_proxyInfo == null ? null : (ProxyInfo)d_proxyInfo.Clone();
+            return copy;
         }
 			#endregion
 			#region Class EncodeableSequence methods
@@ -303,11 +305,11 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
             {
                EnvironmentInfo p = (EnvironmentInfo ) o;
             
-               if (d_proxyInfo != null && !this.d_proxyInfo.Equals(p.d_proxyInfo))
+               if (!Object.Equals(this.d_proxyInfo, p.d_proxyInfo))
                {
                    return false;
                }
-               if (d_downloadDirectory != null && !this.d_downloadDirectory.Equals(p.d_downloadDirectory))
+               if (!Object.Equals(this.d_downloadDirectory, p.d_downloadDirectory))
                {
                    return false;
                }
@@ -319,7 +321,7 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
                {
                    return false;
                }
-               if (d_scVersion != null && !this.d_scVersion.Equals(p.d_scVersion))
+               if (!Object.Equals(this.d_scVersion, p.d_scVersion))
                {
                    return false;
                }
