@@ -42,11 +42,14 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
 
         #region ICloneable Members
         /// <summary>
-        /// Clone yields a new instance with empty lists; the ids in this instance are not copied.
+        /// Clone yields a new instance holding copies of the id lists in this instance.
         /// </summary>
         public object Clone ()
         {
-            return new GetImageByIdBulkRequest ();
+            GetImageByIdBulkRequest clone = new GetImageByIdBulkRequest ();
+            clone.d_imageIds = d_imageIds == null ? null : new List<int>(d_imageIds);
+            clone.d_correlationIds = d_correlationIds == null ? null : new List<int>(d_correlationIds);
+            return clone;
         }
         #endregion
 
@@ -155,19 +158,19 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
         #region Object Overrides
 
         /// <summary>
-        /// The lists are compared by reference, so two messages holding separate lists with the
-        /// same ids are not equal.
+        /// The lists are compared by content, so two messages holding separate lists with the
+        /// same ids are equal.
         /// </summary>
         public override bool Equals (Object o)
         {
             if (o is GetImageByIdBulkRequest)
             {
                 GetImageByIdBulkRequest rhs = (GetImageByIdBulkRequest)o;
-                if (d_imageIds != rhs.d_imageIds)
+                if (!ListsEqual(d_imageIds, rhs.d_imageIds))
                 {                    
                     return false;
                 }
-                if (d_correlationIds != rhs.d_correlationIds)
+                if (!ListsEqual(d_correlationIds, rhs.d_correlationIds))
                 {                    
                     return false;
                 }
@@ -179,6 +182,17 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
         public override int GetHashCode ()
         {
             return base.GetHashCode ();
+        }
+
+        private static bool ListsEqual (IList<int> a, IList<int> b)
+        {
+            if (a == b) return true;
+            if (a == null || b == null || a.Count != b.Count) return false;
+            for (int i = 0; i < a.Count; i++)
+            {
+                if (a[i] != b[i]) return false;
+            }
+            return true;
         }
 
         #endregion
