@@ -41,12 +41,14 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
 
         #region ICloneable Members
         /// <summary>
-        /// Clone returns a fresh instance with default field values; imageId and correlationId are
-        /// not carried over to the copy.
+        /// Clone returns a fresh instance; imageId and correlationId are carried over to the copy.
         /// </summary>
         public object Clone ()
         {
-            return new GetImageByIdRequest ();
+            GetImageByIdRequest copy = new GetImageByIdRequest ();
+            copy.d_imageId = d_imageId;
+            copy.d_correlationId = d_correlationId;
+            return copy;
         }
         #endregion
 
@@ -180,12 +182,11 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
         }
 
         /// <summary>
-        /// Hash comes from object identity, so two instances that compare Equal can still hash
-        /// differently.
+        /// Hash comes from both ids, so two instances that compare Equal hash the same.
         /// </summary>
         public override int GetHashCode ()
         {
-            return base.GetHashCode ();
+            return unchecked (d_imageId * 31 + d_correlationId);
         }
 
         #endregion
