@@ -65,7 +65,14 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
         // CLASS CLONING
         public object Clone ()
         {
-            return new ProxyInfo();
+            ProxyInfo copy = new ProxyInfo();
+            copy.d_httpProxyPort = d_httpProxyPort;
+            copy.d_hfnProxyPort = d_hfnProxyPort;
+            copy.d_secureProxyPort = d_secureProxyPort;
+            copy.d_webSocketPort = d_webSocketPort;
+            copy.d_publicBundlePort = d_publicBundlePort;
+            copy.d_tcServerPort = d_tcServerPort;
+            return copy;
         }
 			#endregion
 			#region Class EncodeableSequence methods
