@@ -213,7 +213,16 @@ namespace PrideMex.Hosting.Silverlight
         {
           // Receives can arrive in pieces. The length accumulates until the whole request text has
           // been read, and each re-arm asks only for the bytes still missing.
-          _receivedLength += _client.Client.EndReceive (ar);
+          int received = _client.Client.EndReceive (ar);
+          if (received == 0)
+          {
+            _client.Client.Close();
+            _client = null;
+            _receivedLength = 0;
+            _tcpClientConnected.Set();
+            return;
+          }
+          _receivedLength += received;
 
           if (_receivedLength < _policyRequestString.Length)
           {
@@ -244,7 +253,7 @@ namespace PrideMex.Hosting.Silverlight
           byte[] policyBuffer = GetPolicyBuffer();
           // The reply is sent only for an exact request. OnSendComplete closes the client whether
           // or not the send succeeds.
-          _client.Client.BeginSend (policyBuffer, 0, policyBuffer.Length, SocketFlags.None, OnSendComplete, null);
+          _client.Client.BeginSend (policyBuffer, 0, policyBuffer.Length, SocketFlags.None, OnSendComplete, _client);
         }
         catch (Exception)
         {
@@ -263,9 +272,10 @@ namespace PrideMex.Hosting.Silverlight
     {
       lock (_synchObj)
       {
+        TcpClient client = (TcpClient)ar.AsyncState;
         try
         {
-          _client.Client.EndSend (ar);
+          client.Client.EndSend (ar);
           Logger.WriteLine (LogLevels.Info, "Policy file send.");
         }
         catch(Exception ex)
@@ -274,8 +284,9 @@ namespace PrideMex.Hosting.Silverlight
         }
         finally
         {
-          _client.Client.Close();
-          _client = null;
+          client.Client.Close();
+          if (_client == client)
+            _client = null;
         }
       }
     }
