@@ -358,8 +358,15 @@ namespace PrideMex.Hosting.Silverlight {
         if(_clientSocket == null)
           return;
         DataBuffer dataBuffer = asyn.AsyncState as DataBuffer;
-        dataBuffer.DataReceived += _clientSocket.EndReceive(asyn);
+        int received = _clientSocket.EndReceive(asyn);
+        dataBuffer.DataReceived += received;
         if(dataBuffer.DataReceived < dataBuffer.DataExpected) {
+          if(received == 0) {
+            //peer closed the connection
+            _clientSocket.Close();
+            _clientSocket = null;
+            return;
+          }
           if(dataBuffer.DataReceived == dataBuffer.Buffer.Length) {
             long grown = Math.Max(2L * dataBuffer.Buffer.Length, 1L);
             Array.Resize(ref dataBuffer.Buffer, (int)Math.Min((long)dataBuffer.DataExpected, grown));
@@ -742,9 +749,7 @@ namespace PrideMex.Hosting.Silverlight {
         _instanceId = null;
         _slWindow = IntPtr.Zero;
         if(_serverSocket != null) {
-          if(_serverSocket.Connected) {
-            _serverSocket.Close();
-          }
+          _serverSocket.Close();
           _serverSocket = null;
         }
         if(_clientSocket != null) {
