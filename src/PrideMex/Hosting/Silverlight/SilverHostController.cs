@@ -318,7 +318,12 @@ namespace PrideMex.Hosting.Silverlight
         {
             string location = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
-            return Path.Combine(location, "blpslhosts.exe");
+            string nativePath = Path.Combine(location, "blpslhosts.exe");
+            if (File.Exists(nativePath))
+            {
+                return nativePath;
+            }
+            return GetVirtualFilePath(location);
         }
 
         /// <summary>
