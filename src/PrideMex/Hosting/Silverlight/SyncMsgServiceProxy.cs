@@ -96,14 +96,18 @@ namespace PrideMex.Hosting.Silverlight
 
         private void OnSubscribe(string syncChannelId, bool isSyncServer)
         {
+            SyncMsgService.Instance.Subscribe(syncChannelId, isSyncServer, OnSyncMsgFromSyncMsgService);
             _syncChannelId = syncChannelId;
             _isSyncServer = isSyncServer;
-            SyncMsgService.Instance.Subscribe(syncChannelId, isSyncServer, OnSyncMsgFromSyncMsgService);
         }
 
         private void OnUnsubscribe(string syncChannelId, bool isSyncServer)
         {
             SyncMsgService.Instance.Unsubscribe(syncChannelId, isSyncServer);
+            if (syncChannelId == _syncChannelId && isSyncServer == _isSyncServer)
+            {
+                _syncChannelId = null;
+            }
         }
 
         private void OnSyncMsgFromSLApp(string syncChannelId, bool isSyncServer, byte[] payload)
