@@ -9,8 +9,8 @@ namespace PrideMex.Hosting {
     class SubscriptionInfo {
 
         /// <summary>
-        /// Written without the lock by Combine and read without it by the Callback getter; only the
-        /// setter and ProcessMessage hold _lock.
+        /// Read without the lock by the Callback getter; Combine, the setter and ProcessMessage
+        /// hold _lock.
         /// </summary>
         private MessageHandler _callback;
         private readonly string _subject;
@@ -41,8 +41,10 @@ namespace PrideMex.Hosting {
             }
             // The first handler is stored as it is; later ones are chained, so each message calls
             // every handler in the order they were added.
-            _callback = _callback == null ? handler
-                : Delegate.Combine(_callback, handler) as MessageHandler;
+            lock(_lock) {
+                _callback = _callback == null ? handler
+                    : Delegate.Combine(_callback, handler) as MessageHandler;
+            }
         }
 			
         /// <summary>
