@@ -27,7 +27,15 @@ namespace PrideMex.Hosting
                 _domains = domains;
                 _sharingKey = sharingKey;
                 _files = files;
-                Domain = _domains.FindShared(_sharingKey, _files, check);
+                try
+                {
+                    Domain = _domains.FindShared(_sharingKey, _files, check);
+                }
+                catch
+                {
+                    Monitor.Exit(domains);
+                    throw;
+                }
             }
 
             /// <summary>
