@@ -250,6 +250,7 @@ namespace Talrotro.Messaging
         {
             CheckDisposed();
             Stream.Open();
+            SetStatusOnAllEndPoints(EndPointStatus.Connected);
             if (autoStart)
                 Start();
         }
