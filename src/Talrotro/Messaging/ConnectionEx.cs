@@ -23,6 +23,9 @@ namespace Talrotro.Messaging
 
             public void OnError(IConnection sender, Exception error)
             {
+                var statusListener = _me.StatusEventListener;
+                if (statusListener != null)
+                    statusListener.OnError(_me, error);
                 try
                 {
                     lock (_me._syncObj)
@@ -37,7 +40,8 @@ namespace Talrotro.Messaging
                 }
                 catch (Exception ex)
                 {
-                    _me._connectionStatusEventListener.OnError(_me, ex);
+                    if (statusListener != null)
+                        statusListener.OnError(_me, ex);
                 }
             }
 
