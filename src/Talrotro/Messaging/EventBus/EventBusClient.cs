@@ -91,7 +91,7 @@ namespace Talrotro.Messaging.EventBus
             // Query failures come back as null rather than as an exception, both for a negative
             // error code and for an unexpected reply type.
             if (!CheckGenericResponse(resp, true)) return null;
-            return CheckTopicInfoAdminEvent(resp, false);
+            return CheckTopicInfoAdminEvent(resp, true);
         }
 
         public AdminEvent QueryBrokerInfo() {
