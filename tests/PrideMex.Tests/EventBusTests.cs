@@ -105,6 +105,16 @@ namespace PrideMex.Tests
 
                 owner.CloseTopic("room");
                 Assert.Null(other.QueryTopicInfo("room"));
+
+                using (var leaving = broker.Connect("leaving"))
+                {
+                    leaving.Subscribe("hall", (s, e) => { });
+                    leaving.Subscribe("yard", (s, e) => { });
+                }
+                for (DateTime end = DateTime.Now.AddSeconds(5); other.QueryBrokerInfo().Properties["NumOfClients"] != "2" && DateTime.Now < end; Thread.Sleep(100))
+                {
+                }
+                Assert.Equal("2", other.QueryBrokerInfo().Properties["NumOfClients"]);
             }
         }
 

@@ -44,8 +44,7 @@ namespace Talrotro.Messaging.EventBus
             Dictionary<string, Subscription> dict;
             if (d_byInternalTopicId.TryGetValue(internalTopicId, out dict)) {
                 foreach (var item in dict.Values) {
-                    // Only valid subscriptions are returned, so topic-wide removal leaves invalid
-                    // entries in place in both indexes.
+                    // Only valid subscriptions are returned.
                     if (item.IsValid) result.Add(item);
                 }
             }
@@ -55,8 +54,7 @@ namespace Talrotro.Messaging.EventBus
         public ICollection<Subscription> FindSubscriptionsByClientId(string clientId) {
             Dictionary<string, Subscription> dict;
             if (d_byClientId.TryGetValue(clientId, out dict)) {
-                // This returns the live value collection, not a copy; the caller at line 657
-                // changes this dictionary while iterating over it.
+                // This returns the live value collection, not a copy.
                 return dict.Values;
             }
             return new List<Subscription>();
@@ -88,14 +86,16 @@ namespace Talrotro.Messaging.EventBus
         }
 
         public void RemoveSubscriptionsByInternalTopicId(string internalTopicId) {
-            var subscriptions = FindSubscriptionsByInternalTopicId(internalTopicId);
-            foreach (var item in subscriptions) {
-                RemoveSubscription(item);
+            Dictionary<string, Subscription> dict;
+            if (d_byInternalTopicId.TryGetValue(internalTopicId, out dict)) {
+                foreach (var clientId in new List<string>(dict.Keys)) {
+                    RemoveSubscription(internalTopicId, clientId);
+                }
             }
         }
 
         public void RemoveSubscriptionsByClientId(string clientId) {
-            var subscriptions = FindSubscriptionsByClientId(clientId);
+            var subscriptions = new List<Subscription>(FindSubscriptionsByClientId(clientId));
             foreach (var item in subscriptions) {
                 RemoveSubscription(item);
             }
