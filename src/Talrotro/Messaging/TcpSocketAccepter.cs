@@ -73,12 +73,16 @@ namespace Talrotro.Messaging
 			}
 			catch (System.Exception error)
 			{
-				// After a failed accept no new accept is started, so the accepter stops serving.
+				// After a failed accept a new accept is started unless the accepter is stopped.
 				flag = true;
 				this.RaiseErrorEvent(error);
 			}
 			if (flag)
 			{
+				if (!this._bStop)
+				{
+					this.BeginAccept(true);
+				}
 				return;
 			}
 			this.RaiseStreamAcceptedEvent(stream);
