@@ -80,6 +80,11 @@ namespace Talrotro.Util
             // The header and tail alone take 8 bytes, so a span of 8 or less holds no body.
             if ( len <= 8 )
             {
+                for ( int i = 0 ; i < n ; ++i )
+                {
+                    _bufList[ i ].Release();
+                }
+
                 throw new InvalidOperationException( "invalid msg" );
             }
 
@@ -161,7 +166,7 @@ namespace Talrotro.Util
                         _p = buf.buf;
                         _localEnd = end;
                         _localPos = end - ( target - lastOffset );
-                        _pos = _msgLen - 1 - pos;
+                        _pos = _msgLen - 1 - ( target - 4 );
                         return _pos;
                     }
 
