@@ -86,13 +86,13 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber {
 
         /// <summary>
         /// DEFAULT, BASE64, HEX and TEXT all map to OCTET_STRING. Any other mode, including DEC and
-        /// LIST, maps to UTF8_STRING. The full mode value is switched on here, unlike the masked
-        /// value used for strings.
+        /// LIST, maps to UTF8_STRING. Only the low three format bits are switched on here, as for
+        /// strings.
         /// </summary>
         public static int select(byte[] ba, AttributeInfo ainfo)
         {
             // if 'ainfo is hex or base64 force byteArray to the OctetString type
-            switch ( ainfo.formattingMode() ) {
+            switch ( ainfo.formattingMode() & BerConstants.TYPE_MASK ) {
                 case BerConstants.DEFAULT:
                 case BerConstants.BASE64:
                 case BerConstants.HEX:
