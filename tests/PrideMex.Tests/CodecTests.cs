@@ -79,6 +79,31 @@ namespace PrideMex.Tests
         }
 
         [Fact]
+        public void DoublesInTheOtherBerRealFormsDecode()
+        {
+            var hit = new PrideMex.Hosting.Schemas.ReportHitAndSetLastAccessDateRequest { progId = "P", now = 129.0 };
+            byte[] encoded = Encode(hit);
+            // 129 is written as 0x80, exponent 0, mantissa 00 81; the forms below are the same
+            // kind of value as other BER writers put them.
+            var forms = new Dictionary<double, byte[]>
+            {
+                { 129.0, new byte[] { 3, 0x80, 0, 0x81 } },                 // mantissa with its top bit set
+                { 258.0, new byte[] { 3, 0x84, 0, 0x81 } },                 // scale factor 1
+                { 1032.0, new byte[] { 3, 0x90, 1, 0x81 } },                // base 8, exponent 1
+                { 129.0 * 65536, new byte[] { 5, 0xA3, 1, 4, 0, 0x81 } }    // base 16, exponent in a long form
+            };
+            byte[] written = { 4, 0x80, 0, 0, 0x81 };
+            int at = Enumerable.Range(0, encoded.Length - written.Length).Single(i => encoded.Skip(i).Take(written.Length).SequenceEqual(written));
+            foreach (var form in forms)
+            {
+                byte[] data = encoded.Take(at).Concat(form.Value).Concat(encoded.Skip(at + written.Length)).ToArray();
+                var decoded = new PrideMex.Hosting.Schemas.ReportHitAndSetLastAccessDateRequest();
+                CodecUtil.BerDecode(decoded, data);
+                Assert.Equal(form.Key, decoded.now);
+            }
+        }
+
+        [Fact]
         public void TruncatedBytesFailToDecode()
         {
             byte[] data = Encode(CreateRequest());

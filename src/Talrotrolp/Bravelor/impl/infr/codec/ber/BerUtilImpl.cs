@@ -40,7 +40,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber
 		private static System.Byte REAL_BINARY_ENCODING      = 0x80;
 
 		private const System.Byte REAL_SIGN_MASK = 0x40; // binary: 0100 0000
-		private const System.Byte REAL_BASE_MASK = 0x20; // binary: 0010 0000
+		private const System.Byte REAL_BASE_MASK = 0x30; // binary: 0011 0000
 		private const System.Byte REAL_BASE_SHIFT = 4;
 
 		private const System.Byte BER_RESERVED_BASE = 0x3; // binary: 11
@@ -155,13 +155,19 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber
 				exponent *= (8 == b) ? 3 : 4;
 			}
 			
-			exponent -= factor;
+			exponent += factor;
 			
 			// The mantissa takes the octets left after the format octet and the exponent octets.
-			// This count leaves out the extra length octet read for long exponents.
-			int mantissaLength = (int)(kLength - exponentLength - 1);
+			// The extra length octet read for long exponents is taken off as well.
+			int mantissaLength = (int)(kLength - exponentLength - 1
+				- (REAL_MULTIPLE_EXPONENT_OCTETS == (ieform & REAL_EXPONENT_LENGTH_MASK) + 1 ? 1 : 0));
 			
 			System.Int64 mantissa = getIntegerGivenLength(bbis, mantissaLength);
+			if (mantissaLength < 8)
+			{
+				// the mantissa is unsigned, so any sign fill above its octets is cleared
+				mantissa &= ~(-1L << (8 * mantissaLength));
+			}
 			counter.d_bytesConsumed += mantissaLength;
 			
 			int highestOne = highestOneBit(mantissa);
