@@ -7,6 +7,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
     using System.Collections;
     using System.Collections.Generic;
     using System.IO;
+    using System.Linq;
 
     /// <summary>
     /// Static BER writers; each appends identifier octets, length and content to the caller's
@@ -539,8 +540,8 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
                     case 2:
                     case 3:
                         // The check on the first element does not guarantee T is byte. If T is not
-                        // byte, the as-cast gives null.
-                        return encodeByteArray(bbos, array as IList<byte>, tagClass, tagNumber, ainfo.formattingMode());
+                        // byte, the as-cast gives null and the elements are unboxed one by one.
+                        return encodeByteArray(bbos, array as IList<byte> ?? array.Select(e => (byte)(object)e).ToList(), tagClass, tagNumber, ainfo.formattingMode());
                 }
             }
             BerUtil.putIdentifierOctets(bbos, tagClass, 0x20, tagNumber);
@@ -668,7 +669,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
             BerUtil.putLength(bbos, byteArray.Count);
             for (int i = 0; i < byteArray.Count; i++)
             {
-                bbos.writeByte((byte)byteArray[i]);
+                bbos.writeByte(byteArray[i] is sbyte ? unchecked((byte)(sbyte)byteArray[i]) : (byte)byteArray[i]);
             }
             return (0);
         }
