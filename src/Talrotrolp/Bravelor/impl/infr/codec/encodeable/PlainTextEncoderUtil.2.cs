@@ -422,7 +422,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
 		}
 
 		/// <summary>
-		/// The buffer is dereferenced without a null check.
+		/// A null buffer is written as nil.
 		/// </summary>
 		public int visitAttribute(Talrotrolp.Bravelor.impl.infr.io.ByteBuffer buffer, AttributeInfo ainfo)
 		{
@@ -431,6 +431,11 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
             }
 
             d_outputStream.Write(ainfo.name() + " = ");
+
+			if (buffer == null) {
+				d_outputStream.Write("nil");
+				return 0;
+			}
 
 			// Reading from a duplicate advances only the copy's position, so the caller's buffer
 			// position is left untouched. Only the remaining bytes are printed.
