@@ -61,6 +61,14 @@ namespace Talrotro.Messaging
                 if (!_bStop)
                 {
                     RaiseError(error);
+                    try
+                    {
+                        BeginAccept();
+                    }
+                    catch (Exception again)
+                    {
+                        RaiseError(again);
+                    }
                 }
                 return;
             }
