@@ -803,11 +803,11 @@ namespace PrideMex.Hosting
 
                         startupParameters = new StartupParameters(mode, sandBoxLevel);
 
-                        Func<string, bool> sandBoxLevelPoints = sboxValue => new[] {"YELLOW", "ORANGE", "GREEN", "RED"}
+                        Func<string, bool> isSandBoxLevel = sboxValue => new[] {"YELLOW", "ORANGE", "GREEN", "RED"}
                             .Any(sboxName => sboxValue.StartsWith(sboxName, StringComparison.OrdinalIgnoreCase));
                         return
                             (mode != null && mode.StartsWith("OOP", StringComparison.OrdinalIgnoreCase)) ||
-                            (sandBoxLevel != null && sandBoxLevelPoints(sandBoxLevel));
+                            (sandBoxLevel != null && isSandBoxLevel(sandBoxLevel));
                         
                     }
                 }

@@ -45,12 +45,12 @@ namespace PrideMex.Hosting
                 // its dump count key.
                 if ( 0 == ScCrashReport.Native.JALTETRA_SetUnhandledExceptionFilter("SOFTWARE\\Talrotro L.P.\\SmartClient\\", logDir) )
                 {
-                    int s_error_code = Marshal.GetLastWin32Error();
-                    string strReason = String.Format("ec={0}", s_error_code);
+                    int errorCode = Marshal.GetLastWin32Error();
+                    string strReason = String.Format("ec={0}", errorCode);
 
                     // Error code 1 is singled out and reported as a failure to load the debug help
                     // library.
-                    if (s_error_code == 1)
+                    if (errorCode == 1)
                     {
                         strReason = "Failed to load dbghlp.dll";
                     }

@@ -490,17 +490,17 @@ namespace PrideMex.Hosting
         internal void SetTopLevelFormProperties(Form topForm, IDictionary outputProperties)
         {
             // AcceptButton //
-            object acceptButton = outputProperties["MainForm_AcceptButton"];
-            if (acceptButton != null && acceptButton is IButtonControl)
+            object button = outputProperties["MainForm_AcceptButton"];
+            if (button != null && button is IButtonControl)
             {
-                topForm.AcceptButton = (IButtonControl)acceptButton;
+                topForm.AcceptButton = (IButtonControl)button;
             }
 
             // CancelButton //
-            acceptButton = outputProperties["MainForm_CancelButton"];
-            if (acceptButton != null && acceptButton is IButtonControl)
+            button = outputProperties["MainForm_CancelButton"];
+            if (button != null && button is IButtonControl)
             {
-                topForm.CancelButton = (IButtonControl)acceptButton;
+                topForm.CancelButton = (IButtonControl)button;
             }
 
             // TopMost //
@@ -980,9 +980,9 @@ namespace PrideMex.Hosting
             // create the parent
             PrepareFormForChildhood(ctl);
 
-            ParentControl _ctlProperties = new ParentControl();
-            PropertiesControl = _ctlProperties;
-            _ctlProperties.Initialize(parentHandle, ctl, null, false);
+            ParentControl propertiesParent = new ParentControl();
+            PropertiesControl = propertiesParent;
+            propertiesParent.Initialize(parentHandle, ctl, null, false);
 
             if (! PropertiesControl.Created)
                 PropertiesControl.CreateControl();
@@ -992,8 +992,8 @@ namespace PrideMex.Hosting
             if (!ctl.Visible) //make sure the child control is visible
                 ctl.Show();
 
-            int height = _ctlProperties.ChildControlBounds.Height;
-            int width = _ctlProperties.ChildControlBounds.Width;
+            int height = propertiesParent.ChildControlBounds.Height;
+            int width = propertiesParent.ChildControlBounds.Width;
 
             return new CreatePropertyInfo(CreatePropertyStatus.OK, height, width);
         }

@@ -712,10 +712,10 @@ namespace Talrotro.Messaging
                     if (buf.data_size >= 4)
                     {
                         int value = 0;
-                        int tailIdx = buf.offset;
+                        int headIdx = buf.offset;
                         for (int j = 0; j < 4; j++)
                         {
-                            int b = buf.buf[tailIdx + j];
+                            int b = buf.buf[headIdx + j];
                             value |= (b << (j * 8));
                         }
                         if (value == sizeSum - 8)

@@ -213,8 +213,8 @@ namespace Talrotro.Messaging
 						{
 							// The first check fires after one timeout and later checks every ten
 							// timeouts, e.g. 5000 ms gives 5000 then every 50000.
-							int dueTime = this._requestTimeoutMilliseconds * 10;
-							this._timer = new System.Threading.Timer(new System.Threading.TimerCallback(this.OnTimer), null, value, dueTime);
+							int period = this._requestTimeoutMilliseconds * 10;
+							this._timer = new System.Threading.Timer(new System.Threading.TimerCallback(this.OnTimer), null, value, period);
 						}
 					}
 				}
@@ -308,12 +308,12 @@ namespace Talrotro.Messaging
 									lock (this._table)
 									{
 										System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
-										int num = 0;
+										int inspected = 0;
 										foreach (System.Collections.Generic.KeyValuePair<int, Talrotro.Messaging.ServiceMsgEndPoint.RequestRecord> current in this._table)
 										{
 											// Inspects at most about a hundred entries per tick to
 											// bound lock time; the rest wait for later ticks.
-											if (num++ > 100)
+											if (inspected++ > 100)
 											{
 												break;
 											}
@@ -322,12 +322,12 @@ namespace Talrotro.Messaging
 												list.Add(current.Key);
 											}
 										}
-										foreach (int current2 in list)
+										foreach (int expiredKey in list)
 										{
 											// Expired entries are only removed; a waiting caller
 											// is not completed here and relies on its own End
 											// timeout.
-											this._table.Remove(current2);
+											this._table.Remove(expiredKey);
 										}
 									}
 								}
@@ -446,12 +446,12 @@ namespace Talrotro.Messaging
 		}
 		public void SendRequest(Talrotro.Messaging.IRequest request)
 		{
-			int num = request.CorrelationId;
+			int correlationId = request.CorrelationId;
 			// Keeps a valid id the caller already set, otherwise assigns the next one.
-			if (!Talrotro.Messaging.CorrelationIdManager.IsValid(num))
+			if (!Talrotro.Messaging.CorrelationIdManager.IsValid(correlationId))
 			{
-				num = this.CorrelationIdManager.Next;
-				request.CorrelationId = num;
+				correlationId = this.CorrelationIdManager.Next;
+				request.CorrelationId = correlationId;
 			}
 			if (!request.IsOneWay)
 			{
@@ -462,7 +462,7 @@ namespace Talrotro.Messaging
 				};
 				// Recorded before sending so a reply that arrives immediately still finds its
 				// entry.
-				this._outgoingRequests.Add(num, req);
+				this._outgoingRequests.Add(correlationId, req);
 			}
 			Talrotro.Messaging.ServiceMsgEndPoint.ServiceMsg msg = new Talrotro.Messaging.ServiceMsgEndPoint.ServiceMsg(request);
 			this.MsgEndPoint.SendMsg(msg);

@@ -19,13 +19,13 @@ namespace Talrotro.Messaging
 				break;
 			case Talrotro.Messaging.ConnectionType.TcpSocket:
 			{
-				int num = connInfo.SocketInfo.Backlog;
-				if (num <= 0)
+				int backlog = connInfo.SocketInfo.Backlog;
+				if (backlog <= 0)
 				{
 					// A backlog of zero or less falls back to 10.
-					num = 10;
+					backlog = 10;
 				}
-				result = new Talrotro.Messaging.TcpSocketAccepter(connInfo.SocketInfo.Host, connInfo.SocketInfo.Port, num);
+				result = new Talrotro.Messaging.TcpSocketAccepter(connInfo.SocketInfo.Host, connInfo.SocketInfo.Port, backlog);
 				break;
 			}
 			default:

@@ -64,7 +64,7 @@ namespace Talrotro.Messaging
 		}
 		private void OnAcceptCompleted(System.IAsyncResult ar)
 		{
-			bool flag = false;
+			bool acceptFailed = false;
 			Talrotro.Messaging.TcpSocket stream = null;
 			try
 			{
@@ -74,10 +74,10 @@ namespace Talrotro.Messaging
 			catch (System.Exception error)
 			{
 				// After a failed accept a new accept is started unless the accepter is stopped.
-				flag = true;
+				acceptFailed = true;
 				this.RaiseErrorEvent(error);
 			}
-			if (flag)
+			if (acceptFailed)
 			{
 				if (!this._bStop)
 				{

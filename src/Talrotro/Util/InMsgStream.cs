@@ -344,9 +344,9 @@ namespace Talrotro.Util
         {
             ReadBytes( _tmp , 0 , 8 );
 
-            ulong ulong1 = (uint)( _tmp[ 0 ] | _tmp[ 1 ] << 8 | _tmp[ 2 ] << 16 | _tmp[ 3 ] << 24 );
+            ulong low = (uint)( _tmp[ 0 ] | _tmp[ 1 ] << 8 | _tmp[ 2 ] << 16 | _tmp[ 3 ] << 24 );
 
-            return unchecked( (long)( (uint)( _tmp[ 4 ] | _tmp[ 5 ] << 8 | _tmp[ 6 ] << 16 | _tmp[ 7 ] << 24 ) ) << 32 | (long)ulong1 );
+            return unchecked( (long)( (uint)( _tmp[ 4 ] | _tmp[ 5 ] << 8 | _tmp[ 6 ] << 16 | _tmp[ 7 ] << 24 ) ) << 32 | (long)low );
         }
 
         public ulong ReadUInt64()

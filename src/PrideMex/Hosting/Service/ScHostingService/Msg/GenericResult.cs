@@ -108,25 +108,25 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
         /// <summary>
         /// The returned values must be assigned back because int and string are passed by value.
         /// </summary>
-        public int ManipulateAttributes(AttributeManipulator visitor) {
-            d_resultCode = visitor.manipulateAttribute(
+        public int ManipulateAttributes(AttributeManipulator manip) {
+            d_resultCode = manip.manipulateAttribute(
                 d_resultCode,
                 ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE1]);
-            d_error = visitor.manipulateAttribute(
+            d_error = manip.manipulateAttribute(
                 d_error,
                 ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE2]);
             return 0;
         }
 
-        public int ManipulateAttribute(AttributeManipulator visitor, int attributeId)  {
+        public int ManipulateAttribute(AttributeManipulator manip, int attributeId)  {
             switch (attributeId) {
             case ATTRIBUTE_ID_ATTRIBUTE1 :
-                d_resultCode = visitor.manipulateAttribute(
+                d_resultCode = manip.manipulateAttribute(
                     d_resultCode,
                     ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE1]);
                     break;
             case ATTRIBUTE_ID_ATTRIBUTE2 :
-                d_error = visitor.manipulateAttribute(
+                d_error = manip.manipulateAttribute(
                     d_error,
                     ATTRIBUTE_INFO_ARRAY[ATTRIBUTE_INDEX_ATTRIBUTE2]);
                 break;

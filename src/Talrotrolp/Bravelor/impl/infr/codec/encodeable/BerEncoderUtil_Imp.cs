@@ -590,11 +590,11 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
             BerEncoderUtil_Visitor visitor = new BerEncoderUtil_Visitor(bbos, 128);
             BerUtil.putIdentifierOctets(bbos, tagClass, 0x20, tagNumber);
             BerUtil.putIndefiniteLengthOctet(bbos);
-            int selectionId = sequence.AccessAttributes(visitor);
+            int status = sequence.AccessAttributes(visitor);
             // Any nonzero result from the visitor aborts the encode before the end-of-content
             // octets are written, so the buffer is left holding an unterminated constructed
             // element.
-            if (selectionId != 0)
+            if (status != 0)
             {
                 return (-(1));
             }
@@ -609,8 +609,8 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
             // Unless bit 0x10000 is set, the selected alternative gets a second wrapper, a
             // context-class (0x80) constructed tag 0. Each wrapper opened here needs its own
             // end-of-content octets.
-            bool flag = (formattingMode & 0x10000) != 0;
-            if (!flag)
+            bool isSelectionUnwrapped = (formattingMode & 0x10000) != 0;
+            if (!isSelectionUnwrapped)
             {
                 BerUtil.putIdentifierOctets(bbos, 0x80, 0x20, 0);
                 BerUtil.putIndefiniteLengthOctet(bbos);
@@ -619,13 +619,13 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable
             if (choice.selectionId() != EncodeableChoice_Fields.INVALID_SELECTIONID)
             {
                 BerEncoderUtil_Visitor visitor = new BerEncoderUtil_Visitor(bbos, 0x80);
-                int selectionId = choice.accessSelection(visitor);
-                if (selectionId != 0)
+                int status = choice.accessSelection(visitor);
+                if (status != 0)
                 {
                     return (-(1));
                 }
             }
-            if (!flag)
+            if (!isSelectionUnwrapped)
             {
                 BerUtil.putEndOfContentOctets(bbos);
             }

@@ -73,7 +73,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
                 StreamWriter sequenceWriter = new StreamWriter(memStream);
                 PlainTextEncoderUtil_Visitor visitor =
                         new PlainTextEncoderUtil_Visitor(sequenceWriter);
-                int isEncodingSuccessful = sequence.AccessAttributes(visitor);
+                int status = sequence.AccessAttributes(visitor);
                 // The flush must come before the rewind and read. Without it, text still buffered
                 // in sequenceWriter would be missing from the string read back.
                 sequenceWriter.Flush();
@@ -82,10 +82,10 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
 
                 StreamReader reader = new StreamReader(memStream);
                 string str = reader.ReadToEnd();
-                outputStream.Write(isEncodingSuccessful == 0 ? str :
-                                ("<ERROR_" + Convert.ToString(isEncodingSuccessful) + ">"));
+                outputStream.Write(status == 0 ? str :
+                                ("<ERROR_" + Convert.ToString(status) + ">"));
                 outputStream.Write(']');
-                return isEncodingSuccessful;
+                return status;
             }
         }
 
