@@ -248,8 +248,7 @@ namespace PrideMex.Hosting {
             _byKey.TryGetValue(sharingKey, out head);
             // The new node goes to the head of the list, so the newest compatible set is checked
             // first.
-            Node node = _byKey[sharingKey] = new Node(new AssemblyPaths(files)){Next = head};
-            return node;
+            return _byKey[sharingKey] = new Node(new AssemblyPaths(files)){Next = head};
         }
 
         private void RemoveNode(Node node, object key) {

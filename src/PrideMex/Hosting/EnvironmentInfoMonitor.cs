@@ -53,8 +53,7 @@ namespace PrideMex.Hosting
         {
             try
             {
-                TopicEvent tpctEvt = new TopicEvent() { Topic = TOPIC_SC_CMD, Content = "{\"cmd\":\"pub_sc_env\"}" };
-                d_endpoint.Publish(tpctEvt);
+                d_endpoint.Publish(new TopicEvent() { Topic = TOPIC_SC_CMD, Content = "{\"cmd\":\"pub_sc_env\"}" });
             }
             catch (Exception e)
             {

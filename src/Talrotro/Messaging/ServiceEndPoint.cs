@@ -195,7 +195,7 @@ namespace Talrotro.Messaging
 			}
 			// ar must come from BeginInvokeRequest on this class; any other IAsyncResult fails
 			// this cast.
-			return ((Talrotro.Messaging.ServiceEndPoint.InternalRequest)((object)ar)).End(timeoutMilliseconds);
+			return ((Talrotro.Messaging.ServiceEndPoint.InternalRequest)ar).End(timeoutMilliseconds);
 		}
 		public Talrotro.Messaging.IResponse InvokeRequest(Talrotro.Messaging.IRequest request)
 		{
@@ -234,7 +234,7 @@ namespace Talrotro.Messaging
 		{
 			using (new Talrotro.Messaging.ServiceEndPoint.ScopedThreadStaticState<Talrotro.Messaging.ServiceEndPoint, Talrotro.Util.ILockReleaseToken>(this, args.DispatcherLockReleaseToken))
 			{
-				((Talrotro.Messaging.ServiceEndPoint.InternalRequest)((object)args.Request)).Complete(args.Response);
+				((Talrotro.Messaging.ServiceEndPoint.InternalRequest)args.Request).Complete(args.Response);
 			}
 		}
 		public void OnEndPointStatusChanged(Talrotro.Messaging.IServiceMsgEndPoint sender, Talrotro.Messaging.EndPointStatusChangedEventArgs args)

@@ -14,7 +14,7 @@ namespace Talrotro.Messaging
 				result = new Talrotro.Messaging.NamedPipe(connInfo.PipeInfo.PipeName, connInfo.Mode == Talrotro.Messaging.ConnectionMode.Server, Talrotro.Messaging.PipeDataMode.Byte);
 				break;
 			case Talrotro.Messaging.ConnectionType.TcpSocket:
-				result = new Talrotro.Messaging.TcpSocket(connInfo.SocketInfo.Host, (int)connInfo.SocketInfo.Port, connInfo.Mode == Talrotro.Messaging.ConnectionMode.Server);
+				result = new Talrotro.Messaging.TcpSocket(connInfo.SocketInfo.Host, connInfo.SocketInfo.Port, connInfo.Mode == Talrotro.Messaging.ConnectionMode.Server);
 				break;
 			default:
 				throw new System.NotSupportedException();

@@ -333,7 +333,7 @@ namespace PrideMex.Hosting.Office
 				if (d_schema != null && !d_schema.Equals(temp.d_schema)) {
 					return false;
 				}
-				if (d_encoding != (int) temp.d_encoding) {
+				if (d_encoding != temp.d_encoding) {
 					return false;
 				}
 				if (!BytesEqual(d_data, temp.d_data)) {
@@ -363,7 +363,7 @@ namespace PrideMex.Hosting.Office
 		private void init() {
 			this.d_to = null;
 			this.d_schema = System.String.Empty;
-			this.d_encoding = (int) 0;
+			this.d_encoding = 0;
 			this.d_data = new byte[0];
 			this.d_cookie = new byte[0];
 		}

@@ -95,9 +95,9 @@ namespace PrideMex.Hosting.Sandbox
             request.Request.makeSelection(Schemas.Request.SelectionId.SpawnTarget);
             request.Request.SpawnTarget.ExePath = exe_path;
             request.Request.SpawnTarget.CommandLine = command_line;
-            // The double "as" amounts to a single cast; a policy that is not this TargetPolicy
-            // type yields null and .Policy throws NullReferenceException.
-            request.Request.SpawnTarget.policy = ((policy as TargetPolicy) as TargetPolicy).Policy;
+            // A policy that is not this TargetPolicy type yields null and .Policy throws
+            // NullReferenceException.
+            request.Request.SpawnTarget.policy = (policy as TargetPolicy).Policy;
 
             RunWrapperMethod(request, response);
 

@@ -22,7 +22,7 @@ namespace PrideMex.Hosting.Sandbox
             requestWrapper.Request.GetPipeHandle = pipeName;
 
             var response = (SBProcessResponseWrapper)_client.InvokeRequest(requestWrapper);
-            return new IntPtr((long)response.Response.GetPipeHandle);
+            return new IntPtr(response.Response.GetPipeHandle);
         }
     }
 }

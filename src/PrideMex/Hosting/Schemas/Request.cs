@@ -99,8 +99,7 @@ namespace PrideMex.Hosting.Schemas
 
         public object Clone()
         {
-            var clone = (RepositoryChoice)MemberwiseClone();
-            return clone;
+            return MemberwiseClone();
         }
     }
 

@@ -309,8 +309,7 @@ namespace PrideMex.Hosting.Silverlight
             }
             else
             {
-                string version = slHostFilename.Substring(slHostFilename.IndexOf('_') + 1);
-                return version;
+                return slHostFilename.Substring(slHostFilename.IndexOf('_') + 1);
             }
         }
 

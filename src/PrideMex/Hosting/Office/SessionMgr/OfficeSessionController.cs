@@ -92,8 +92,7 @@ namespace PrideMex.Hosting.Office.SessionMgr
 
         string GeneratePipeName()
         {
-            var guid = Guid.NewGuid();
-            return "osc_" + guid.ToString("B");
+            return "osc_" + Guid.NewGuid().ToString("B");
         }
     }
 }

@@ -35,8 +35,7 @@ namespace PrideMex.Hosting.Sandbox.Schemas {
         /// </summary>
         public object Clone()
         {
-            KernelObject obj = new KernelObject();
-           return obj;
+            return new KernelObject();
         }
         public void reset()
         {

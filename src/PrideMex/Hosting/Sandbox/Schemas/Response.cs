@@ -159,7 +159,7 @@ namespace PrideMex.Hosting.Sandbox.Schemas
 
         public SelectionId GetSelectionId()
         {
-            return (SelectionId)d_selectionId;
+            return d_selectionId;
         }
 
         /// <summary>

@@ -313,8 +313,7 @@ namespace PrideMex.Hosting.Sandbox.Process.Schemas {
         /// </summary>
         /// <returns></returns>
         public Object Clone() {
-            var o = new CreateAppArgs();
-            return (Object)o;
+            return new CreateAppArgs();
         }
 
         /// <summary>

@@ -94,7 +94,7 @@ namespace PrideMex.Hosting.Sandbox.Process.Schemas {
 
         public SelectionId GetSelectionId()
         {
-            return (SelectionId)d_selectionId;
+            return d_selectionId;
         }
 
         /// <summary>

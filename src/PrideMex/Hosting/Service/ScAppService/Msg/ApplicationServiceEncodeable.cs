@@ -80,8 +80,7 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
 
     public Object Clone()
     {
-      SCAppStartupInfo ret = new SCAppStartupInfo();
-      return ret;
+      return new SCAppStartupInfo();
     }
 
     /// <summary>
@@ -388,8 +387,7 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
 
     public Object Clone()
     {
-      SCWindowlessAppStartupInfo ret = new SCWindowlessAppStartupInfo();
-      return ret;
+      return new SCWindowlessAppStartupInfo();
     }
 
     public void reset()
@@ -561,8 +559,7 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
 
     public Object Clone()
     {
-      GetImageByIdRequest ret = new GetImageByIdRequest();
-      return ret;
+      return new GetImageByIdRequest();
     }
 
     public void reset()
@@ -732,8 +729,7 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
 
     public Object Clone()
     {
-      GetImageByIdBulkRequest ret = new GetImageByIdBulkRequest();
-      return ret;
+      return new GetImageByIdBulkRequest();
     }
 
     /// <summary>
@@ -912,8 +908,7 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
 
     public Object Clone()
     {
-      ProcessSCMessage ret = new ProcessSCMessage();
-      return ret;
+      return new ProcessSCMessage();
     }
 
     public void reset()

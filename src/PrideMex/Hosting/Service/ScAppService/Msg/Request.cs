@@ -228,7 +228,7 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
 		{
 			get
 			{
-				if((int)SelectionId.SCAppStartupInfo != (int)d_selectionId)
+				if(SelectionId.SCAppStartupInfo != d_selectionId)
 					throw new System.SystemException("Invalid Selection");
 				return (SCAppStartupInfo)d_selection;
 			}
@@ -401,15 +401,15 @@ namespace PrideMex.Hosting.Service.ScAppService.Msg
 		public enum SelectionId
 		{
 			Undefined = -1,
-			SCAppStartupInfo = (int)0,
-			SCWindowlessAppStartupInfo = (int)1,
-			SCWindowlessAppExceptionMessage = (int)2,
-			GetImageById = (int)3,
-			GetImageByIdBulk = (int)4,
-			ProcessSCMessage = (int)5,
-			ProcessImageById = (int)6,
-			SendHostRequest = (int)7,
-			OnHostMessage = (int)8
+			SCAppStartupInfo = 0,
+			SCWindowlessAppStartupInfo = 1,
+			SCWindowlessAppExceptionMessage = 2,
+			GetImageById = 3,
+			GetImageByIdBulk = 4,
+			ProcessSCMessage = 5,
+			ProcessImageById = 6,
+			SendHostRequest = 7,
+			OnHostMessage = 8
 		}
 		#endregion
 		public const int     NUM_SELECTIONS = 9;

@@ -43,8 +43,8 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
         /// <summary>
         /// Id equals index, which lets each switch index ATTRIBUTE_INFO_ARRAY by id.
         /// </summary>
-        public const int ATTRIBUTE_ID_ATTRIBUTE1 = (int) ATTRIBUTE_INDEX_ATTRIBUTE1;
-        public const int ATTRIBUTE_ID_ATTRIBUTE2 = (int) ATTRIBUTE_INDEX_ATTRIBUTE2;
+        public const int ATTRIBUTE_ID_ATTRIBUTE1 = ATTRIBUTE_INDEX_ATTRIBUTE1;
+        public const int ATTRIBUTE_ID_ATTRIBUTE2 = ATTRIBUTE_INDEX_ATTRIBUTE2;
 
         /// <summary>
         /// Entries follow the index order; the string field carries 4 and the int field 1 as the

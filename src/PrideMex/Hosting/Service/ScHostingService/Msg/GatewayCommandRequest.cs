@@ -46,8 +46,8 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
         /// Ids equal the indexes, so an id can index ATTRIBUTE_INFO_ARRAY directly; renumbering
         /// either set breaks every switch below.
         /// </summary>
-        public const int ATTRIBUTE_ID_ATTRIBUTE1 = (int) ATTRIBUTE_INDEX_ATTRIBUTE1;
-        public const int ATTRIBUTE_ID_ATTRIBUTE2 = (int) ATTRIBUTE_INDEX_ATTRIBUTE2;
+        public const int ATTRIBUTE_ID_ATTRIBUTE1 = ATTRIBUTE_INDEX_ATTRIBUTE1;
+        public const int ATTRIBUTE_ID_ATTRIBUTE2 = ATTRIBUTE_INDEX_ATTRIBUTE2;
 
         /// <summary>
         /// Array order must match the index constants; the second constructor argument differs per

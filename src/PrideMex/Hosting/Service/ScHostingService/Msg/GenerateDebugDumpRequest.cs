@@ -42,8 +42,8 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
         /// Id equals index for each field, which lets the switches index ATTRIBUTE_INFO_ARRAY by
         /// id; keep the two sets in step.
         /// </summary>
-        public const int ATTRIBUTE_ID_ATTRIBUTE1 = (int) ATTRIBUTE_INDEX_ATTRIBUTE1;
-        public const int ATTRIBUTE_ID_ATTRIBUTE2 = (int) ATTRIBUTE_INDEX_ATTRIBUTE2;
+        public const int ATTRIBUTE_ID_ATTRIBUTE1 = ATTRIBUTE_INDEX_ATTRIBUTE1;
+        public const int ATTRIBUTE_ID_ATTRIBUTE2 = ATTRIBUTE_INDEX_ATTRIBUTE2;
 
         /// <summary>
         /// Entries must stay in index order; both carry the same second argument, 4, used here for

@@ -47,10 +47,10 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
         /// Ids match indexes 0 to 3, so each id indexes ATTRIBUTE_INFO_ARRAY directly; adding a
         /// field means a new index, id, array entry and a case in every switch.
         /// </summary>
-        public const int ATTRIBUTE_ID_ATTRIBUTE1 = (int) ATTRIBUTE_INDEX_ATTRIBUTE1;
-        public const int ATTRIBUTE_ID_ATTRIBUTE2 = (int) ATTRIBUTE_INDEX_ATTRIBUTE2;
-        public const int ATTRIBUTE_ID_ATTRIBUTE3 = (int) ATTRIBUTE_INDEX_ATTRIBUTE3;
-        public const int ATTRIBUTE_ID_ATTRIBUTE4 = (int) ATTRIBUTE_INDEX_ATTRIBUTE4;
+        public const int ATTRIBUTE_ID_ATTRIBUTE1 = ATTRIBUTE_INDEX_ATTRIBUTE1;
+        public const int ATTRIBUTE_ID_ATTRIBUTE2 = ATTRIBUTE_INDEX_ATTRIBUTE2;
+        public const int ATTRIBUTE_ID_ATTRIBUTE3 = ATTRIBUTE_INDEX_ATTRIBUTE3;
+        public const int ATTRIBUTE_ID_ATTRIBUTE4 = ATTRIBUTE_INDEX_ATTRIBUTE4;
 
         /// <summary>
         /// Order must follow the index constants; int fields carry 1 and string fields carry 4 as

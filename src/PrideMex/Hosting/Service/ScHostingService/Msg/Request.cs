@@ -129,7 +129,7 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
         }
 
         public SelectionId GetSelectionId() {
-            return (SelectionId)d_selectionId;
+            return d_selectionId;
         }
 
         #pragma warning disable 0162

@@ -80,7 +80,7 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
             switch(selectionId) {
             case (int)SelectionId.ShellExecution:
                 d_selectionId = SelectionId.ShellExecution;
-                d_selection = (string) "";
+                d_selection = "";
                 break;
             default:
                 return -1;

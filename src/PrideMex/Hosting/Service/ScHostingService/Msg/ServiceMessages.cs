@@ -148,8 +148,7 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
     /// Create a new, empty EncodeableSequence object of this type.
     /// </summary>
     public object Clone() {
-        InititializeRequest o=new InititializeRequest();
-        return o;
+        return new InititializeRequest();
     }
     /// <summary>
     /// reset this EncodeableSequence for re-use
@@ -478,17 +477,17 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
         return base.GetHashCode();
     }
     private void init () {
-        d_secureProxyPort=(int)0;
-        d_term_sn=(int)0;
-        d_term_sid=(int)0;
-        d_term_sidInstance=(int)0;
-        d_term_firmId=(int)0;
-        d_user_uuid=(int)0;
-        d_user_firmId=(int)0;
-        d_user_sid=(int)0;
-        d_user_sidInstance=(int)0;
-        d_wintrv_pid=(int)0;
-        d_useHfnProxy=(bool)false;
+        d_secureProxyPort=0;
+        d_term_sn=0;
+        d_term_sid=0;
+        d_term_sidInstance=0;
+        d_term_firmId=0;
+        d_user_uuid=0;
+        d_user_firmId=0;
+        d_user_sid=0;
+        d_user_sidInstance=0;
+        d_wintrv_pid=0;
+        d_useHfnProxy=false;
     }
     }
     /// <summary>
@@ -544,8 +543,7 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
     /// Create a new, empty EncodeableSequence object of this type.
     /// </summary>
     public object Clone() {
-        Message o=new Message();
-        return o;
+        return new Message();
     }
     /// <summary>
     /// reset this EncodeableSequence for re-use

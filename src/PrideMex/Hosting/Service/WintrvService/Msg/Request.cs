@@ -148,7 +148,7 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
                 break;
             }
             case SelectionId.SetTime : {
-                d_selection = (double) manip.manipulateAttribute((double)d_selection, SELECTION_INFO_ARRAY[4]);
+                d_selection = manip.manipulateAttribute((double)d_selection, SELECTION_INFO_ARRAY[4]);
                 break;
             }
             case SelectionId.GetHttpProxyPort : {

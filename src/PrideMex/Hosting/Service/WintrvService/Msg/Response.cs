@@ -134,7 +134,7 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
             {
                 case SelectionId.GetLogLevel:
                     d_selectionId = SelectionId.GetLogLevel;
-                    d_selection = (int) 0;
+                    d_selection = 0;
                     break;
                 case SelectionId.GetTime:
                     d_selectionId = SelectionId.GetTime;
@@ -142,11 +142,11 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
                     break;
                 case SelectionId.GetHttpProxyPort:
                     d_selectionId = SelectionId.GetHttpProxyPort;
-                    d_selection = (int) 0;
+                    d_selection = 0;
                     break;
                 case SelectionId.GetHFNProxyPort:
                     d_selectionId = SelectionId.GetHFNProxyPort;
-                    d_selection = (int) 0;
+                    d_selection = 0;
                     break;
                 case SelectionId.GetProxyInfo:
                     d_selectionId = SelectionId.GetProxyInfo;
@@ -165,8 +165,7 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
         // MAKE SELECTION BY ID (ENUM)
         public void makeSelection (SelectionId selectionId)
         {
-            int ret = makeSelection((int) selectionId);
-            if (ret < 0)
+            if (makeSelection((int) selectionId) < 0)
             {
                 throw new System.ArgumentException ("Invalid selectionId");
             }
@@ -181,7 +180,7 @@ namespace PrideMex.Hosting.Service.WintrvService.Msg
                     d_selection = manip.manipulateAttribute((int) d_selection,SELECTION_INFO_ARRAY[0]);
                     break;
                 case SelectionId.GetTime:
-                    d_selection = (double) manip.manipulateAttribute((double) d_selection,SELECTION_INFO_ARRAY[1]);
+                    d_selection = manip.manipulateAttribute((double) d_selection,SELECTION_INFO_ARRAY[1]);
                     break;
                 case SelectionId.GetHttpProxyPort:
                     d_selection = manip.manipulateAttribute((int) d_selection,SELECTION_INFO_ARRAY[2]);

@@ -159,8 +159,8 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber
 			
 			// The mantissa takes the octets left after the format octet and the exponent octets.
 			// The extra length octet read for long exponents is taken off as well.
-			int mantissaLength = (int)(kLength - exponentLength - 1
-				- (REAL_MULTIPLE_EXPONENT_OCTETS == (ieform & REAL_EXPONENT_LENGTH_MASK) + 1 ? 1 : 0));
+			int mantissaLength = kLength - exponentLength - 1
+				- (REAL_MULTIPLE_EXPONENT_OCTETS == (ieform & REAL_EXPONENT_LENGTH_MASK) + 1 ? 1 : 0);
 			
 			System.Int64 mantissa = getIntegerGivenLength(bbis, mantissaLength);
 			if (mantissaLength < 8)

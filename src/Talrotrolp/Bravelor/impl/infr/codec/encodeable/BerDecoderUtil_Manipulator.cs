@@ -200,11 +200,11 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
         public virtual void manipulateAttribute(Encodeable encodable, AttributeInfo ainfo) {
             try {
                 if (encodable is EncodeableSequence) {
-                    EncodeableSequence sequence = (EncodeableSequence)((Encodeable)encodable);
+                    EncodeableSequence sequence = (EncodeableSequence)encodable;
                     BerDecoderUtil_Imp.decodeNullable(d_bbis, sequence, d_tagType, ainfo.formattingMode(), d_counter);
                 }
                 else if (encodable is EncodeableChoice) {
-                    EncodeableChoice choice = (EncodeableChoice)((Encodeable)encodable);
+                    EncodeableChoice choice = (EncodeableChoice)encodable;
                     BerDecoderUtil_Imp.decodeNullable(d_bbis, choice, d_tagType, ainfo.formattingMode(), d_counter);
                 }
             }

@@ -449,7 +449,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
                 }
                 // The mask keeps the value in 0..255 so that a byte prints as at most two
                 // lowercase hex digits without a leading zero, for example 0x0 or 0xff.
-                d_outputStream.Write("0x" + ((int)(buf.get() & 0xff)).ToString("x"));
+                d_outputStream.Write("0x" + (buf.get() & 0xff).ToString("x"));
             }
             d_outputStream.Write(" ]");
 			return 0;
