@@ -525,7 +525,7 @@ namespace PrideMex.Hosting
             {
                 ApplicationController.CreateApplication(appArgs, svcProviderIn, applicationId, out svcProviderOut, null);
                 applicationId = appArgs.ApplicationId;
-                NotifyCustomStudyLaunchStatus(appArgs, 0, "");
+                NotifyCustomStudyLaunchStatus(appArgs, ResultOk, "");
             }
             catch (Exception e)
             {
@@ -560,7 +560,7 @@ namespace PrideMex.Hosting
                 var appArgs = new CreateAppArgs((CreateOutOfPanel)message.Item, userTime, uiThreadId, hWndSplash) { CreateInfo = xml };
                 object svcProviderOut;
                 ApplicationController.CreateApplication(appArgs, null, applicationId, out svcProviderOut, null);
-                WintrvHelperSvcWrapper.NotifyCreateOutOfPanelCompletion(xml, userTime.ToOADate(), (int)uiThreadId, (int)hWndSplash, 0, "");
+                WintrvHelperSvcWrapper.NotifyCreateOutOfPanelCompletion(xml, userTime.ToOADate(), (int)uiThreadId, (int)hWndSplash, ResultOk, "");
             }
             catch (Exception e)
             {

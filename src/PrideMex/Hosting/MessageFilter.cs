@@ -51,9 +51,9 @@ namespace PrideMex.Hosting {
         }
 
         private static bool ShouldBeHandledByPreFilterMessage(ref Message m) {
-            return (m.Msg == 0x100 /*WM_KEYDOWN*/ || m.Msg == 0x101 /*WM_KEYUP*/ || 
-                m.Msg == 0x102 /*WM_CHAR*/ || m.Msg == 0x201 /*WM_LBUTTONDOWN*/ || 
-                m.Msg == 0x205 /*WM_RBUTTONUP*/);
+            return (m.Msg == (int)WM.KEYDOWN || m.Msg == (int)WM.KEYUP || 
+                m.Msg == (int)WM.CHAR || m.Msg == (int)WM.LBUTTONDOWN || 
+                m.Msg == (int)WM.RBUTTONUP);
         }
 
         static bool ControlsHandleNavigation(Control container) {
@@ -137,22 +137,22 @@ namespace PrideMex.Hosting {
         bool FilterMessageByType(IHostMessageFilter container, Control fld, ref Message m) {
             bool processed = false;
             switch (m.Msg) {
-                case 0x100: //WM_KEYDOWN
+                case (int)WM.KEYDOWN:
                     container.PostWMKeyDownNotify(ref m);
                     // The host is notified before Tab handling, so it sees every key-down even
                     // when the filter consumes it.
                     processed = FilterKeyDownMsg(container as Control, fld, ref m);
                     break;
-                case 0x101: //WM_KEYUP
+                case (int)WM.KEYUP:
                     container.PostWMKeyUpNotify(ref m);
                     break;
-                case 0x102: // WM_CHAR
+                case (int)WM.CHAR:
                     container.PostWmCharNotify(ref m);
                     break;
-                case 0x201: //WM_LBUTTONDOWN
+                case (int)WM.LBUTTONDOWN:
                     container.PostWmLButtonDownNotify(ref m);
                     break;
-                case 0x205: //WM_RBUTTONUP
+                case (int)WM.RBUTTONUP:
                     container.PostWmRButtonUpNotify(ref m);
                     break;
             }
@@ -162,7 +162,7 @@ namespace PrideMex.Hosting {
         public bool PreFilterMessage(ref Message m) {
             // Rejected first because these are the most frequent messages, which keeps the
             // per-message cost low.
-            if (m.Msg == 0x200 /*WM_MOUSEMOVE*/ || m.Msg == 0xf /*WM_PAINT*/)
+            if (m.Msg == 0x200 /*WM_MOUSEMOVE*/ || m.Msg == (int)WM.PAINT)
                 return false;
 
             if (_isRunningInPanel == false)

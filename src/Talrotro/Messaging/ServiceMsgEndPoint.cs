@@ -36,7 +36,7 @@ namespace Talrotro.Messaging
 			/// </summary>
 			public static void WriteMsgHeader(Talrotro.Util.OutMsgStream msgStream, ref Talrotro.Messaging.ServiceMsgEndPoint.MsgHeader msgHeader)
 			{
-				msgStream.WriteInt32(1145307136);
+				msgStream.WriteInt32(Talrotro.Messaging.ServiceMsgEndPoint.ServiceProtocol.Protocol);
 				msgStream.WriteInt32((int)msgHeader.MsgType);
 				msgStream.WriteInt32(msgHeader.CorrelationId);
 				msgStream.WriteInt32(msgHeader.ControlBits);
@@ -57,7 +57,7 @@ namespace Talrotro.Messaging
 			}
 			private static bool CheckProtocol(int protocol)
 			{
-				return protocol == 1145307136;
+				return protocol == Talrotro.Messaging.ServiceMsgEndPoint.ServiceProtocol.Protocol;
 			}
 			public ServiceProtocol()
 			{
@@ -129,7 +129,7 @@ namespace Talrotro.Messaging
 				{
 					// Bit 1 carries IsOneWay, so the receiver knows not to record the request as
 					// awaiting a reply.
-					this.MsgHeader.ControlBits |= 1;
+					this.MsgHeader.ControlBits |= Talrotro.Messaging.ServiceMsgEndPoint.ControlBits.IsOneWay;
 				}
 			}
 			public ServiceMsg(Talrotro.Messaging.IResponse response)
@@ -153,7 +153,7 @@ namespace Talrotro.Messaging
 				switch (this.MsgHeader.MsgType)
 				{
 				case Talrotro.Messaging.ServiceMsgEndPoint.MsgType.Request:
-					this.Request = this._serviceMsgFactory.CreateRequest(this.MsgHeader.CorrelationId, (this.MsgHeader.ControlBits & 1) != 0, inStream);
+					this.Request = this._serviceMsgFactory.CreateRequest(this.MsgHeader.CorrelationId, (this.MsgHeader.ControlBits & Talrotro.Messaging.ServiceMsgEndPoint.ControlBits.IsOneWay) != 0, inStream);
 					return;
 				case Talrotro.Messaging.ServiceMsgEndPoint.MsgType.Response:
 					this.Response = this._serviceMsgFactory.CreateResponse(this.MsgHeader.CorrelationId, inStream);

@@ -262,7 +262,7 @@ namespace Talrotro.Util
             }
 
             // attach tail (layzy)
-            WriteUInt32( 0x55555555 );
+            WriteUInt32( CONST.MSG_TAIL );
 
             _buf.data_size = _localPos - _localOffset;
 

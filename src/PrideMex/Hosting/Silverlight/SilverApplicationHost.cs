@@ -250,7 +250,7 @@ namespace PrideMex.Hosting.Silverlight {
       _blurPort = appArgs.BlurPort;
       PolicySocketServer.Instance.StartSocketServer(_blurPort);
       byte[] body = Encoding.UTF8.GetBytes(string.Format("{0} {1}", _blurPort, appArgs.BlurCookie));
-      var msg = new Message(0, 9, null, body);
+      var msg = new Message(0, MessageType.CreateBlurFactory, null, body);
       _socketMsgsToSend.Enqueue(msg);
     }
 

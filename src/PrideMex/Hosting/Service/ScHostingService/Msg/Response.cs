@@ -428,9 +428,7 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg
             // not ArgumentException, so a catch for the latter does not catch it.
             get
             {
-                // This compares the numeric value with 0, which is SelectionId.Initialize, and so
-                // is equivalent to the enum comparison used by the other getters.
-                if (0 == (int)d_selectionId)
+                if (d_selectionId == SelectionId.Initialize)
                 {
                     return (GenericResult)d_selection;
                 }

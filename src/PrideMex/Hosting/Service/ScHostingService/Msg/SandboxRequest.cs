@@ -66,7 +66,7 @@ namespace PrideMex.Hosting.Service.ScHostingService.Msg {
 
         public AttributeInfo lookupSelectionInfo(int id) {
             // Only id 0 is valid since NUM_SELECTIONS is 1; anything else returns null.
-            if(id < 0 || id >= 1) {
+            if(id < 0 || id >= NUM_SELECTIONS) {
                 return null;
             }
             return SELECTION_INFO_ARRAY[id];

@@ -328,7 +328,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber {
             counter.d_bytesConsumed += 2;
 
             try {
-                return (bbis.readByte() == 0 && bbis.readByte() == 0);
+                return (bbis.readByte() == BerConstants.EOC && bbis.readByte() == BerConstants.EOC);
             }
             catch (System.IO.IOException)
             {
@@ -491,12 +491,12 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber {
             // followed by 0x48.
             for (int totalTagNumBits = 0, octetIndex=0;
                  Limits.INTEGER_NUM_BITS > totalTagNumBits;
-                 totalTagNumBits += 7, ++octetIndex)
+                 totalTagNumBits += NUM_VALUE_BITS_IN_TAG_OCTET, ++octetIndex)
             {
                 if ((tagNumber & bitmask) != 0) {
                     octetsNeeded = octetIndex+1;
                 }
-                bitmask <<= 7;
+                bitmask <<= NUM_VALUE_BITS_IN_TAG_OCTET;
             }
 
             Trace.Assert(octetsNeeded <= MAX_TAG_NUMBER_OCTETS);
@@ -513,7 +513,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber {
                                         | BYTE_MSB_MASK); // 10000000
                 bbos.writeByte(pn);
 
-                tagNumMsbShift -= 7;
+                tagNumMsbShift -= NUM_VALUE_BITS_IN_TAG_OCTET;
                 tagNumMask = SEVEN_BITS_MASK << tagNumMsbShift;
             }
 
@@ -567,8 +567,8 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber {
         public static void putEndOfContentOctets(
                                 ByteBufferOutputStream bbos)
         {
-            bbos.writeByte(0);
-            bbos.writeByte(0);
+            bbos.writeByte(BerConstants.EOC);
+            bbos.writeByte(BerConstants.EOC);
         }
 
         #region Put Value

@@ -37,7 +37,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
         /// end-of-content marker, which is only peeked at, not consumed.
         /// </summary>
         public virtual bool shouldContinue(int numBytesConsumed) {
-            if (d_objectLength != -1)
+            if (d_objectLength != BerUtil.INDEFINITE_LENGTH)
                 return (numBytesConsumed < d_objectLength);
 
             return (d_bbis.peekByte() != BerConstants.EOC);
@@ -50,7 +50,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.encodeable {
         /// </summary>
         public virtual void end(int numBytesConsumed) {
             d_parentBytesConsumed.d_bytesConsumed += numBytesConsumed;
-            if (d_objectLength == -1)
+            if (d_objectLength == BerUtil.INDEFINITE_LENGTH)
                 // Get the End-Of-Content block
                 BerUtil.getEndOfContentOctets(d_bbis, d_parentBytesConsumed);
             else // Was object decoding incomplete?
