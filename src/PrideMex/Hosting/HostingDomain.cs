@@ -143,8 +143,8 @@ namespace PrideMex.Hosting
                 AppDomain.CurrentDomain.UnhandledException +=
                     new UnhandledExceptionEventHandler(UnhandledExceptions.Domain_UnhandledException);
 
-                // App Domains share SOME - not all - static state, but our previous approach caused grief for dso, which
-                // expects its appdomain loggerSink to be accessible by both its appdomains, so copy the sink object.
+                // App Domains share SOME - not all - static state; dso expects its appdomain loggerSink to be
+                // accessible by both its appdomains, so copy the sink object.
                 AppDomain.CurrentDomain.SetData( "{BA210078-80DE-434d-A538-910C51E20071}",
                                                  Logger.LoggerSink );
 

@@ -12,7 +12,7 @@ namespace PrideMex.Hosting
         #region Private members
 
         /// <summary>
-        /// Stored but never read by the code shown.
+        /// Stored but never read.
         /// </summary>
         private bool _fireAppOnProgressStart;
 

@@ -894,9 +894,6 @@ namespace PrideMex.Hosting
                 ParentControl parentControl = _ctlParent as ParentControl;
                 if (parentControl != null && (!parentControl.IsDisposed))
                 {
-                    //Problem. Error form will clear host rectangle, however Raid will have this Report on top until user moves mouse over launch pad
-                    //Solution. Adding call to CreateApplicationWindow() in CreateApplication()
-
                     if (parentControl.ContainingControl != null && (!parentControl.ContainingControl.IsDisposed))
                     {
                         parentControl.ContainingControl.Hide();

@@ -633,7 +633,7 @@ namespace PrideMex.Hosting.Silverlight {
       createArgs["WindowParent"] = _description.ParentHandleWnd;
       createArgs["WindowShow"] = true;
       createArgs["OwnsThread"] = false;
-      //fix for SC-3043, problem with Silverlight Host in OneClick. color change on drag.
+      //avoids a color change on drag of the Silverlight Host in OneClick.
       //Looks like default SC in OneClick background color is dark. Explicitly set same for SL
       createArgs["Background"] = "#FF000000";//black
 

@@ -70,8 +70,7 @@ namespace Talrotrolp.Bravelor.impl.infr.codec.ber
 			{
 				System.Int16 b = bbis.readByte();
 				result <<= 8;
-				// readByte returns a short, so the cast keeps its low 16 bits. The cast only
-				// yields a clean octet if the value read lies in 0..255.
+				// readByte returns a byte, so b always lies in 0..255 and is added as a clean octet.
 				result |= (UInt16) b;
 			}
 			return result;
