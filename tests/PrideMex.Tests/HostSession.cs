@@ -6,6 +6,10 @@ using System.Threading;
 using Terminal;
 using Xunit;
 
+// One test at a time: the hosts, brokers and servers of tests run side by side slowed the test
+// process so much that a host's first request to the terminal stand-in timed out now and then.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PrideMex.Tests
 {
     /// <summary>
