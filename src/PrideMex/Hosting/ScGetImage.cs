@@ -221,9 +221,7 @@ namespace PrideMex.Hosting
         }
 
         /// <summary>
-        /// Requests are queued so that one started from inside a handler during Process is run by
-        /// the outer loop instead of recursing; the queue and monitor are guarded by a lock on
-        /// _requests, which the calling thread may re-enter.
+        /// Queued through Run, like a bulk request.
         /// </summary>
         private void GetImageByIdCore(uint imageId, object cookie, ScGetImageEventHandler handler)
         {
@@ -237,9 +235,29 @@ namespace PrideMex.Hosting
                 throw new ArgumentNullException("handler");
             }
 
+            Run(new ImageRequest(imageId, cookie, handler));
+        }
+
+        /// <summary>
+        /// Queued through Run, like a single request; argument checks are done by the caller.
+        /// </summary>
+        private void GetImageByIdBulkCore(
+            uint[] imageIds, object[] cookies,
+            ScGetImageEventHandler handler)
+        {
+            Run(new BulkImageRequest(imageIds, cookies, handler));
+        }
+
+        /// <summary>
+        /// Requests are queued so that one started from inside a handler during Process is run by
+        /// the outer loop instead of recursing; the queue and monitor are guarded by a lock on
+        /// _requests, which the calling thread may re-enter.
+        /// </summary>
+        private void Run(IImageRequest request)
+        {
             lock (_requests)
             {
-                _requests.Enqueue(new ImageRequest(imageId, cookie, handler));
+                _requests.Enqueue(request);
 
                 // Already draining further up the stack: that loop will pick this request up.
                 if (_monitor.Busy)
@@ -251,35 +269,7 @@ namespace PrideMex.Hosting
                 {
                     while (_requests.Count != 0)
                     {
-                        var request = _requests.Dequeue();
-                        request.Process();
-                    }
-                }
-            }
-        }
-
-        /// <summary>
-        /// Same queueing as GetImageByIdCore; argument checks are done by the caller.
-        /// </summary>
-        private void GetImageByIdBulkCore(
-            uint[] imageIds, object[] cookies,
-            ScGetImageEventHandler handler)
-        {
-            lock (_requests)
-            {
-                _requests.Enqueue(new BulkImageRequest(imageIds, cookies, handler));
-
-                if (_monitor.Busy)
-                {
-                    return;
-                }
-
-                using (_monitor.Enter())
-                {
-                    while (_requests.Count != 0)
-                    {
-                        var request = _requests.Dequeue();
-                        request.Process();
+                        _requests.Dequeue().Process();
                     }
                 }
             }
