@@ -48,6 +48,21 @@ namespace Talrotro.Messaging
             server.BeginWaitForConnection(OnAcceptCompleted, server);
         }
 
+        /// <summary>
+        /// Waits for the next client; a failure to do so is reported, not thrown.
+        /// </summary>
+        private void AcceptNext()
+        {
+            try
+            {
+                BeginAccept();
+            }
+            catch (Exception error)
+            {
+                RaiseError(error);
+            }
+        }
+
         private void OnAcceptCompleted(IAsyncResult ar)
         {
             NamedPipeServerStream server = (NamedPipeServerStream)ar.AsyncState;
@@ -61,14 +76,7 @@ namespace Talrotro.Messaging
                 if (!_bStop)
                 {
                     RaiseError(error);
-                    try
-                    {
-                        BeginAccept();
-                    }
-                    catch (Exception again)
-                    {
-                        RaiseError(again);
-                    }
+                    AcceptNext();
                 }
                 return;
             }
@@ -78,14 +86,7 @@ namespace Talrotro.Messaging
                 server.Dispose();
                 return;
             }
-            try
-            {
-                BeginAccept();
-            }
-            catch (Exception error)
-            {
-                RaiseError(error);
-            }
+            AcceptNext();
             IStreamAccepterEventListener listener = EventListener;
             if (listener != null)
             {
