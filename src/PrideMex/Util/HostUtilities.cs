@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -147,12 +146,11 @@ namespace PrideMex.Util
 
     public static class FileUtil
     {
-        public static byte[] ComputeSHA1Hash(string path)
+        public static byte[] ComputeSHA1Hash(byte[] contents)
         {
             using (SHA1 sha1 = SHA1.Create())
-            using (FileStream stream = File.OpenRead(path))
             {
-                return sha1.ComputeHash(stream);
+                return sha1.ComputeHash(contents);
             }
         }
     }

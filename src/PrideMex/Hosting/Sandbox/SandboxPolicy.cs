@@ -48,7 +48,9 @@ namespace PrideMex.Hosting.Sandbox
             string policyFile,
             byte[] hash)
         {
-            var actualHash = FileUtil.ComputeSHA1Hash(policyFile);
+            // The file is read once, so the contents that are checked are the ones deserialized.
+            var policyContents = File.ReadAllBytes(policyFile);
+            var actualHash = FileUtil.ComputeSHA1Hash(policyContents);
 
             if (!actualHash.SequenceEqual(hash))
             {
@@ -58,7 +60,7 @@ namespace PrideMex.Hosting.Sandbox
             // Read file contents
             try
             {
-                using (var xmlReader = XmlReader.Create(policyFile))
+                using (var xmlReader = XmlReader.Create(new MemoryStream(policyContents)))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(PrideMex.Util.Policy.SandboxPolicy));
                     _sandboxPolicy = (PrideMex.Util.Policy.SandboxPolicy)serializer.Deserialize(xmlReader);
