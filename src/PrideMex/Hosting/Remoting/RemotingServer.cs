@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
+using System.Security.Principal;
 using System.Threading;
 using PrideMex.Util;
 using PrideMex.Util.Deployment;
@@ -71,6 +72,7 @@ namespace PrideMex.Hosting.Remoting
             props["portName"] = portName;
             props["exclusiveAddressUse"] = false;
             props["priority"] = "0";
+            props["authorizedGroup"] = WindowsIdentity.GetCurrent().Name;
             ChannelServices.RegisterChannel(new IpcChannel(props, null, null), false);
         }
         private static void RegisterLegacyChannel()
@@ -82,6 +84,7 @@ namespace PrideMex.Hosting.Remoting
                 props["portName"] = "PrideMex";
                 props["exclusiveAddressUse"] = false;
                 props["priority"] = "1";
+                props["authorizedGroup"] = WindowsIdentity.GetCurrent().Name;
                 ChannelServices.RegisterChannel(new IpcChannel(props, null, null), false);
             }
             catch (Exception ex)
@@ -140,8 +143,13 @@ namespace PrideMex.Hosting.Remoting
         {
             #region IServiceProvider Members
 
+            // Only the types of the remote-services plug-ins are served, as only they are resolved.
             public object GetService(Type serviceType)
             {
+                if (!serviceType.Assembly.FullName.StartsWith("PrideMex.RemoteServices", StringComparison.OrdinalIgnoreCase))
+                {
+                    return null;
+                }
                 return Activator.CreateInstance(serviceType);
             }
 
