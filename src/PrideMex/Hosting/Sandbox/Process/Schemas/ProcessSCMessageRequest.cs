@@ -58,12 +58,14 @@ public class    ProcessSCMessageRequest
     }
 
     /// <summary>
-    /// Returns a fresh instance whose header and data are empty arrays, not copies of this one's
-    /// bytes.
+    /// Returns a copy holding this one's cookie and copies of its header and data bytes.
     /// </summary>
     public object Clone(
     ) {
-        return new ProcessSCMessageRequest();
+        ProcessSCMessageRequest copy = (ProcessSCMessageRequest)this.MemberwiseClone();
+        copy.d_header = d_header == null ? null : (byte[])d_header.Clone();
+        copy.d_data = d_data == null ? null : (byte[])d_data.Clone();
+        return copy;
     }
 
     public void reset(
