@@ -76,6 +76,8 @@ namespace SampleApp
             {
                 ((Action<Action<string>>)host["AddHandler"])(message => show("got host message " + message));
             }
+            ScGetImageEventHandler answer = (imageId, cookie, result) =>
+                show(string.Format("got image {0}: {1}", imageId, result.ImagePath ?? "error " + result.ErrorMessage));
             foreach (string[] pair in words.Select(w => w.Split(new[] { '=' }, 2)).Where(p => p.Length == 2))
             {
                 switch (pair[0])
@@ -90,8 +92,6 @@ namespace SampleApp
                         break;
                     case "image":
                         uint[] imageIds = pair[1].Split(',').Select(uint.Parse).ToArray();
-                        ScGetImageEventHandler answer = (imageId, cookie, result) =>
-                            show(string.Format("got image {0}: {1}", imageId, result.ImagePath ?? "error " + result.ErrorMessage));
                         if (imageIds.Length == 1)
                         {
                             ImageSourceService.Instance.GetImageById(imageIds[0], new object(), answer);
@@ -100,6 +100,13 @@ namespace SampleApp
                         {
                             ImageSourceService.Instance.GetImageByIdBulk(imageIds, imageIds.Select(i => new object()).ToArray(), answer);
                         }
+                        break;
+                    case "replaceimage":
+                        uint[] replacedIds = pair[1].Split(',').Select(uint.Parse).ToArray();
+                        var replacedCookie = new object();
+                        ImageSourceService.Instance.GetImageById(replacedIds[0], replacedCookie, answer);
+                        ImageSourceService.Instance.Cancel(replacedCookie);
+                        ImageSourceService.Instance.GetImageById(replacedIds[1], replacedCookie, answer);
                         break;
                     case "talkbackimage":
                         var talkback = (ScAppService)ApplicationState.GetData("{549988BB-201B-4519-8D45-AA411CB7B113}");

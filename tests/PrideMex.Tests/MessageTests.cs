@@ -58,9 +58,12 @@ namespace PrideMex.Tests
             {
                 Directory.CreateDirectory(host.Images);
                 File.WriteAllText(Path.Combine(host.Images, "5.png"), "");
-                host.Send(InPanel("image=5 talkbackimage=5"));
+                File.WriteAllText(Path.Combine(host.Images, "7.png"), "");
+                host.Send(InPanel("image=5 talkbackimage=5 replaceimage=6,7"));
                 Assert.NotEmpty(host.WaitForLog("SampleApp got image 5: " + Path.Combine(host.Images, "5.png")));
                 Assert.NotEmpty(host.WaitForLog("SampleApp got image 5 through the talkback: " + Path.Combine(host.Images, "5.png")));
+                // A cancelled request's late reply does not take the place of the next request's with its cookie.
+                Assert.NotEmpty(host.WaitForLog("SampleApp got image 7: " + Path.Combine(host.Images, "7.png")));
             }
         }
 

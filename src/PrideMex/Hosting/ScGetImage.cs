@@ -184,8 +184,8 @@ namespace PrideMex.Hosting
         }
 
         /// <summary>
-        /// Callback for a reply; an unknown correlation id, or a cookie already removed by Cancel,
-        /// yields no handler call.
+        /// Callback for a reply; an unknown correlation id, or one removed by Cancel, yields no
+        /// handler call.
         /// </summary>
         private void OnImageResult(uint imageId, uint correlationId, string imagePath, string errorMessage)
         {
@@ -281,8 +281,8 @@ namespace PrideMex.Hosting
         /// <param name="cookie">The cookie associated with the image request.</param>
         public void Cancel(object cookie)
         {
-            // Removes only the handler; the correlation id stays mapped until a reply arrives, and
-            // OnImageResult then drops it.
+            // Removes the handler and the cookie's correlation ids, so that a late reply is dropped
+            // and not taken for the reply to a new request with the same cookie.
             lock (_lockObject)
             {
                 if (cookie == null)
@@ -291,6 +291,10 @@ namespace PrideMex.Hosting
                 }
 
                 _pendingRequests.Remove(cookie);
+                foreach (uint correlationId in _correlationIdToCookieMap.Where(p => p.Value.Equals(cookie)).Select(p => p.Key).ToList())
+                {
+                    _correlationIdToCookieMap.Remove(correlationId);
+                }
             }
         }
 
