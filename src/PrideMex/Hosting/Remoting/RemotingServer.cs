@@ -100,7 +100,7 @@ namespace PrideMex.Hosting.Remoting
 
         private static Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
         {
-            if (!args.Name.StartsWith("PrideMex.RemoteServices", StringComparison.OrdinalIgnoreCase))
+            if (!args.Name.StartsWith(RemoteServicesAssembly, StringComparison.OrdinalIgnoreCase))
             {
                 // We don't down-level, nor do we resolve anything else
                 return null;
@@ -143,10 +143,9 @@ namespace PrideMex.Hosting.Remoting
         {
             #region IServiceProvider Members
 
-            // Only the types of the remote-services plug-ins are served, as only they are resolved.
             public object GetService(Type serviceType)
             {
-                if (!serviceType.Assembly.FullName.StartsWith("PrideMex.RemoteServices", StringComparison.OrdinalIgnoreCase))
+                if (!serviceType.Assembly.FullName.StartsWith(RemoteServicesAssembly, StringComparison.OrdinalIgnoreCase))
                 {
                     return null;
                 }
@@ -155,6 +154,8 @@ namespace PrideMex.Hosting.Remoting
 
             #endregion
         }
+        // The plug-ins the server resolves, and the only ones whose types it creates.
+        private const string RemoteServicesAssembly = "PrideMex.RemoteServices";
         private static IApplicationRepository _repository;
     }
 }
