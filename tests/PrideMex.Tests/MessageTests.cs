@@ -62,7 +62,7 @@ namespace PrideMex.Tests
                 host.Send(InPanel("image=5 talkbackimage=5 replaceimage=6,7"));
                 Assert.NotEmpty(host.WaitForLog("SampleApp got image 5: " + Path.Combine(host.Images, "5.png")));
                 Assert.NotEmpty(host.WaitForLog("SampleApp got image 5 through the talkback: " + Path.Combine(host.Images, "5.png")));
-                // A cancelled request's late reply does not take the place of the next request's with its cookie.
+                // The reply to the cancelled request for 6 does not stand in for the one for 7, under the same cookie.
                 Assert.NotEmpty(host.WaitForLog("SampleApp got image 7: " + Path.Combine(host.Images, "7.png")));
             }
         }
