@@ -100,7 +100,7 @@ namespace PrideMex.Tests
         }
 
         [Fact]
-        public void DestroyReachesTheHostProcessWhichEndsAndThePortIsReleased()
+        public void DestroyEndsTheHostProcessAndReleasesThePort()
         {
             using (var host = new HostSession())
             {
@@ -110,9 +110,9 @@ namespace PrideMex.Tests
                 int process = int.Parse(Regex.Match(HostProcessLog(host, "started as process")[0], @"process (\d+)").Groups[1].Value);
                 host.Send("DestroyApplication $app");
                 host.WaitForEvent("host ApplicationDestroyed");
-                Assert.NotEmpty(HostProcessLog(host, "destroy "));
-                // Shutdown is sent without waiting for its answer and the process then killed, so
-                // whether the process logged it first is a race; that it has ended is not.
+                // Destroy and Shutdown are sent without waiting for their answers and the process
+                // then killed, so whether the process logged them first is a race; that it has
+                // ended is not.
                 Assert.True(SpinWait.SpinUntil(() =>
                 {
                     try { return Process.GetProcessById(process).HasExited; }
